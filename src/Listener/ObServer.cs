@@ -1,0 +1,9 @@
+using UnityEngine;
+
+namespace Listener
+{
+    /// <summary>
+    /// Callback that receives a Texture2D.
+    /// </summary>
+    public delegate void ObServer(Texture2D data);
+}

@@ -15,8 +15,8 @@ public class UnityWebGLCall : MonoBehaviour {
     /// </summary>
     public void OpenEvent() {
         if (AppConfig.ClientConfig.UserInfo.IS_LOGGED_IN) {
-            if (EventBox.EventViewScript.Instance != null)
-                EventBox.EventViewScript.Instance.ShowPopup();
+            if (BrareVo.Home.EventBox.EventViewScript.Instance != null)
+                BrareVo.Home.EventBox.EventViewScript.Instance.ShowPopup();
         }
         else {
             ShowLogin();
@@ -35,8 +35,8 @@ public class UnityWebGLCall : MonoBehaviour {
 
     public void OpenChatAdmin() {
         if (AppConfig.ClientConfig.UserInfo.IS_LOGGED_IN) {
-            if (ChatBox.ChatInitializer.Instance)
-                ChatBox.ChatInitializer.Instance.ShowPopup();
+            if (BrareVo.Home.ChatBox.ChatInitializer.Instance)
+                BrareVo.Home.ChatBox.ChatInitializer.Instance.ShowPopup();
         }
         else {
             ShowLogin();
@@ -66,8 +66,8 @@ public class UnityWebGLCall : MonoBehaviour {
     private void ShowLogin() {
         // With more than one scene loaded, no login screen is shown.
         if (SceneManager.sceneCount.Equals(1)) {
-            if (View.HomeScript.Instance)
-                View.HomeScript.Instance.BtnOpenLoginClicked();
+            if (BrareVo.Home.View.HomeScript.Instance)
+                BrareVo.Home.View.HomeScript.Instance.BtnOpenLoginClicked();
         }
     }
 }

@@ -21,7 +21,7 @@ namespace BrareVo.CaoThap
 
         private float TIME_SHOW_UP = 0.35f;
 
-        protected override Coming.FCGUtils.Interface.IController CreateController()
+        protected override Interface.IController CreateController()
         {
             return new PopupVinhDanhController(this, "CAO_THAP");
         }

@@ -84,13 +84,13 @@ namespace BrareVo.Pokemon
             {
                 case "ATH0":
                 {
-                    yield return Utilities.Custom.MonoInstance.Instance.StartCoroutine(HandlerPush_ATH0(coderun, data));
+                    yield return global::Utilities.Custom.MonoInstance.Instance.StartCoroutine(HandlerPush_ATH0(coderun, data));
                     break;
                 }
 
                 case "ACC5":
                     {
-                        yield return Utilities.Custom.MonoInstance.Instance.StartCoroutine(HandlerPush_ACC5(coderun, data));
+                        yield return global::Utilities.Custom.MonoInstance.Instance.StartCoroutine(HandlerPush_ACC5(coderun, data));
                         break;
                     }
             }

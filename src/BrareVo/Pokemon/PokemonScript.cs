@@ -283,7 +283,7 @@ namespace BrareVo.Pokemon
         /// Create controller of this screen
         /// </summary>
         /// <returns>current controller</returns>
-        protected override BrareVo.Interface.IController CreateController()
+        protected override Interface.IController CreateController()
         {
             // The controller receives this screen so it can call back the handlers registered with
             // RegisterUpdateEvent. Every Controller.OnHandleUIEvent request string in this class

@@ -8,11 +8,10 @@
  * which keeps one tween per Text.
  */
 using DG.Tweening;
-using BrareVo.CoreBase;
+using CoreBase;
 using BrareVo.Home.ChargingBox;
 using BrareVo.Home.View;
-using BrareVo.Interface;
-using BrareVo.View;
+using Interface;
 using System;
 using System.Collections;
 using System.Collections.Generic;

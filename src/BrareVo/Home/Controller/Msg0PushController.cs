@@ -2,7 +2,6 @@ using System.Collections;
 using System.Collections.Generic;
 using CoreBase;
 using CoreBase.Controller;
-using CoreBase.ViewScript;
 using GameProtocol.MSG;
 using Interface;
 using Network;

@@ -7,7 +7,7 @@ using DG.Tweening;
 using BrareVo.Home.Controller;
 using Co;
 using CoUp.View;
-using BrareVo.Base.Utils;
+using Base.Utils;
 
 namespace BrareVo.Home.Inbox
 {

@@ -17,7 +17,6 @@ using BrareVo.Home.Register;
 using BrareVo.Home.Wheel;
 using BrareVo.Lobby.View;
 using BrareVo.TrenDuoi;
-using BrareVo.View;
 using Network;
 using UnityEngine;
 using UnityEngine.SceneManagement;

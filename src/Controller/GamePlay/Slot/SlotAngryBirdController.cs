@@ -140,7 +140,7 @@ namespace Controller.GamePlay.Slot
             SLT0_Request request = new SLT0_Request()
             {
                 Blind = SlotData.BLIND,
-                GameId = GameConfig.GameID.CURRENT_GAME_ID
+                GameId = AppConfig.GameConfig.GameID.CURRENT_GAME_ID
             };
             Network.Network.SendOperation(request, dataListener);
         }

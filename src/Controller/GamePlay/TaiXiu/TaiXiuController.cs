@@ -35,7 +35,7 @@ namespace Controller.GamePlay.TaiXiu
         {
             // The BSF sequence code is added before the base start and removed again in
             // StopController.
-            Network.AddSequenceCode(GameConfig.RequestCode.BSF);
+            Network.AddSequenceCode(AppConfig.GameConfig.RequestCode.BSF);
             base.StartController();
             this.Players = new Dictionary<string, PlayerObject>();
             this.InitPlayerSit();
@@ -154,7 +154,7 @@ namespace Controller.GamePlay.TaiXiu
 
         public override void StopController()
         {
-            Network.RemoveSequenceCode(GameConfig.RequestCode.BSF);
+            Network.RemoveSequenceCode(AppConfig.GameConfig.RequestCode.BSF);
             MonoInstance.Instance.StopAllCoroutines();
             base.StopController();
         }

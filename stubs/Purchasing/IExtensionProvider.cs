@@ -1,0 +1,7 @@
+// Stand-in for Unity IAP (UnityEngine.Purchasing): the store-specific extensions (none here).
+namespace UnityEngine.Purchasing
+{
+    public interface IExtensionProvider
+    {
+    }
+}

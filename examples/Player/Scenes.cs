@@ -2,17 +2,20 @@
 // the lengths of the lists that the scene's art and parts would give.
 using System;
 using System.Collections.Generic;
+using AssetBundles;
 using UnityEngine;
+using View.ConnectingView;
+using View.DialogEx;
 
 namespace Player
 {
     public static class Scenes
     {
-        public const string First = "Home";
+        public const string First = TagAssetBundle.SceneName.HOME_SCENE;
 
         static readonly Dictionary<string, Type[]> roots = new Dictionary<string, Type[]>
         {
-            ["Home"] = new Type[0],
+            [TagAssetBundle.SceneName.HOME_SCENE] = new[] { typeof(DialogExViewScript), typeof(ConnectingViewScript) },
         };
 
         static readonly Dictionary<string, int> lengths = new Dictionary<string, int>

@@ -104,6 +104,15 @@ namespace UnityEngine
         }
     }
 
+    /// <summary>The device the game runs on: the stand-in describes a current Android phone.</summary>
+    public static class SystemInfo
+    {
+        public static string operatingSystem
+        {
+            get { return "Android OS 9 / API-28 (stand-in device)"; }
+        }
+    }
+
     public static class Screen
     {
         public static int sleepTimeout { get; set; }
@@ -142,6 +151,26 @@ namespace UnityEngine
 
     public class Material : Object
     {
+    }
+
+    /// <summary>
+    /// An asset bundle: any bundle opens, and each asset asked by name comes back as a blank placeholder
+    /// carrying that name (a prefab is a blank object outside the scene).
+    /// </summary>
+    public sealed class AssetBundle : Object
+    {
+        public static AssetBundle LoadFromFile(string path)
+        {
+            return new AssetBundle { name = path };
+        }
+
+        public T LoadAsset<T>(string name) where T : Object
+        {
+            if (typeof(T) == typeof(GameObject)) return (T)(Object)new GameObject(name, false) { m_Placeholder = true };
+            var asset = (Object)Activator.CreateInstance(typeof(T), true);
+            asset.name = name;
+            return (T)asset;
+        }
     }
 
     public static class Resources

@@ -28,7 +28,7 @@ namespace UnityEngine
             m_Transform = new RectTransform();
             m_Transform.m_GameObject = this;
             m_Components.Add(m_Transform);
-            Host.roots.Add(this);
+            if (root) Host.roots.Add(this);
         }
 
         public Transform transform

@@ -114,7 +114,8 @@ namespace UnityEngine
             var pairs = new List<KeyValuePair<Component, Component>>();
             GameObject copy = CopyTree(source, map, pairs);
             copy.m_Name = source.m_Name + "(Clone)";
-            copy.transform.SetParent(parent, false);
+            if (parent != null) copy.transform.SetParent(parent, false);
+            else Host.roots.Add(copy);
             foreach (var pair in pairs)
             {
                 Host.CopySerializedFields(pair.Key, pair.Value, map);

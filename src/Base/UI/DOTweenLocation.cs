@@ -1,0 +1,29 @@
+using System;
+using DG.Tweening;
+using UnityEngine;
+
+namespace Base.UI
+{
+    /// <summary>
+    /// Moves its object from FromLocation to ToLocation over Duration, over and over; each run starts
+    /// by calling onPlayForwardAction.
+    /// </summary>
+    public class DOTweenLocation : MonoBehaviour
+    {
+        public Action onPlayForwardAction;
+
+        public Vector2 FromLocation { get; set; }
+        public Vector2 ToLocation { get; set; }
+        public float Duration { get; set; }
+
+        public void PlayForward()
+        {
+            if (!this) return;
+            if (onPlayForwardAction != null) onPlayForwardAction();
+            var rect = (RectTransform)transform;
+            DOTween.To(t => rect.anchoredPosition = FromLocation + (ToLocation - FromLocation) * t, 0f, 1f, Duration)
+                .SetEase(Ease.Linear)
+                .OnComplete(PlayForward);
+        }
+    }
+}

@@ -1,0 +1,9 @@
+namespace BrareVo.Views.Forest
+{
+    /// <summary>
+    /// Keeps the namespace that PokemonScript import; nothing of it is used.
+    /// </summary>
+    internal static class NamespaceHolder
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace GameProtocol.ACC
+{
+    public class ACC0_Request : RequestBase
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace GameProtocol.ANN
+{
+    public class ANN0_Request : RequestBase
+    {
+    }
+}

@@ -1,0 +1,7 @@
+namespace GameProtocol.ANN
+{
+    public class ANN1_Request : RequestBase
+    {
+        public byte CateId { get; set; }
+    }
+}

@@ -1,0 +1,6 @@
+namespace GameProtocol.ATH
+{
+    public class ATH2_Request : RequestBase
+    {
+    }
+}

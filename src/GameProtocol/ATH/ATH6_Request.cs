@@ -1,0 +1,6 @@
+namespace GameProtocol.ATH
+{
+    public class ATH6_Request : RequestBase
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace GameProtocol.BSF
+{
+    public class BSF0_Request : RequestBase
+    {
+    }
+}

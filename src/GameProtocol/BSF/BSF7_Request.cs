@@ -1,0 +1,6 @@
+namespace GameProtocol.BSF
+{
+    public class BSF7_Request : RequestBase
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace GameProtocol.COU
+{
+    public class COU2_Request : RequestBase
+    {
+    }
+}

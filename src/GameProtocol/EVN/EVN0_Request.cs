@@ -1,0 +1,6 @@
+namespace GameProtocol.EVN
+{
+    public class EVN0_Request : RequestBase
+    {
+    }
+}

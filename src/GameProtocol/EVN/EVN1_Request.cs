@@ -1,0 +1,6 @@
+namespace GameProtocol.EVN
+{
+    public class EVN1_Request : RequestBase
+    {
+    }
+}

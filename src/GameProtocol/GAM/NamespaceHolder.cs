@@ -1,0 +1,9 @@
+namespace GameProtocol.GAM
+{
+    /// <summary>
+    /// Keeps the namespace that SlotAngryBirdController import; nothing of it is used.
+    /// </summary>
+    internal static class NamespaceHolder
+    {
+    }
+}

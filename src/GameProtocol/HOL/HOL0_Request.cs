@@ -1,0 +1,6 @@
+namespace GameProtocol.HOL
+{
+    public class HOL0_Request : RequestBase
+    {
+    }
+}

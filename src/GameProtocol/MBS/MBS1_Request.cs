@@ -1,0 +1,6 @@
+namespace GameProtocol.MBS
+{
+    public class MBS1_Request : RequestBase
+    {
+    }
+}

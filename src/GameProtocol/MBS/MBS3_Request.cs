@@ -1,0 +1,6 @@
+namespace GameProtocol.MBS
+{
+    public class MBS3_Request : RequestBase
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace GameProtocol.MBS
+{
+    public class MBS4_Request : RequestBase
+    {
+    }
+}

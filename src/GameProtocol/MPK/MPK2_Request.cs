@@ -1,0 +1,7 @@
+namespace GameProtocol.MPK
+{
+    public class MPK2_Request : RequestBase
+    {
+        public int Blind { get; set; }
+    }
+}

@@ -1,0 +1,6 @@
+namespace GameProtocol.MPK
+{
+    public class MPK3_Request : RequestBase
+    {
+    }
+}

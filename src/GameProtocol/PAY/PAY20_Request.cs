@@ -1,0 +1,6 @@
+namespace GameProtocol.PAY
+{
+    public class PAY20_Request : RequestBase
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace GameProtocol.SLF
+{
+    public class SLF2_Request : RequestBase
+    {
+        public int Blind { get; set; }
+
+        public byte[] Lines { get; set; }
+    }
+}

@@ -1,0 +1,6 @@
+namespace GameProtocol.SLF
+{
+    public class SLF3_Request : RequestBase
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace GameProtocol.SLT
+{
+    public class SLT3_Request : RequestBase
+    {
+    }
+}

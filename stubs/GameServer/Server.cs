@@ -27,7 +27,9 @@ namespace GameServer
             Sync = new object();
             Accounts = new Accounts();
             Jackpots = new Jackpots();
+            Tops = new Tops();
             Ath.Register(this);
+            Slt.Register(this);
         }
 
         /// <summary>
@@ -38,6 +40,8 @@ namespace GameServer
         public Accounts Accounts { get; private set; }
 
         public Jackpots Jackpots { get; private set; }
+
+        public Tops Tops { get; private set; }
 
         /// <summary>
         /// The sessions now connected, as a copy.

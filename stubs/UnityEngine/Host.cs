@@ -305,7 +305,8 @@ namespace UnityEngine
 
         /// <summary>
         /// Gives each unset serialized reference of a script a blank placeholder named after the field, as a
-        /// loaded scene would have; a reference to a project script is pointed at the one in the scene.
+        /// loaded scene would have; a reference to a project script (one made straight from MonoBehaviour, not a
+        /// widget such as a button) is pointed at the one in the scene.
         /// </summary>
         static void Fill(Component c)
         {
@@ -349,7 +350,9 @@ namespace UnityEngine
             if (typeof(Component).IsAssignableFrom(type))
             {
                 if (type.IsAbstract) return null;
-                if (shared && type.Assembly != typeof(Host).Assembly)
+                Type engine = type;
+                while (engine.Assembly != typeof(Host).Assembly) engine = engine.BaseType;
+                if (shared && engine == typeof(MonoBehaviour))
                 {
                     Component live = FindLive(type);
                     if (live != null) return live;

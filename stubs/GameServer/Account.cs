@@ -1,4 +1,8 @@
 // Part of the stand-in of the game's server: a player's account, kept in memory.
+using System.Collections.Generic;
+using GameProtocol.COU;
+using GameProtocol.PAY;
+
 namespace GameServer
 {
     public class Account
@@ -38,6 +42,21 @@ namespace GameServer
         /// Set for accounts made by a Facebook login.
         /// </summary>
         public string FacebookId { get; set; }
+
+        /// <summary>
+        /// The last one-time code sent (0 when none) and the phone it was sent to.
+        /// </summary>
+        public int Otp { get; set; }
+
+        public string OtpPhone { get; set; }
+
+        public List<ChargingHistory> Charges { get; } = new List<ChargingHistory>();
+
+        public List<CashoutHistory> Cashouts { get; } = new List<CashoutHistory>();
+
+        public List<GiveCashHistory> Transfers { get; } = new List<GiveCashHistory>();
+
+        public HashSet<string> GiftCodes { get; } = new HashSet<string>();
 
         /// <summary>
         /// The session the account is logged in on, or null.

@@ -28,6 +28,18 @@ namespace GameServer
             return byUsername.TryGetValue(username, out account) ? account : null;
         }
 
+        public Account Find(long id)
+        {
+            foreach (Account account in byUsername.Values)
+            {
+                if (account.Id == id)
+                {
+                    return account;
+                }
+            }
+            return null;
+        }
+
         public Account FindFacebook(string facebookId)
         {
             Account account;

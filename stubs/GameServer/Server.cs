@@ -30,6 +30,9 @@ namespace GameServer
             Tops = new Tops();
             Ath.Register(this);
             Slt.Register(this);
+            Acc.Register(this);
+            Pay.Register(this);
+            Cou.Register(this);
         }
 
         /// <summary>

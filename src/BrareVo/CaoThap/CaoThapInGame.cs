@@ -1,11 +1,31 @@
-using BrareVo.MiniPoker;
-
 namespace BrareVo.CaoThap
 {
+    using System;
+    using UnityEngine;
+
     /// <summary>
-    /// The panel's body: its enable and disable are forwarded to the panel, as Mini Poker's are.
+    /// Forwards this object's enable and disable to whoever assigned the delegates. When none is
+    /// assigned, nothing happens.
     /// </summary>
-    public class CaoThapInGame : MiniPokerInGame
+    public class CaoThapInGame : MonoBehaviour
     {
+        public Action onEnableListener;
+        public Action onDisableListener;
+
+        void OnEnable()
+        {
+            if(onEnableListener != null)
+            {
+                onEnableListener();
+            }
+        }
+
+        void OnDisable()
+        {
+            if (onDisableListener != null)
+            {
+                onDisableListener();
+            }
+        }
     }
 }

@@ -145,10 +145,16 @@ namespace UnityEngine
             return default(T);
         }
 
+        /// <summary>A placeholder holding none answers with blank ones on its children "0" and "1", as a row's art would hold several.</summary>
         public T[] GetComponentsInChildren<T>()
         {
             var found = new List<T>();
             Collect(this, found);
+            for (int i = 0; found.Count == i && m_Placeholder && i < 2; i++)
+            {
+                object blank = m_Transform.GetChild(i).m_GameObject.GetComponent(typeof(T));
+                if (blank != null) found.Add((T)blank);
+            }
             return found.ToArray();
         }
 

@@ -26,6 +26,8 @@ namespace UnityEngine
         public static string ActiveScene = "";
         /// <summary>Lengths of the serialized lists a scene fills with art or parts, keyed "Type.field".</summary>
         public static readonly Dictionary<string, int> ListLengths = new Dictionary<string, int>();
+        /// <summary>Serialized references, keyed "Type.field", whose placeholder the scene's art has inactive at first.</summary>
+        public static readonly HashSet<string> Inactive = new HashSet<string>();
         /// <summary>Exceptions the engine caught and logged (Unity logs them and goes on).</summary>
         public static readonly List<Exception> Errors = new List<Exception>();
         /// <summary>Lines written by Debug.Log and friends, the latest last.</summary>
@@ -305,7 +307,8 @@ namespace UnityEngine
 
         /// <summary>
         /// Gives each unset serialized reference of a script a blank placeholder named after the field, as a
-        /// loaded scene would have; a reference to a project script is pointed at the one in the scene.
+        /// loaded scene would have; a reference to a project script (one made straight from MonoBehaviour, not a
+        /// widget such as a button) is pointed at the one in the scene.
         /// </summary>
         static void Fill(Component c)
         {
@@ -339,6 +342,8 @@ namespace UnityEngine
                 {
                     object blank = Blank(ft, f.Name, owner, true);
                     if (blank != null) f.SetValue(target, blank);
+                    GameObject go = blank as GameObject ?? (blank as Component)?.gameObject;
+                    if (go != null && Inactive.Contains(key)) go.SetActive(false);
                 }
             }
         }
@@ -349,7 +354,9 @@ namespace UnityEngine
             if (typeof(Component).IsAssignableFrom(type))
             {
                 if (type.IsAbstract) return null;
-                if (shared && type.Assembly != typeof(Host).Assembly)
+                Type engine = type;
+                while (engine.Assembly != typeof(Host).Assembly) engine = engine.BaseType;
+                if (shared && engine == typeof(MonoBehaviour))
                 {
                     Component live = FindLive(type);
                     if (live != null) return live;

@@ -34,6 +34,7 @@ namespace GameServer
                 return Wire.Error("Sai tên đăng nhập hoặc mật khẩu");
             }
             session.LogIn(account);
+            Operator.SendTicker(session);
             return Wire.Ok()
                 .Put(ATH_ParameterCode.UserId, account.Id)
                 .Put(ATH_ParameterCode.Username, account.Username)

@@ -1,6 +1,6 @@
 // Part of the stand-in of the game's server: the console program. Listens on 127.0.0.1 at the
 // port given as the first argument, else GAME_SERVER_PORT, else 7780 (the client's default), and
-// runs until killed or until its standard input closes.
+// runs until killed or until its standard input closes, running the operator commands typed there.
 using System;
 using System.IO;
 using System.Threading;
@@ -30,8 +30,10 @@ namespace GameServer
                 // Started in the background with nothing on stdin: there is nothing to close.
                 Thread.Sleep(Timeout.Infinite);
             }
-            while (Console.In.ReadLine() != null)
+            string line;
+            while ((line = Console.In.ReadLine()) != null)
             {
+                Console.WriteLine(Operator.Run(server, line));
             }
             server.Stop();
             return 0;

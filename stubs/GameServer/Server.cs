@@ -33,6 +33,8 @@ namespace GameServer
             Acc.Register(this);
             Pay.Register(this);
             Cou.Register(this);
+            Evn.Register(this);
+            Ann.Register(this);
         }
 
         /// <summary>

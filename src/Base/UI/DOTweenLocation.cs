@@ -5,8 +5,8 @@ using UnityEngine;
 namespace Base.UI
 {
     /// <summary>
-    /// Moves its object from FromLocation to ToLocation over Duration, over and over; each run starts
-    /// by calling onPlayForwardAction.
+    /// Moves its object from FromLocation to ToLocation over Duration; at the end the next run starts:
+    /// onPlayForwardAction, which plays it forward again, or at once when there is none.
     /// </summary>
     public class DOTweenLocation : MonoBehaviour
     {
@@ -19,11 +19,14 @@ namespace Base.UI
         public void PlayForward()
         {
             if (!this) return;
-            if (onPlayForwardAction != null) onPlayForwardAction();
             var rect = (RectTransform)transform;
             DOTween.To(t => rect.anchoredPosition = FromLocation + (ToLocation - FromLocation) * t, 0f, 1f, Duration)
                 .SetEase(Ease.Linear)
-                .OnComplete(PlayForward);
+                .OnComplete(() =>
+                {
+                    if (onPlayForwardAction != null) onPlayForwardAction();
+                    else PlayForward();
+                });
         }
     }
 }

@@ -136,7 +136,7 @@ namespace BrareVo.Home.View
         //Hide Setting Panel
         public void HideSettingPanel()
         {
-            transform.DOScale(Vector3.zero, 0.2f).OnComplete(() =>
+            container.DOScale(Vector3.zero, 0.2f).OnComplete(() =>
             {
                 bgHide.SetActive(false);
             });

@@ -20,6 +20,7 @@ namespace BrareVo.Lobby.Policy
         private void Awake()
         {
             btnClose.onClick.AddListener(OnClosePolicyPoup);
+            EventManager.Instance.SubscribeTopic(EventManager.CLOSE_FEATURE_POPUP, OnClosePolicyPoup);
         }
 
         private void OnDestroy()

@@ -63,7 +63,7 @@ namespace UnityEngine
     {
         public static string persistentDataPath
         {
-            get { return Path.Combine(Path.GetTempPath(), "game-persistent"); }
+            get { return Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "game-persistent")).FullName; }
         }
 
         public static void OpenURL(string url)

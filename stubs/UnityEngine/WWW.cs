@@ -63,9 +63,10 @@ namespace UnityEngine
 
         static Task<byte[]> Fetch(string url)
         {
+            // A file URL may hold more slashes than three ("file:///" + "/tmp/x"), as Unity takes it.
+            if (url != null && url.StartsWith("file://")) return Task.Run(() => File.ReadAllBytes(Uri.UnescapeDataString("/" + url.Substring(7).TrimStart('/'))));
             Uri uri;
             if (!Uri.TryCreate(url, UriKind.Absolute, out uri)) return Task.FromException<byte[]>(new Exception("Malformed URL: " + url));
-            if (uri.IsFile) return Task.Run(() => File.ReadAllBytes(uri.LocalPath));
             if (!uri.IsLoopback) return Task.FromException<byte[]>(new Exception("Cannot resolve destination host: " + uri.Host));
             return client.GetByteArrayAsync(uri);
         }

@@ -45,8 +45,12 @@ namespace Player
             ["TrenDuoiPlace.sprDices"] = 6,
         };
 
-        /// <summary>References to parts the art has inactive at first ("Type.field"): panels that open when shown.</summary>
-        static readonly string[] inactive = { "MiniPokerScript.inGame", "CaoThapScript.inGame", "TrenDuoiScript.inGame" };
+        /// <summary>References to parts the art has inactive at first ("Type.field"): panels and popups that open when shown.</summary>
+        static readonly string[] inactive =
+        {
+            "MiniPokerScript.inGame", "CaoThapScript.inGame", "TrenDuoiScript.inGame", "LoginViewScript.bgHide", "HomeScript._changeNickname",
+            "SpinWheelInitializer.popup", "SpinWheelInitializer.imgAlert", "ChatInitializer.popup",
+        };
 
         /// <summary>Makes the engine stand-in build scenes from this table.</summary>
         public static void Install()

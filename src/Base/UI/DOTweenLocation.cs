@@ -24,7 +24,7 @@ namespace Base.UI
                 .SetEase(Ease.Linear)
                 .OnComplete(() =>
                 {
-                    if (onPlayForwardAction != null) onPlayForwardAction();
+                    if (onPlayForwardAction != null && this) onPlayForwardAction();
                     else PlayForward();
                 });
         }

@@ -7,7 +7,7 @@ namespace AppConfig
     {
         /// <summary>
         /// The logged-in user, filled from the login answers and kept up to date by the pushes and the
-        /// games' answers.
+        /// games' answers; the IS_ACTIVE flags and FEE_OTP_MSG are the server's settings (UDT0).
         /// </summary>
         public static class UserInfo
         {
@@ -39,10 +39,9 @@ namespace AppConfig
                 IS_LOGGED_IN = false;
                 LOGIN_TYPE = LoginType.GAME;
                 USER_ID = 0;
-                USERNAME = DISPLAY_NAME = AVATAR = PHONE = FEE_OTP_MSG = null;
+                USERNAME = DISPLAY_NAME = AVATAR = PHONE = null;
                 CASH = CASH_SAFE = 0;
                 VIP = VIP_POINT = TOTAL_SPIN = 0;
-                IS_ACTIVE_EXCHANGE = IS_ACTIVE_AGENCY = IS_ACTIVE_VIPKON = false;
             }
         }
 

@@ -35,6 +35,7 @@ namespace GameServer
             Cou.Register(this);
             Evn.Register(this);
             Ann.Register(this);
+            Udt.Register(this);
         }
 
         /// <summary>

@@ -392,6 +392,9 @@ namespace Game.Tests
             Click("SettingController/btnPolicy");
             Transform terms = Find("SettingController/popupPolicyParent/popupPolicy(Clone)/container").transform;
             Wait(() => terms.localScale == Vector3.one);
+            UniWebView page = terms.parent.GetComponentInChildren<UniWebView>();
+            Wait(() => page.Url != null);
+            Assert.Equal(server::GameServer.Udt.PolicyUrl, page.Url);
             LogIn();
             HomeScript.Instance.ClearInforAndLogout();
             Wait(() => terms.localScale == Vector3.zero);

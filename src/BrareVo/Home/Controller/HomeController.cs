@@ -1,12 +1,14 @@
 using System.Collections;
 using System.Collections.Generic;
 using AppConfig;
+using Base;
 using Broadcast;
 using CoreBase.Controller;
 using GameProtocol.ACC;
 using GameProtocol.ATH;
 using GameProtocol.EVN;
 using GameProtocol.MSG;
+using GameProtocol.UDT;
 using Listener;
 using Network;
 using UnityEngine;
@@ -46,7 +48,7 @@ namespace BrareVo.Home.Controller
             if (state == ClientState.CONNECTED || state == ClientState.RECONNECTED || state == ClientState.READY)
             {
                 // Back from another scene: the connection and the login are still there.
-                View.OnUpdateView("RequestGetSceneData");
+                RequestSettingsUDT0();
                 if (ClientConfig.UserInfo.IS_LOGGED_IN)
                 {
                     View.OnUpdateView("ReModifyHeaderLayout", false);
@@ -89,7 +91,7 @@ namespace BrareVo.Home.Controller
         protected override void HandleNetworkConnected(object Msg)
         {
             base.HandleNetworkConnected(Msg);
-            View.OnUpdateView("OnConnectedSuccess");
+            RequestSettingsUDT0();
         }
 
         protected override void HandleNetworkReconnected(object Msg)
@@ -99,7 +101,27 @@ namespace BrareVo.Home.Controller
             {
                 SendLogin(username, password, loginType, true);
             }
+            RequestSettingsUDT0();
+        }
+
+        /// <summary>
+        /// The server's settings for this connection (cash-out and agencies open, the OTP fee notice,
+        /// the terms page); the screen then asks for its data.
+        /// </summary>
+        void RequestSettingsUDT0()
+        {
+            Network.Network.SendOperation(new UDT0_Request(), new DataListener(OnResponse_SettingsUDT0));
+        }
+
+        IEnumerator OnResponse_SettingsUDT0(string coderun, Dictionary<byte, object> data)
+        {
+            UDT0_Response response = new UDT0_Response(data);
+            ClientConfig.UserInfo.IS_ACTIVE_EXCHANGE = response.IsExChange;
+            ClientConfig.UserInfo.IS_ACTIVE_AGENCY = response.IsDistributor;
+            ClientConfig.UserInfo.FEE_OTP_MSG = response.FeeOTPMessage;
+            DataDispatcher.Instance().PutExtra(AppConfig.GameConfig.KeyDatadispatcher.HOME, AppConfig.GameConfig.KeyDatadispatcher.POLICY, response.PolicyUrl);
             View.OnUpdateView("OnConnectedSuccess");
+            yield return null;
         }
 
         protected override void HandleAppMessage(MessageType Type, object Msg)

@@ -1,0 +1,6 @@
+namespace GameProtocol.UDT
+{
+    public class UDT0_Request : RequestBase
+    {
+    }
+}

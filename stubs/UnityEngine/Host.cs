@@ -349,7 +349,7 @@ namespace UnityEngine
             if (typeof(Component).IsAssignableFrom(type))
             {
                 if (type.IsAbstract) return null;
-                if (shared && IsScript(type))
+                if (shared && type.Assembly != typeof(Host).Assembly)
                 {
                     Component live = FindLive(type);
                     if (live != null) return live;
@@ -371,14 +371,6 @@ namespace UnityEngine
                 return item;
             }
             return type.IsValueType ? Activator.CreateInstance(type) : null;
-        }
-
-        /// <summary>A project script (its engine base is MonoBehaviour), not a project's kind of widget such as a Button.</summary>
-        static bool IsScript(Type type)
-        {
-            if (type.Assembly == typeof(Host).Assembly) return false;
-            while (type.Assembly != typeof(Host).Assembly) type = type.BaseType;
-            return type == typeof(MonoBehaviour);
         }
 
         static Component FindLive(Type type)

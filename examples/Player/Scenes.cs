@@ -41,6 +41,11 @@ namespace Player
             ["ObjectPool.startupPools"] = Enum.GetValues(typeof(HomeScript.PrefabMapping)).Length,
             ["PaymentViewScript.btnCates"] = 6,
             ["PaymentViewScript.goCates"] = 6,
+            ["ChangeAvatarScript.listAvatars"] = 8,
+            ["VipViewScript.listVip"] = 6,
+            ["VipViewScript.IconVipSprites"] = 6,
+            ["HistoryViewScript.BtnCategories"] = 3,
+            ["HistoryViewScript.goCategories"] = 3,
             ["TrenDuoiPlace.imgDices"] = 3,
             ["TrenDuoiPlace.sprDices"] = 6,
         };

@@ -167,7 +167,14 @@ namespace UnityEngine.UI
             public string text { get; set; }
         }
 
-        public Text captionText { get; set; }
+        Text m_CaptionText;
+
+        /// <summary>The text showing the chosen option; a placeholder's own blank one, as its art would have.</summary>
+        public Text captionText
+        {
+            get { return m_CaptionText ? m_CaptionText : (m_CaptionText = GetComponentInChildren<Text>()); }
+            set { m_CaptionText = value; }
+        }
         public List<OptionData> options { get; set; } = new List<OptionData>();
         public int value { get; set; }
 

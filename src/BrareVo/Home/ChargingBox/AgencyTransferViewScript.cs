@@ -15,9 +15,12 @@ namespace BrareVo.Home.ChargingBox
         [SerializeField]
         private Transform holderAgencies;
 
+        /// <summary>
+        /// Clears what was typed; an agency picked from the agencies' tab stays chosen.
+        /// </summary>
         public void OpenTab()
         {
-            inputReceiverId.text = inputMoney.text = inputNote.text = inputOtp.text = txtAgencyName.text = string.Empty;
+            inputMoney.text = inputNote.text = inputOtp.text = string.Empty;
         }
 
         public void ShowListAgency(Distributor[] agencies)
@@ -27,6 +30,7 @@ namespace BrareVo.Home.ChargingBox
             foreach (Distributor agency in agencies)
             {
                 GameObject row = Co.ObjectPool.Spawn(prefab, holderAgencies);
+                row.name = agency.Id.ToString();
                 row.GetComponentInChildren<Text>().text = agency.Name;
                 Button button = row.GetComponent<Button>();
                 button.onClick.RemoveAllListeners();

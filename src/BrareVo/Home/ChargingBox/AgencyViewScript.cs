@@ -20,6 +20,7 @@ namespace BrareVo.Home.ChargingBox
             foreach (Distributor agency in agencies)
             {
                 GameObject row = Co.ObjectPool.Spawn(prefab, holderAgencies);
+                row.name = agency.Id.ToString();
                 row.GetComponentInChildren<Text>().text = agency.Name;
                 Button button = row.GetComponent<Button>();
                 button.onClick.RemoveAllListeners();

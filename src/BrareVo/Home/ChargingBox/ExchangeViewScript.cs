@@ -69,6 +69,7 @@ namespace BrareVo.Home.ChargingBox
             foreach (TelcoDetail telco in telcos)
             {
                 ExchangeTelcomItem item = Co.ObjectPool.Spawn(prefab, holderCards).GetComponent<ExchangeTelcomItem>();
+                item.name = telco.Telco;
                 item.UpdateItemInfor(telco.Telco, telco.Packages, rate);
                 item.ItemClickHandler = (telcoId, money, price) => ChargingBoxViewScript.Instance.RequestExchangeCashout(string.Empty, telcoId, money);
             }
@@ -81,6 +82,7 @@ namespace BrareVo.Home.ChargingBox
             foreach (ItemCashout cashout in items)
             {
                 ExchangeItem item = Co.ObjectPool.Spawn(prefab, holderItems).GetComponent<ExchangeItem>();
+                item.name = cashout.ItemId;
                 item.UpdateItemInfor(cashout.ItemId, cashout.Name, cashout.Price);
                 item.ItemClickHandler = (itemId, name, price) => ChargingBoxViewScript.Instance.RequestExchangeCashout(itemId, string.Empty, (int)price);
             }

@@ -103,7 +103,8 @@ namespace BrareVo.Home.ChargingBox
         }
 
         /// <summary>
-        /// The telcos to choose from, and each card value with the PELRINIX it gives at the rate.
+        /// The telcos to choose from, and each telco's card values with the PELRINIX they give at
+        /// the rate.
         /// </summary>
         public void ShowListTelcom(TelcoDetail[] telcos, long[] branchIds, float rate)
         {
@@ -112,7 +113,8 @@ namespace BrareVo.Home.ChargingBox
             {
                 dropdownTelco.options.Add(new Dropdown.OptionData(telco.Telco));
             }
-            txtCardValues.text = string.Join("\n", branchIds.Select(value => MoneyHelper.FormatAbsoluteWithoutUnit(value) + " = " + MoneyHelper.FormatAbsoluteWithoutUnit((long)Math.Round(value * rate)) + " PELRINIX"));
+            txtCardValues.text = string.Join("\n", telcos.Select(telco => telco.Telco + ": " + string.Join(", ", telco.Packages.Select(value =>
+                MoneyHelper.FormatAbsoluteWithoutUnit(value) + " = " + MoneyHelper.FormatAbsoluteWithoutUnit((long)Math.Round(value * rate))))));
         }
 
         void BtnChargeCardClicked()
@@ -143,6 +145,7 @@ namespace BrareVo.Home.ChargingBox
             foreach (Product product in products)
             {
                 GameObject row = Co.ObjectPool.Spawn(prefab, holderPackages);
+                row.name = product.PakageId;
                 row.GetComponentInChildren<Text>().text = MoneyHelper.FormatAbsoluteWithoutUnit(product.Price) + " = " + MoneyHelper.FormatAbsoluteWithoutUnit(product.Cash) + " PELRINIX";
                 Button button = row.GetComponent<Button>();
                 button.onClick.RemoveAllListeners();

@@ -91,10 +91,7 @@ namespace Game.Tests
             }
         }
 
-        /// <summary>
-        /// A new account logged in through the home scene's login form. Nothing in the client sets
-        /// the exchange and agency flags yet, so they are set here.
-        /// </summary>
+        /// <summary>A new account logged in through the home scene's login form.</summary>
         static Account LogIn(string phone = "0912345678")
         {
             Account account = NewAccount(phone);
@@ -109,8 +106,6 @@ namespace Game.Tests
             Wait(() => ClientConfig.UserInfo.USER_ID == account.Id);
             World.Run(1f);
             while (Get("DialogExViewScript/dialog") != null) Run("click DialogExViewScript/dialog/btnOk");
-            ClientConfig.UserInfo.IS_ACTIVE_EXCHANGE = ClientConfig.UserInfo.IS_ACTIVE_AGENCY = true;
-            ClientConfig.UserInfo.FEE_OTP_MSG = "Phí nhận mã xác thực 500 PELRINIX";
             return account;
         }
 
@@ -160,9 +155,9 @@ namespace Game.Tests
             OpenAccountBox(a);
             Run("click " + Box + "_profile/btnAvatar");
             Run("click " + Box + "_changeAvatar/listAvatars[3]");
-            Wait(() => Commands.Find("HomeScript/imgAvatar").GetComponent<Image>().sprite.name == "GameServer-avatar-3-200x200.png");
+            Wait(() => new[] { "HomeScript/imgAvatar", Box + "_profile/imgAvatar" }.All(path =>
+                Commands.Find(path).GetComponent<Image>().sprite?.name == "GameServer-avatar-3-200x200.png"));
             Assert.Contains("avatar-3", a.Avatar);
-            Assert.Equal("GameServer-avatar-3-200x200.png", Commands.Find(Box + "_profile/imgAvatar").GetComponent<Image>().sprite.name);
         }
 
         [Fact]

@@ -141,15 +141,11 @@ namespace BrareVo.Home.ChargingBox
         void ShowPackages(Product[] products)
         {
             IAPManager.Instance.InitPurchasePackage(products);
-            GameObject prefab = ClearPackages();
+            ClearPackages();
             foreach (Product product in products)
             {
-                GameObject row = Co.ObjectPool.Spawn(prefab, holderPackages);
-                row.name = product.PakageId;
-                row.GetComponentInChildren<Text>().text = MoneyHelper.FormatAbsoluteWithoutUnit(product.Price) + " = " + MoneyHelper.FormatAbsoluteWithoutUnit(product.Cash) + " PELRINIX";
-                Button button = row.GetComponent<Button>();
-                button.onClick.RemoveAllListeners();
-                button.onClick.AddListener(() => IAPManager.Instance.OnPurchaseClicked(product.PakageId));
+                AddRow(product.PakageId, MoneyHelper.FormatAbsoluteWithoutUnit(product.Price) + " = " + MoneyHelper.FormatAbsoluteWithoutUnit(product.Cash) + " PELRINIX")
+                    .AddListener(() => IAPManager.Instance.OnPurchaseClicked(product.PakageId));
             }
         }
 
@@ -159,22 +155,33 @@ namespace BrareVo.Home.ChargingBox
         /// </summary>
         public void ShowListSmsPackage(SmsPackage[] packages, SmsDetail[] details)
         {
-            GameObject prefab = ClearPackages();
+            ClearPackages();
             foreach (SmsPackage package in packages)
             {
-                Co.ObjectPool.Spawn(prefab, holderPackages).GetComponentInChildren<Text>().text = MoneyHelper.FormatAbsoluteWithoutUnit(package.Amount) + " = " + MoneyHelper.FormatAbsoluteWithoutUnit(package.Cash) + " PELRINIX";
+                AddRow("sms" + package.Amount, MoneyHelper.FormatAbsoluteWithoutUnit(package.Amount) + " = " + MoneyHelper.FormatAbsoluteWithoutUnit(package.Cash) + " PELRINIX");
             }
             foreach (SmsDetail detail in details)
             {
-                Co.ObjectPool.Spawn(prefab, holderPackages).GetComponentInChildren<Text>().text = detail.Telco + ": " + detail.Syntax + " → " + detail.Number;
+                AddRow(detail.Telco, detail.Telco + ": " + detail.Syntax + " → " + detail.Number);
             }
         }
 
-        GameObject ClearPackages()
+        void ClearPackages()
         {
-            GameObject prefab = Co.ObjectPool.instance.startupPools[(int)HomeScript.PrefabMapping.ChargingItem].prefab;
-            Co.ObjectPool.RecycleAll(prefab);
-            return prefab;
+            Co.ObjectPool.RecycleAll(Co.ObjectPool.instance.startupPools[(int)HomeScript.PrefabMapping.ChargingItem].prefab);
+        }
+
+        /// <summary>
+        /// A pooled row with its name and text; answers its tap event, emptied of an earlier use.
+        /// </summary>
+        Button.ButtonClickedEvent AddRow(string name, string text)
+        {
+            GameObject row = Co.ObjectPool.Spawn(Co.ObjectPool.instance.startupPools[(int)HomeScript.PrefabMapping.ChargingItem].prefab, holderPackages);
+            row.name = name;
+            row.GetComponentInChildren<Text>().text = text;
+            Button.ButtonClickedEvent onClick = row.GetComponent<Button>().onClick;
+            onClick.RemoveAllListeners();
+            return onClick;
         }
 
         public void ShowCaptchaImage(string url)

@@ -30,6 +30,9 @@ namespace GameServer
             Tops = new Tops();
             Ath.Register(this);
             Slt.Register(this);
+            MiniPoker.Register(this);
+            CaoThap.Register(this);
+            TrenDuoi.Register(this);
         }
 
         /// <summary>

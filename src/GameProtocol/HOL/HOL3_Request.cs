@@ -1,0 +1,6 @@
+namespace GameProtocol.HOL
+{
+    public class HOL3_Request : RequestBase
+    {
+    }
+}

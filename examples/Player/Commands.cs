@@ -52,17 +52,22 @@ namespace Player
             }
         }
 
-        /// <summary>The active object at a path of names from a scene root.</summary>
+        /// <summary>
+        /// The active object at a path of names from a scene root; "name#n" is the n-th (from 0) of the
+        /// active children of that name, such as clones of one template.
+        /// </summary>
         public static GameObject Find(string path)
         {
             string[] names = path.Split('/');
             Transform t = Host.Roots.Where(r => r.activeInHierarchy && r.name == names[0]).Select(r => r.transform).FirstOrDefault();
             for (int i = 1; t != null && i < names.Length; i++)
             {
+                string[] name = names[i].Split('#');
+                int skip = name.Length > 1 ? int.Parse(name[1]) : 0;
                 Transform next = null;
                 foreach (Transform child in t)
                 {
-                    if (child.name == names[i] && child.gameObject.activeSelf) { next = child; break; }
+                    if (child.name == name[0] && child.gameObject.activeSelf && skip-- == 0) { next = child; break; }
                 }
                 t = next;
             }

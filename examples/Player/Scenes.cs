@@ -3,6 +3,18 @@
 using System;
 using System.Collections.Generic;
 using AssetBundles;
+using BrareVo.Home;
+using BrareVo.Home.AccountBox;
+using BrareVo.Home.ChargingBox;
+using BrareVo.Home.ChatBox;
+using BrareVo.Home.EventBox;
+using BrareVo.Home.IAP;
+using BrareVo.Home.Inbox;
+using BrareVo.Home.Register;
+using BrareVo.Home.View;
+using BrareVo.Home.Wheel;
+using BrareVo.TrenDuoi;
+using Co;
 using UnityEngine;
 using View.ConnectingView;
 using View.DialogEx;
@@ -15,18 +27,41 @@ namespace Player
 
         static readonly Dictionary<string, Type[]> roots = new Dictionary<string, Type[]>
         {
-            [TagAssetBundle.SceneName.HOME_SCENE] = new[] { typeof(DialogExViewScript), typeof(ConnectingViewScript) },
+            [TagAssetBundle.SceneName.HOME_SCENE] = new[]
+            {
+                typeof(DialogExViewScript), typeof(ConnectingViewScript), typeof(ObjectPool), typeof(HomeScript), typeof(EventViewScript),
+                typeof(Msg0PushScript), typeof(SettingController), typeof(RegisterInitializer), typeof(AccountBoxInitializer),
+                typeof(ChargingBoxInitializer), typeof(InboxInitializer), typeof(IAPManager), typeof(SpinWheelInitializer),
+                typeof(ChatInitializer), typeof(ButtonMiniGameScript), typeof(TrenDuoiScript), typeof(VipPelrinixInitializer), typeof(UnityWebGLCall),
+            },
         };
 
         static readonly Dictionary<string, int> lengths = new Dictionary<string, int>
         {
+            ["ObjectPool.startupPools"] = Enum.GetValues(typeof(HomeScript.PrefabMapping)).Length,
+            ["PaymentViewScript.btnCates"] = 6,
+            ["PaymentViewScript.goCates"] = 6,
+            ["MiniPokerScript.columns"] = 5,
+            ["MiniPokerScript.sprCards"] = 52,
+            ["MiniPokerWinEffect.sprEffects"] = 10,
+            ["CaoThapScript.sprCards"] = 52,
+            ["CaoThapScript.tfButtonPayBets"] = 4,
+            ["CaoThapScript.tfCardAces"] = 3,
+            ["TrenDuoiPopupSoiCauViewScript.tfHistories"] = 20,
+            ["TrenDuoiPopupSoiCauViewScript.tfCau"] = 138,
+            ["TrenDuoiPlace.imgDices"] = 3,
+            ["TrenDuoiPlace.sprDices"] = 6,
         };
+
+        /// <summary>The parts a scene keeps inactive until the code shows them.</summary>
+        static readonly string[] hidden = { "MiniPokerScript.inGame", "CaoThapScript.inGame", "TrenDuoiScript.inGame" };
 
         /// <summary>Makes the engine stand-in build scenes from this table.</summary>
         public static void Install()
         {
             Host.SceneBuilder = Build;
             foreach (var pair in lengths) Host.ListLengths[pair.Key] = pair.Value;
+            Host.Hidden.UnionWith(hidden);
         }
 
         static void Build(string name)

@@ -1,6 +1,7 @@
 // Stand-in for the Unity engine (UnityEngine): an Animator that plays the project's clips from its clip
 // data file (AnimationClips.json beside the program: state, optional component, length in seconds and
-// the event methods sent at the end) on the stand-in's clock. Nothing is drawn.
+// the event methods sent at the end; onEnable marks a script's default state, played each time the
+// script is enabled) on the stand-in's clock. Nothing is drawn.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -16,6 +17,7 @@ namespace UnityEngine
             public string component { get; set; }
             public float length { get; set; }
             public string[] events { get; set; }
+            public bool onEnable { get; set; }
         }
 
         static List<Clip> clips;
@@ -54,14 +56,28 @@ namespace UnityEngine
             return m_Bools.TryGetValue(name, out value) && value;
         }
 
-        Clip FindClip(string stateName)
+        static List<Clip> Clips()
         {
             if (clips == null)
             {
                 string path = Path.Combine(AppContext.BaseDirectory, "AnimationClips.json");
                 clips = File.Exists(path) ? JsonSerializer.Deserialize<List<Clip>>(File.ReadAllText(path)) : new List<Clip>();
             }
-            foreach (Clip clip in clips)
+            return clips;
+        }
+
+        /// <summary>Plays the default state of a script's object, if the clip data gives the script one.</summary>
+        internal static void PlayOnEnable(Behaviour b)
+        {
+            Clip clip = Clips().Find(c => c.onEnable && c.component == b.GetType().Name);
+            if (clip == null) return;
+            Animator animator = b.m_GameObject.GetComponent<Animator>() ?? (Animator)b.m_GameObject.AddComponent(typeof(Animator));
+            animator.Play(clip.state);
+        }
+
+        Clip FindClip(string stateName)
+        {
+            foreach (Clip clip in Clips())
             {
                 if (clip.state != stateName) continue;
                 if (clip.component == null) return clip;

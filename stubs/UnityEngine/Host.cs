@@ -26,6 +26,8 @@ namespace UnityEngine
         public static string ActiveScene = "";
         /// <summary>Lengths of the serialized lists a scene fills with art or parts, keyed "Type.field".</summary>
         public static readonly Dictionary<string, int> ListLengths = new Dictionary<string, int>();
+        /// <summary>Serialized parts a scene keeps inactive until the code shows them, keyed "Type.field".</summary>
+        public static readonly HashSet<string> Hidden = new HashSet<string>();
         /// <summary>Exceptions the engine caught and logged (Unity logs them and goes on).</summary>
         public static readonly List<Exception> Errors = new List<Exception>();
         /// <summary>Lines written by Debug.Log and friends, the latest last.</summary>
@@ -196,6 +198,7 @@ namespace UnityEngine
         {
             b.m_EnableCalled = true;
             Send(b, "OnEnable");
+            Animator.PlayOnEnable(b);
         }
 
         internal static void Disable(Behaviour b)
@@ -279,9 +282,10 @@ namespace UnityEngine
             return go.AddComponent(type);
         }
 
-        internal static Transform MakeChild(Transform parent, string name)
+        internal static Transform MakeChild(Transform parent, string name, bool hidden = false)
         {
             var go = new GameObject(name) { m_Placeholder = true };
+            if (hidden) go.SetActive(false);
             go.transform.SetParent(parent, false);
             return go.transform;
         }
@@ -305,7 +309,8 @@ namespace UnityEngine
 
         /// <summary>
         /// Gives each unset serialized reference of a script a blank placeholder named after the field, as a
-        /// loaded scene would have; a reference to a project script is pointed at the one in the scene.
+        /// loaded scene would have; a reference to a project script (one made straight from MonoBehaviour, not a
+        /// widget such as a button) is pointed at the one in the scene.
         /// </summary>
         static void Fill(Component c)
         {
@@ -328,33 +333,44 @@ namespace UnityEngine
                     int length;
                     ListLengths.TryGetValue(key, out length);
                     IList list = ft.IsArray ? Array.CreateInstance(element, length) : (IList)Activator.CreateInstance(ft);
+                    // Parts of a list lie side by side under one object named after it, so each one's
+                    // sibling index is its index in the list, as in a layout.
+                    bool parts = length > 0 && (element == typeof(GameObject) || typeof(Component).IsAssignableFrom(element));
+                    Transform holder = parts ? MakeChild(owner, f.Name) : owner;
                     for (int i = 0; i < length; i++)
                     {
-                        object item = Blank(element, f.Name + "[" + i + "]", owner, false);
+                        object item = Blank(element, f.Name + "[" + i + "]", holder, false);
                         if (ft.IsArray) list[i] = item; else list.Add(item);
                     }
                     f.SetValue(target, list);
                 }
                 else if (value == null || (value is Object o && !o))
                 {
-                    object blank = Blank(ft, f.Name, owner, true);
+                    object blank = Blank(ft, f.Name, owner, true, Hidden.Contains(key));
                     if (blank != null) f.SetValue(target, blank);
+                    // A part that the scene fills with a row of children (stake buttons, slots) gets
+                    // that many blank ones, named by index.
+                    Transform row = blank is GameObject g ? g.transform : (blank as Component)?.transform;
+                    int children;
+                    if (row != null && row.childCount == 0 && ListLengths.TryGetValue(key, out children) && children > 0) row.GetChild(children - 1);
                 }
             }
         }
 
-        static object Blank(Type type, string name, Transform owner, bool shared)
+        static object Blank(Type type, string name, Transform owner, bool shared, bool hidden = false)
         {
-            if (type == typeof(GameObject)) return MakeChild(owner, name).gameObject;
+            if (type == typeof(GameObject)) return MakeChild(owner, name, hidden).gameObject;
             if (typeof(Component).IsAssignableFrom(type))
             {
                 if (type.IsAbstract) return null;
-                if (shared && type.Assembly != typeof(Host).Assembly)
+                Type engine = type;
+                while (engine.Assembly != typeof(Host).Assembly) engine = engine.BaseType;
+                if (shared && engine == typeof(MonoBehaviour))
                 {
                     Component live = FindLive(type);
                     if (live != null) return live;
                 }
-                Transform child = MakeChild(owner, name);
+                Transform child = MakeChild(owner, name, hidden);
                 return child.m_GameObject.GetComponent(type);
             }
             if (typeof(Object).IsAssignableFrom(type))
@@ -373,6 +389,7 @@ namespace UnityEngine
             return type.IsValueType ? Activator.CreateInstance(type) : null;
         }
 
+        /// <summary>The live script of exactly that type: a panel's part of a derived type is its own.</summary>
         static Component FindLive(Type type)
         {
             foreach (GameObject root in roots)
@@ -388,7 +405,7 @@ namespace UnityEngine
             if (go.m_Destroyed) return null;
             foreach (Component c in go.m_Components)
             {
-                if (type.IsInstanceOfType(c) && !c.m_Destroyed) return c;
+                if (c.GetType() == type && !c.m_Destroyed) return c;
             }
             foreach (Transform child in go.transform.m_Children)
             {

@@ -322,9 +322,10 @@ namespace BrareVo.MiniPoker
 
         private void BtnAutoSpinClicked()
         {
-            // A spin is started only when idle. The flag flips after the request goes out, and it
-            // is read again only when the result finishes showing.
-            if (!isSpinning)
+            // A spin is started only when idle and auto spin is being turned on, so a refused spin
+            // that turns auto spin off does not spin again. The flag flips after the request goes
+            // out, and it is read again only when the result finishes showing.
+            if (!isSpinning && !isAutoSpin)
             {
                 BtnSpinClicked();
             }

@@ -43,8 +43,6 @@ namespace BrareVo.TrenDuoi
         [SerializeField]
         private Text textTimeLeft;
         [SerializeField]
-        private GameObject goDices;
-        [SerializeField]
         private Image[] imgDices;
         [SerializeField]
         private Sprite[] sprDices;
@@ -102,12 +100,15 @@ namespace BrareVo.TrenDuoi
         /// </summary>
         void ShowResult(bool show)
         {
-            goDices.SetActive(show);
             goWinUp.SetActive(show && curData.win == Data_Win.UP);
             goWinDown.SetActive(show && curData.win == Data_Win.DOWN);
-            for (int i = 0; show && i < imgDices.Length && i < curData.dices.Length; i++)
+            for (int i = 0; i < imgDices.Length; i++)
             {
-                imgDices[i].sprite = sprDices[curData.dices[i] - 1];
+                imgDices[i].gameObject.SetActive(show);
+                if (show)
+                {
+                    imgDices[i].sprite = sprDices[curData.dices[i] - 1];
+                }
             }
         }
 

@@ -54,7 +54,7 @@ namespace Player
         };
 
         /// <summary>The parts a scene keeps inactive until the code shows them.</summary>
-        static readonly string[] hidden = { "MiniPokerScript.inGame", "CaoThapScript.inGame", "TrenDuoiScript.inGame" };
+        static readonly string[] hidden = { "MiniPokerScript.inGame", "CaoThapScript.inGame", "TrenDuoiScript.inGame", "TrenDuoiScript.popupChat" };
 
         /// <summary>Makes the engine stand-in build scenes from this table.</summary>
         public static void Install()

@@ -53,15 +53,19 @@ namespace Player
             ["TrenDuoiPlace.sprDices"] = 6,
         };
 
-        /// <summary>The parts a scene keeps inactive until the code shows them.</summary>
-        static readonly string[] hidden = { "MiniPokerScript.inGame", "CaoThapScript.inGame", "TrenDuoiScript.inGame", "TrenDuoiScript.popupChat" };
+        /// <summary>References to parts the art has inactive at first ("Type.field"): panels and popups that open when shown.</summary>
+        static readonly string[] inactive =
+        {
+            "MiniPokerScript.inGame", "CaoThapScript.inGame", "TrenDuoiScript.inGame", "LoginViewScript.bgHide", "HomeScript._changeNickname",
+            "SpinWheelInitializer.popup", "SpinWheelInitializer.imgAlert", "ChatInitializer.popup", "TrenDuoiScript.popupChat",
+        };
 
         /// <summary>Makes the engine stand-in build scenes from this table.</summary>
         public static void Install()
         {
             Host.SceneBuilder = Build;
             foreach (var pair in lengths) Host.ListLengths[pair.Key] = pair.Value;
-            Host.Hidden.UnionWith(hidden);
+            Host.Inactive.UnionWith(inactive);
         }
 
         static void Build(string name)

@@ -26,8 +26,8 @@ namespace UnityEngine
         public static string ActiveScene = "";
         /// <summary>Lengths of the serialized lists a scene fills with art or parts, keyed "Type.field".</summary>
         public static readonly Dictionary<string, int> ListLengths = new Dictionary<string, int>();
-        /// <summary>Serialized parts a scene keeps inactive until the code shows them, keyed "Type.field".</summary>
-        public static readonly HashSet<string> Hidden = new HashSet<string>();
+        /// <summary>Serialized references, keyed "Type.field", whose placeholder the scene's art has inactive at first.</summary>
+        public static readonly HashSet<string> Inactive = new HashSet<string>();
         /// <summary>Exceptions the engine caught and logged (Unity logs them and goes on).</summary>
         public static readonly List<Exception> Errors = new List<Exception>();
         /// <summary>Lines written by Debug.Log and friends, the latest last.</summary>
@@ -282,10 +282,9 @@ namespace UnityEngine
             return go.AddComponent(type);
         }
 
-        internal static Transform MakeChild(Transform parent, string name, bool hidden = false)
+        internal static Transform MakeChild(Transform parent, string name)
         {
             var go = new GameObject(name) { m_Placeholder = true };
-            if (hidden) go.SetActive(false);
             go.transform.SetParent(parent, false);
             return go.transform;
         }
@@ -346,20 +345,21 @@ namespace UnityEngine
                 }
                 else if (value == null || (value is Object o && !o))
                 {
-                    object blank = Blank(ft, f.Name, owner, true, Hidden.Contains(key));
+                    object blank = Blank(ft, f.Name, owner, true);
                     if (blank != null) f.SetValue(target, blank);
+                    GameObject go = blank as GameObject ?? (blank as Component)?.gameObject;
                     // A part that the scene fills with a row of children (stake buttons, slots) gets
                     // that many blank ones, named by index.
-                    Transform row = blank is GameObject g ? g.transform : (blank as Component)?.transform;
                     int children;
-                    if (row != null && row.childCount == 0 && ListLengths.TryGetValue(key, out children) && children > 0) row.GetChild(children - 1);
+                    if (go != null && go.transform.childCount == 0 && ListLengths.TryGetValue(key, out children) && children > 0) go.transform.GetChild(children - 1);
+                    if (go != null && Inactive.Contains(key)) go.SetActive(false);
                 }
             }
         }
 
-        static object Blank(Type type, string name, Transform owner, bool shared, bool hidden = false)
+        static object Blank(Type type, string name, Transform owner, bool shared)
         {
-            if (type == typeof(GameObject)) return MakeChild(owner, name, hidden).gameObject;
+            if (type == typeof(GameObject)) return MakeChild(owner, name).gameObject;
             if (typeof(Component).IsAssignableFrom(type))
             {
                 if (type.IsAbstract) return null;
@@ -370,7 +370,7 @@ namespace UnityEngine
                     Component live = FindLive(type);
                     if (live != null) return live;
                 }
-                Transform child = MakeChild(owner, name, hidden);
+                Transform child = MakeChild(owner, name);
                 return child.m_GameObject.GetComponent(type);
             }
             if (typeof(Object).IsAssignableFrom(type))
@@ -389,7 +389,6 @@ namespace UnityEngine
             return type.IsValueType ? Activator.CreateInstance(type) : null;
         }
 
-        /// <summary>The live script of exactly that type: a panel's part of a derived type is its own.</summary>
         static Component FindLive(Type type)
         {
             foreach (GameObject root in roots)
@@ -405,7 +404,7 @@ namespace UnityEngine
             if (go.m_Destroyed) return null;
             foreach (Component c in go.m_Components)
             {
-                if (c.GetType() == type && !c.m_Destroyed) return c;
+                if (type.IsInstanceOfType(c) && !c.m_Destroyed) return c;
             }
             foreach (Transform child in go.transform.m_Children)
             {

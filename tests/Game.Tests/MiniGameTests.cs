@@ -28,12 +28,14 @@ namespace Game.Tests
         const string Tren = "TrenDuoiScript/";
         const string Dialog = "DialogExViewScript/dialog/";
 
-        /// <summary>Puts back the rounds' lengths that a test shortened.</summary>
+        /// <summary>Puts back the rounds' lengths that a test shortened; the engine caught no error.</summary>
         public void Dispose()
         {
             TrenDuoi.BettingSeconds = 30;
             TrenDuoi.ResultSeconds = 12;
             CaoThap.RoundSeconds = 120;
+            Host.LoadScene(string.Empty);
+            Assert.Empty(Host.Errors);
         }
 
         /// <summary>Loads the home scene and logs in through its login panel, as a new player with that cash.</summary>
@@ -178,6 +180,13 @@ namespace Game.Tests
             Assert.False(Shown(Poker + "inGame"));
         }
 
+        /// <summary>Opens Cao Thap from its lobby icon and waits for the round left open, if any.</summary>
+        static void OpenCaoThap()
+        {
+            Tap("HomeScript/gameContentParent/cao_thap");
+            Assert.True(World.RunUntil(() => Ready(Cao + "btnPlay") || Ready(Cao + "btnLow") || Ready(Cao + "btnHight")));
+        }
+
         /// <summary>Guesses the likelier way from the card on show.</summary>
         static void Guess()
         {
@@ -189,8 +198,7 @@ namespace Game.Tests
         public void CaoThapRoundGuessTakeResumeAndTimeOut()
         {
             Account account = LogIn(50000000);
-            Tap("HomeScript/gameContentParent/cao_thap");
-            World.Run(1);
+            OpenCaoThap();
             Assert.Equal("sprBtnBetSelected", Sprite(Cao + "tfButtonPayBets/3"));
             Tap(Cao + "tfButtonPayBets/0");
             Assert.Equal("100", Text(Cao + "textCurCash"));
@@ -213,8 +221,8 @@ namespace Game.Tests
             string card = Sprite(Cao + "card/imgResult");
             Tap(Cao + "btnClose");
             World.Run(1);
-            Tap("HomeScript/gameContentParent/cao_thap");
-            Assert.True(World.RunUntil(() => Sprite(Cao + "imgCurCard") == card));
+            OpenCaoThap();
+            Assert.Equal(card, Sprite(Cao + "imgCurCard"));
             Assert.False(Shown(Cao + "btnPlay"));
             CaoThap.RoundSeconds = 1;
             Assert.True(World.RunUntil(() => Ready(Cao + "btnPlay")));
@@ -226,8 +234,7 @@ namespace Game.Tests
         public void CaoThapHistoryHallOfFameAndGuide()
         {
             LogIn(50000000);
-            Tap("HomeScript/gameContentParent/cao_thap");
-            World.Run(1);
+            OpenCaoThap();
             Tap(Cao + "btnPlay");
             Assert.True(World.RunUntil(() => Ready(Cao + "btnHight") || Ready(Cao + "btnLow")));
             Guess();
@@ -376,8 +383,7 @@ namespace Game.Tests
             Assert.Equal(0, CaoThap.Payout(100, deck, 22, false));
 
             LogIn(50000000);
-            Tap("HomeScript/gameContentParent/cao_thap");
-            World.Run(1);
+            OpenCaoThap();
             Tap(Cao + "btnPlay");
             Assert.True(World.RunUntil(() => Ready(Cao + "btnHight") || Ready(Cao + "btnLow")));
             Assert.Equal("Hãy đoán ít nhất một lá trước khi ăn non.", new HOL2_Response(World.Send(new HOL2_Request { Choose = 0 })).ErrorMsg);
@@ -436,8 +442,7 @@ namespace Game.Tests
             Assert.Equal("Số dư không đủ, vui lòng nạp thêm.", Text(Dialog + "txtMessage"));
             Tap(Dialog + "btnOk");
             Assert.True(Ready(Poker + "btnSpin"));
-            Tap("HomeScript/gameContentParent/cao_thap");
-            Assert.True(World.RunUntil(() => Ready(Cao + "btnPlay")));
+            OpenCaoThap();
             Tap(Cao + "btnPlay");
             Assert.Equal("Số dư không đủ, vui lòng nạp thêm.", Text(Dialog + "txtMessage"));
             Assert.True(Ready(Cao + "btnPlay"));

@@ -46,6 +46,14 @@ namespace Player
             ["VipViewScript.IconVipSprites"] = 6,
             ["HistoryViewScript.BtnCategories"] = 3,
             ["HistoryViewScript.goCategories"] = 3,
+            ["MiniPokerScript.columns"] = 5,
+            ["MiniPokerScript.sprCards"] = 52,
+            ["MiniPokerWinEffect.sprEffects"] = 10,
+            ["CaoThapScript.sprCards"] = 52,
+            ["CaoThapScript.tfButtonPayBets"] = 4,
+            ["CaoThapScript.tfCardAces"] = 3,
+            ["TrenDuoiPopupSoiCauViewScript.tfHistories"] = 20,
+            ["TrenDuoiPopupSoiCauViewScript.tfCau"] = 138,
             ["TrenDuoiPlace.imgDices"] = 3,
             ["TrenDuoiPlace.sprDices"] = 6,
         };
@@ -54,7 +62,7 @@ namespace Player
         static readonly string[] inactive =
         {
             "MiniPokerScript.inGame", "CaoThapScript.inGame", "TrenDuoiScript.inGame", "LoginViewScript.bgHide", "HomeScript._changeNickname",
-            "SpinWheelInitializer.popup", "SpinWheelInitializer.imgAlert", "ChatInitializer.popup",
+            "SpinWheelInitializer.popup", "SpinWheelInitializer.imgAlert", "ChatInitializer.popup", "TrenDuoiScript.popupChat",
         };
 
         /// <summary>Makes the engine stand-in build scenes from this table.</summary>

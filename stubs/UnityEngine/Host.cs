@@ -198,6 +198,7 @@ namespace UnityEngine
         {
             b.m_EnableCalled = true;
             Send(b, "OnEnable");
+            Animator.PlayOnEnable(b);
         }
 
         internal static void Disable(Behaviour b)
@@ -331,9 +332,13 @@ namespace UnityEngine
                     int length;
                     ListLengths.TryGetValue(key, out length);
                     IList list = ft.IsArray ? Array.CreateInstance(element, length) : (IList)Activator.CreateInstance(ft);
+                    // Parts of a list lie side by side under one object named after it, so each one's
+                    // sibling index is its index in the list, as in a layout.
+                    bool parts = length > 0 && (element == typeof(GameObject) || typeof(Component).IsAssignableFrom(element));
+                    Transform holder = parts ? MakeChild(owner, f.Name) : owner;
                     for (int i = 0; i < length; i++)
                     {
-                        object item = Blank(element, f.Name + "[" + i + "]", owner, false);
+                        object item = Blank(element, f.Name + "[" + i + "]", holder, false);
                         if (ft.IsArray) list[i] = item; else list.Add(item);
                     }
                     f.SetValue(target, list);
@@ -343,6 +348,10 @@ namespace UnityEngine
                     object blank = Blank(ft, f.Name, owner, true);
                     if (blank != null) f.SetValue(target, blank);
                     GameObject go = blank as GameObject ?? (blank as Component)?.gameObject;
+                    // A part that the scene fills with a row of children (stake buttons, slots) gets
+                    // that many blank ones, named by index.
+                    int children;
+                    if (go != null && go.transform.childCount == 0 && ListLengths.TryGetValue(key, out children) && children > 0) go.transform.GetChild(children - 1);
                     if (go != null && Inactive.Contains(key)) go.SetActive(false);
                 }
             }

@@ -154,7 +154,7 @@ namespace Game.Tests
             Account a = LogIn();
             OpenAccountBox(a);
             Run("click " + Box + "_profile/btnAvatar");
-            Run("click " + Box + "_changeAvatar/listAvatars[3]");
+            Run("click " + Box + "_changeAvatar/listAvatars/listAvatars[3]");
             Wait(() => new[] { "HomeScript/imgAvatar", Box + "_profile/imgAvatar" }.All(path =>
                 Commands.Find(path).GetComponent<Image>().sprite?.name == "GameServer-avatar-3-200x200.png"));
             Assert.Contains("avatar-3", a.Avatar);
@@ -205,7 +205,7 @@ namespace Game.Tests
             Run("click " + Box + "BtnTabVIP");
             Wait(() => Text(Box + "_vip/txtVipPoint") == "200");
             Assert.Equal("1", Text(Box + "_vip/txtVipLevel"));
-            Assert.Equal("Kim Cương", Text(Box + "_vip/listVip[5]/name"));
+            Assert.Equal("Kim Cương", Text(Box + "_vip/listVip/listVip[5]/name"));
             Assert.Equal("IconVipSprites[1]", Commands.Find(Box + "_vip/imgCurrentVip").GetComponent<Image>().sprite.name);
         }
 
@@ -242,10 +242,10 @@ namespace Game.Tests
             Run("click " + Box + "BtnTabHistory");
             Wait(() => Get(Box + "_history/holderExchanger/prefab(Clone)") != null);
             Assert.Equal("Tai nghe AirPods", Text(Box + "_history/holderExchanger/prefab(Clone)/txtName"));
-            Run("click " + Box + "_history/BtnCategories[1]");
+            Run("click " + Box + "_history/BtnCategories/BtnCategories[1]");
             Wait(() => Get(Box + "_history/holderCharging/prefab(Clone)") != null);
             Assert.Equal("VNP - 334455667788", Text(Box + "_history/holderCharging/prefab(Clone)/txtState"));
-            Run("click " + Box + "_history/BtnCategories[2]");
+            Run("click " + Box + "_history/BtnCategories/BtnCategories[2]");
             Wait(() => Get(Box + "_history/holderTransfer/prefab(Clone)") != null);
             Assert.Equal(b.Nickname, Text(Box + "_history/holderTransfer/prefab(Clone)/txtState"));
         }
@@ -255,8 +255,8 @@ namespace Game.Tests
         {
             LogIn();
             OpenChargingBox();
-            Assert.NotNull(Get(Pay + "_payment/btnCates[3]"));
-            Assert.Null(Get(Pay + "_payment/btnCates[5]"));
+            Assert.NotNull(Get(Pay + "_payment/btnCates/btnCates[3]"));
+            Assert.Null(Get(Pay + "_payment/btnCates/btnCates[5]"));
             Assert.Equal(new[] { "VTT", "VMS", "VNP" }, Commands.Find(Pay + "_payment/dropdownTelco").GetComponent<Dropdown>().options.Select(o => o.text));
             Assert.Contains("VNP: 20.000 = 24.000, 50.000 = 60.000", Text(Pay + "_payment/txtCardValues"));
         }
@@ -280,7 +280,7 @@ namespace Game.Tests
         {
             Account a = LogIn();
             OpenChargingBox();
-            Run("click " + Pay + "_payment/btnCates[2]");
+            Run("click " + Pay + "_payment/btnCates/btnCates[2]");
             Wait(() => Get(Pay + "_payment/holderPackages/package_1.99_20k") != null);
             string json = "{\"orderId\":\"GPA." + a.Id + "\",\"productId\":\"package_1.99_20k\",\"purchaseState\":0}";
             string payload = new Newtonsoft.Json.Linq.JObject { ["json"] = json, ["signature"] = "c2ln" }.ToString();
@@ -297,7 +297,7 @@ namespace Game.Tests
         {
             Account a = LogIn();
             OpenChargingBox();
-            Run("click " + Pay + "_payment/btnCates[3]");
+            Run("click " + Pay + "_payment/btnCates/btnCates[3]");
             Wait(() => Commands.Find(Pay + "_payment/holderPackages").transform.childCount == 6);
             string[] rows = Commands.Find(Pay + "_payment/holderPackages").GetComponentsInChildren<Text>().Select(t => t.text).ToArray();
             Assert.Equal("10.000 = 8.000 PELRINIX", rows[0]);
@@ -309,7 +309,7 @@ namespace Game.Tests
         {
             Account a = LogIn();
             OpenChargingBox();
-            Run("click " + Pay + "_payment/btnCates[4]");
+            Run("click " + Pay + "_payment/btnCates/btnCates[4]");
             Wait(() => a.Session.Captcha != null);
             Run("type " + Pay + "_payment/inputGiftcode chaomung");
             Run("type " + Pay + "_payment/inputCaptcha " + a.Session.Captcha);
@@ -441,7 +441,7 @@ namespace Game.Tests
         {
             Account a = LogIn();
             OpenChargingBox();
-            Run("click " + Pay + "_payment/btnCates[2]");
+            Run("click " + Pay + "_payment/btnCates/btnCates[2]");
             Wait(() => Get(Pay + "_payment/holderPackages/package_0.99_10k") != null);
             Assert.StartsWith("clicked", Run("click " + Pay + "_payment/holderPackages/package_0.99_10k"));
             World.Run(1f);
@@ -465,7 +465,7 @@ namespace Game.Tests
                 Assert.Equal(answers[i], Dialog());
             }
             Assert.Equal(50060000, a.Cash);
-            Run("click " + Pay + "_payment/btnCates[4]");
+            Run("click " + Pay + "_payment/btnCates/btnCates[4]");
             Wait(() => a.Session.Captcha != null);
             Run("type " + Pay + "_payment/inputGiftcode tanthu");
             Run("type " + Pay + "_payment/inputCaptcha X" + a.Session.Captcha);

@@ -111,7 +111,7 @@ namespace Game.Tests
         {
             server::GameServer.Account account = NewAccount(nickname);
             TypeLogin(account.Username, "secret1");
-            Wait(() => ClientConfig.UserInfo.IS_LOGGED_IN);
+            Wait(() => ClientConfig.UserInfo.IS_LOGGED_IN && Exists("HomeScript/goHeaderLoggedIn"));
             return account;
         }
 

@@ -3,9 +3,12 @@
 using System;
 using System.Collections.Generic;
 using AssetBundles;
+using Co;
 using UnityEngine;
 using View.ConnectingView;
 using View.DialogEx;
+using View.GamePlay.Slot;
+using View.GamePlay.TaiXiu;
 
 namespace Player
 {
@@ -16,10 +19,29 @@ namespace Player
         static readonly Dictionary<string, Type[]> roots = new Dictionary<string, Type[]>
         {
             [TagAssetBundle.SceneName.HOME_SCENE] = new[] { typeof(DialogExViewScript), typeof(ConnectingViewScript) },
+            [TagAssetBundle.SceneName.ANGRYBIRD_SCENE] = new[] { typeof(DialogExViewScript), typeof(ConnectingViewScript), typeof(ObjectPool), typeof(SlotAngryBirdViewScript) },
+            [TagAssetBundle.SceneName.TAI_XIU_SCENE] = new[] { typeof(DialogExViewScript), typeof(ConnectingViewScript), typeof(ObjectPool), typeof(TaiXiuViewScript) },
         };
 
         static readonly Dictionary<string, int> lengths = new Dictionary<string, int>
         {
+            ["ObjectPool.startupPools"] = 9,
+            ["SlotAngryBirdViewScript.columns3x3"] = 3,
+            ["SlotAngryBirdViewScript.columns2x3"] = 2,
+            ["AtlasSlotAngryBird.sprites"] = 7,
+            ["AtlasSlotAngryBird.sprites2X3"] = 4,
+            ["HighLightResultView.WinLines"] = 27,
+            ["HistorySlotAngrybirdView.imgColumn3x3_1"] = 3,
+            ["HistorySlotAngrybirdView.imgColumn3x3_2"] = 3,
+            ["HistorySlotAngrybirdView.imgColumn3x3_3"] = 3,
+            ["HistorySlotAngrybirdView.imgColum2x3_1"] = 3,
+            ["HistorySlotAngrybirdView.imgColum2x3_2"] = 3,
+            ["TaiXiuViewScript.seats"] = 9,
+            ["TaiXiuViewScript.btnDoors"] = 2,
+            ["TaiXiuViewScript.txtTotalBets"] = 2,
+            ["TaiXiuViewScript.txtMyBets"] = 2,
+            ["TaiXiuViewScript.imgDices"] = 3,
+            ["TaiXiuViewScript.sprDices"] = 6,
         };
 
         /// <summary>Makes the engine stand-in build scenes from this table.</summary>

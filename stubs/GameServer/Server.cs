@@ -30,6 +30,9 @@ namespace GameServer
             Tops = new Tops();
             Ath.Register(this);
             Slt.Register(this);
+            Pokemon.Register(this);
+            AngryBird.Register(this);
+            TaiXiu.Register(this);
         }
 
         /// <summary>

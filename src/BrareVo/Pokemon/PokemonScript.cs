@@ -372,6 +372,7 @@ namespace BrareVo.Pokemon
             // Register some push notice
             RegisterUpdateEvent(Push_ATH0);
             RegisterUpdateEvent(Push_ACC5);
+            RegisterUpdateEvent(ResetGame);
 
             // Update jackpot continous
             if (coroutineUpdateJackpot != null)

@@ -158,7 +158,7 @@ namespace View.GamePlay.Slot
             if (!isOpen)
                 return;
             isCloseHistory = false;
-            var histories = (Slot3History[]) param[0];
+            var histories = (Slot3History[]) param;
             var length = histories.Length;
             for (var i = 0; i < length; i++)
             {

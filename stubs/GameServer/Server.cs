@@ -30,6 +30,11 @@ namespace GameServer
             Tops = new Tops();
             Ath.Register(this);
             Slt.Register(this);
+            Acc.Register(this);
+            Pay.Register(this);
+            Cou.Register(this);
+            Evn.Register(this);
+            Ann.Register(this);
             Pokemon.Register(this);
             AngryBird.Register(this);
             TaiXiu.Register(this);

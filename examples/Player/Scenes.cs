@@ -13,6 +13,7 @@ using BrareVo.Home.Inbox;
 using BrareVo.Home.Register;
 using BrareVo.Home.View;
 using BrareVo.Home.Wheel;
+using BrareVo.Pokemon;
 using BrareVo.TrenDuoi;
 using Co;
 using UnityEngine;
@@ -37,6 +38,7 @@ namespace Player
                 typeof(ChatInitializer), typeof(ButtonMiniGameScript), typeof(TrenDuoiScript), typeof(VipPelrinixInitializer), typeof(UnityWebGLCall),
             },
             [TagAssetBundle.SceneName.ANGRYBIRD_SCENE] = new[] { typeof(DialogExViewScript), typeof(ConnectingViewScript), typeof(ObjectPool), typeof(SlotAngryBirdViewScript) },
+            [TagAssetBundle.SceneName.POKEMON_SCENE] = new[] { typeof(DialogExViewScript), typeof(ConnectingViewScript), typeof(PokemonScript) },
             [TagAssetBundle.SceneName.TAI_XIU_SCENE] = new[] { typeof(DialogExViewScript), typeof(ConnectingViewScript), typeof(ObjectPool), typeof(TaiXiuViewScript) },
         };
 
@@ -47,6 +49,11 @@ namespace Player
             ["PaymentViewScript.goCates"] = 6,
             ["TrenDuoiPlace.imgDices"] = 3,
             ["TrenDuoiPlace.sprDices"] = 6,
+            ["PokemonScript.columns"] = 5,
+            ["PokemonScript.sprResults"] = 7,
+            ["PopupSelectLinesViewScript.sprBtnLines"] = 20,
+            ["PopupHistoryDetailScript.sprites"] = 7,
+            ["PokemonBonusScript.btnBalls"] = 5,
             ["SlotAngryBirdViewScript.columns3x3"] = 3,
             ["SlotAngryBirdViewScript.columns2x3"] = 2,
             ["AtlasSlotAngryBird.sprites"] = 7,
@@ -66,7 +73,11 @@ namespace Player
         };
 
         /// <summary>References to parts the art has inactive at first ("Type.field"): panels that open when shown.</summary>
-        static readonly string[] inactive = { "MiniPokerScript.inGame", "CaoThapScript.inGame", "TrenDuoiScript.inGame" };
+        static readonly string[] inactive =
+        {
+            "MiniPokerScript.inGame", "CaoThapScript.inGame", "TrenDuoiScript.inGame", "PokemonScript.freeSpinEffect", "PokemonScript.bigWinEffect",
+            "PokemonScript.megaWinEffect", "PokemonScript.jackpotEffect", "TaiXiuViewScript.chip", "TaiXiuHistoryView.row", "TaiXiuHistoryView.myBetView",
+        };
 
         /// <summary>Makes the engine stand-in build scenes from this table.</summary>
         public static void Install()

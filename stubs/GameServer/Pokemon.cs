@@ -133,11 +133,12 @@ namespace GameServer
             Account account = session.Account;
             Server server = session.Server;
             long stake = request.Get<long>(SLF_ParameterCode.Blind);
-            byte[] lines = (request.Get<byte[]>(SLF_ParameterCode.Lines) ?? new byte[0]).Distinct().ToArray();
-            if (Array.IndexOf(Games.Stakes, stake) < 0 || lines.Length == 0 || lines.Any(l => l < 1 || l > Lines.Length))
+            int[] ids = (request.Get<int[]>(SLF_ParameterCode.Lines) ?? new int[0]).Distinct().ToArray();
+            if (Array.IndexOf(Games.Stakes, stake) < 0 || ids.Length == 0 || ids.Any(l => l < 1 || l > Lines.Length))
             {
                 return Wire.Error("Dữ liệu không hợp lệ.");
             }
+            byte[] lines = ids.Select(l => (byte)l).ToArray();
             long bet = stake * lines.Length;
             int free;
             freeSpins.TryGetValue(account, out free);

@@ -1,6 +1,7 @@
 // Stand-in for the Unity engine (UnityEngine): an Animator that plays the project's clips from its clip
 // data file (AnimationClips.json beside the program: state, optional component, length in seconds and
-// the event methods sent at the end) on the stand-in's clock. Nothing is drawn.
+// the event methods sent at the end) on the stand-in's clock. A clip named by its component alone is the
+// default one of objects holding that script: it plays whenever such a script is enabled. Nothing is drawn.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -54,14 +55,32 @@ namespace UnityEngine
             return m_Bools.TryGetValue(name, out value) && value;
         }
 
-        Clip FindClip(string stateName)
+        static List<Clip> Clips()
         {
             if (clips == null)
             {
                 string path = Path.Combine(AppContext.BaseDirectory, "AnimationClips.json");
                 clips = File.Exists(path) ? JsonSerializer.Deserialize<List<Clip>>(File.ReadAllText(path)) : new List<Clip>();
             }
-            foreach (Clip clip in clips)
+            return clips;
+        }
+
+        /// <summary>Plays the default clip of the script's kind, if there is one, on its object's Animator.</summary>
+        internal static void PlayDefault(Behaviour b)
+        {
+            Clip clip = Clips().Find(c => c.state == null && c.component == b.GetType().Name);
+            if (clip == null) return;
+            Animator a = b.GetComponent<Animator>() ?? b.gameObject.AddComponent<Animator>();
+            a.state = null;
+            a.m_Clip = clip;
+            a.m_Time = 0f;
+            playing.Remove(a);
+            playing.Add(a);
+        }
+
+        Clip FindClip(string stateName)
+        {
+            foreach (Clip clip in Clips())
             {
                 if (clip.state != stateName) continue;
                 if (clip.component == null) return clip;

@@ -24,7 +24,8 @@ namespace UnityEngine
         public static Action<string> SceneBuilder;
         /// <summary>The scene that is loaded now.</summary>
         public static string ActiveScene = "";
-        /// <summary>Lengths of the serialized lists a scene fills with art or parts, keyed "Type.field".</summary>
+        /// <summary>Lengths of the serialized lists a scene fills with art or parts, keyed "Type.field"; for a
+        /// reference to an object, the number of blank children its placeholder holds.</summary>
         public static readonly Dictionary<string, int> ListLengths = new Dictionary<string, int>();
         /// <summary>Serialized references, keyed "Type.field", whose placeholder the scene's art has inactive at first.</summary>
         public static readonly HashSet<string> Inactive = new HashSet<string>();
@@ -198,6 +199,7 @@ namespace UnityEngine
         {
             b.m_EnableCalled = true;
             Send(b, "OnEnable");
+            Animator.PlayDefault(b);
         }
 
         internal static void Disable(Behaviour b)
@@ -344,6 +346,7 @@ namespace UnityEngine
                     if (blank != null) f.SetValue(target, blank);
                     GameObject go = blank as GameObject ?? (blank as Component)?.gameObject;
                     if (go != null && Inactive.Contains(key)) go.SetActive(false);
+                    for (int i = 0; go != null && ListLengths.TryGetValue(key, out int children) && i < children; i++) go.transform.GetChild(i);
                 }
             }
         }

@@ -34,8 +34,6 @@ namespace View.GamePlay.TaiXiu
             RegisterUpdateEvent(ShowDetail);
             btnMyBets.onClick.AddListener(BtnMyBetsClicked);
             btnClose.onClick.AddListener(() => gameObject.SetActive(false));
-            row.SetActive(false);
-            myBetView.gameObject.SetActive(false);
             gameObject.SetActive(false);
         }
 

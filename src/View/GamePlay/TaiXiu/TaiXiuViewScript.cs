@@ -88,7 +88,6 @@ namespace View.GamePlay.TaiXiu
             RegisterUpdateEvent(PlayerChat);
             RegisterUpdateEvent(UpdateCashChange);
             myBets = new long[btnDoors.Length];
-            chip.SetActive(false);
             foreach (Transform seat in seats)
             {
                 seat.gameObject.SetActive(false);

@@ -110,6 +110,7 @@ namespace GameServer
         private JObject Join(Session session, JObject request)
         {
             Account account = session.Account;
+            Prune();
             if (!table.ContainsKey(session))
             {
                 if (table.Count >= Seats)
@@ -203,19 +204,26 @@ namespace GameServer
         }
 
         /// <summary>
-        /// Lets go of players whose connection or login ended, and moves on to the next phase when
-        /// this one is over.
+        /// Lets go of the players whose connection or login ended.
+        /// </summary>
+        private void Prune()
+        {
+            Session[] open = server.Sessions;
+            foreach (KeyValuePair<Session, Account> gone in table.Where(p => p.Key.Account != p.Value || !open.Contains(p.Key)).ToArray())
+            {
+                table.Remove(gone.Key);
+                Seat(null, gone.Value, -1);
+            }
+        }
+
+        /// <summary>
+        /// Moves on to the next phase when this one is over.
         /// </summary>
         private void Tick(object unused)
         {
             lock (server.Sync)
             {
-                Session[] open = server.Sessions;
-                foreach (KeyValuePair<Session, Account> gone in table.Where(p => p.Key.Account != p.Value || !open.Contains(p.Key)).ToArray())
-                {
-                    table.Remove(gone.Key);
-                    Seat(null, gone.Value, -1);
-                }
+                Prune();
                 if (RemainTime() > 0)
                 {
                     return;

@@ -310,7 +310,7 @@ namespace UnityEngine
         /// <summary>
         /// Gives each unset serialized reference of a script a blank placeholder named after the field, as a
         /// loaded scene would have; a reference to a project script (one made straight from MonoBehaviour, not a
-        /// widget such as a button) is pointed at the one in the scene.
+        /// widget such as a button) is pointed at the one in the scene, unless the script holds several of that kind.
         /// </summary>
         static void Fill(Component c)
         {
@@ -342,7 +342,7 @@ namespace UnityEngine
                 }
                 else if (value == null || (value is Object o && !o))
                 {
-                    object blank = Blank(ft, f.Name, owner, true);
+                    object blank = Blank(ft, f.Name, owner, SerializedFields(type).Count(g => g.FieldType == ft) == 1);
                     if (blank != null) f.SetValue(target, blank);
                     GameObject go = blank as GameObject ?? (blank as Component)?.gameObject;
                     if (go != null && Inactive.Contains(key)) go.SetActive(false);

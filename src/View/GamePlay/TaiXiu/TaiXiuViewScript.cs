@@ -350,8 +350,15 @@ namespace View.GamePlay.TaiXiu
             SeatText(pos, "txtWinLose").text = (winLose > 0 ? "+" : "") + Utils.formatNumber(winLose);
         }
 
+        /// <summary>
+        /// A new round: the dice and the last round's wins and losses go.
+        /// </summary>
         private void DealerShakeDisk(params object[] param)
         {
+            foreach (Transform seat in seats)
+            {
+                seat.Find("txtWinLose").GetComponent<Text>().text = "";
+            }
             foreach (Image dice in imgDices)
             {
                 dice.gameObject.SetActive(false);
@@ -366,10 +373,6 @@ namespace View.GamePlay.TaiXiu
                 myBets[i] = 0;
                 txtMyBets[i].text = "0";
                 txtTotalBets[i].text = "0";
-            }
-            foreach (Transform seat in seats)
-            {
-                seat.Find("txtWinLose").GetComponent<Text>().text = "";
             }
         }
 

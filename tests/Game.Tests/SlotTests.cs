@@ -239,6 +239,9 @@ namespace Game.Tests
             Click(Pk + "btnHistory");
             Wait(() => Exists(Pk + "popupHistory/listContent/0(Clone)/textSession"));
             Assert.Equal(Money(20 * 50 * 10000), Text(Pk + "popupHistory/listContent/0(Clone)/textWin"));
+            Click(Pk + "popupHistory/listContent/0(Clone)/btnDetail");
+            Assert.StartsWith("Dòng thắng: 1,2,3,4,", Text(Pk + "popupHistory/listContent/0(Clone)/popupHistoryDetail/textWinLines"));
+            Assert.Equal("sprites[6]", Find(Pk + "popupHistory/listContent/0(Clone)/popupHistoryDetail/tfMaps/4/2/0").GetComponent<Image>().sprite.name);
             Click(Pk + "popupHistory/btnClose");
             Click(Pk + "btnVinhDanh");
             Wait(() => Text(Pk + "popupVinhDanh/listContent/0(Clone)/textAccount") != null);

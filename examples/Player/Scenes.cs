@@ -72,11 +72,13 @@ namespace Player
             ["TaiXiuViewScript.sprDices"] = 6,
         };
 
-        /// <summary>References to parts the art has inactive at first ("Type.field"): panels that open when shown.</summary>
+        /// <summary>References to parts the art has inactive at first ("Type.field"): panels and popups that open when shown.</summary>
         static readonly string[] inactive =
         {
-            "MiniPokerScript.inGame", "CaoThapScript.inGame", "TrenDuoiScript.inGame", "PokemonScript.freeSpinEffect", "PokemonScript.bigWinEffect",
-            "PokemonScript.megaWinEffect", "PokemonScript.jackpotEffect", "TaiXiuViewScript.chip", "TaiXiuHistoryView.row", "TaiXiuHistoryView.myBetView",
+            "MiniPokerScript.inGame", "CaoThapScript.inGame", "TrenDuoiScript.inGame", "LoginViewScript.bgHide", "HomeScript._changeNickname",
+            "SpinWheelInitializer.popup", "SpinWheelInitializer.imgAlert", "ChatInitializer.popup", "PokemonScript.freeSpinEffect",
+            "PokemonScript.bigWinEffect", "PokemonScript.megaWinEffect", "PokemonScript.jackpotEffect", "TaiXiuViewScript.chip",
+            "TaiXiuHistoryView.row", "TaiXiuHistoryView.myBetView",
         };
 
         /// <summary>Makes the engine stand-in build scenes from this table.</summary>

@@ -47,6 +47,19 @@ namespace Player
             ["ObjectPool.startupPools"] = Enum.GetValues(typeof(HomeScript.PrefabMapping)).Length,
             ["PaymentViewScript.btnCates"] = 6,
             ["PaymentViewScript.goCates"] = 6,
+            ["ChangeAvatarScript.listAvatars"] = 8,
+            ["VipViewScript.listVip"] = 6,
+            ["VipViewScript.IconVipSprites"] = 6,
+            ["HistoryViewScript.BtnCategories"] = 3,
+            ["HistoryViewScript.goCategories"] = 3,
+            ["MiniPokerScript.columns"] = 5,
+            ["MiniPokerScript.sprCards"] = 52,
+            ["MiniPokerWinEffect.sprEffects"] = 10,
+            ["CaoThapScript.sprCards"] = 52,
+            ["CaoThapScript.tfButtonPayBets"] = 4,
+            ["CaoThapScript.tfCardAces"] = 3,
+            ["TrenDuoiPopupSoiCauViewScript.tfHistories"] = 20,
+            ["TrenDuoiPopupSoiCauViewScript.tfCau"] = 138,
             ["TrenDuoiPlace.imgDices"] = 3,
             ["TrenDuoiPlace.sprDices"] = 6,
             ["PokemonScript.columns"] = 5,
@@ -76,9 +89,9 @@ namespace Player
         static readonly string[] inactive =
         {
             "MiniPokerScript.inGame", "CaoThapScript.inGame", "TrenDuoiScript.inGame", "LoginViewScript.bgHide", "HomeScript._changeNickname",
-            "SpinWheelInitializer.popup", "SpinWheelInitializer.imgAlert", "ChatInitializer.popup", "PokemonScript.freeSpinEffect",
-            "PokemonScript.bigWinEffect", "PokemonScript.megaWinEffect", "PokemonScript.jackpotEffect", "TaiXiuViewScript.chip",
-            "TaiXiuHistoryView.row", "TaiXiuHistoryView.myBetView",
+            "SpinWheelInitializer.popup", "SpinWheelInitializer.imgAlert", "ChatInitializer.popup", "TrenDuoiScript.popupChat",
+            "PokemonScript.freeSpinEffect", "PokemonScript.bigWinEffect", "PokemonScript.megaWinEffect", "PokemonScript.jackpotEffect",
+            "TaiXiuViewScript.chip", "TaiXiuHistoryView.row", "TaiXiuHistoryView.myBetView",
         };
 
         /// <summary>Makes the engine stand-in build scenes from this table.</summary>

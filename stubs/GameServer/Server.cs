@@ -36,6 +36,9 @@ namespace GameServer
             Evn.Register(this);
             Ann.Register(this);
             Udt.Register(this);
+            MiniPoker.Register(this);
+            CaoThap.Register(this);
+            TrenDuoi.Register(this);
             Pokemon.Register(this);
             AngryBird.Register(this);
             TaiXiu.Register(this);

@@ -1,7 +1,7 @@
 // Stand-in for the Unity engine (UnityEngine): an Animator that plays the project's clips from its clip
 // data file (AnimationClips.json beside the program: state, optional component, length in seconds and
-// the event methods sent at the end) on the stand-in's clock. A clip named by its component alone is the
-// default one of objects holding that script: it plays whenever such a script is enabled. Nothing is drawn.
+// the event methods sent at the end; onEnable marks a script's default state, played each time the
+// script is enabled) on the stand-in's clock. Nothing is drawn.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -17,6 +17,7 @@ namespace UnityEngine
             public string component { get; set; }
             public float length { get; set; }
             public string[] events { get; set; }
+            public bool onEnable { get; set; }
         }
 
         static List<Clip> clips;
@@ -65,17 +66,13 @@ namespace UnityEngine
             return clips;
         }
 
-        /// <summary>Plays the default clip of the script's kind, if there is one, on its object's Animator.</summary>
-        internal static void PlayDefault(Behaviour b)
+        /// <summary>Plays the default state of a script's object, if the clip data gives the script one.</summary>
+        internal static void PlayOnEnable(Behaviour b)
         {
-            Clip clip = Clips().Find(c => c.state == null && c.component == b.GetType().Name);
+            Clip clip = Clips().Find(c => c.onEnable && c.component == b.GetType().Name);
             if (clip == null) return;
-            Animator a = b.GetComponent<Animator>() ?? b.gameObject.AddComponent<Animator>();
-            a.state = null;
-            a.m_Clip = clip;
-            a.m_Time = 0f;
-            playing.Remove(a);
-            playing.Add(a);
+            Animator animator = b.m_GameObject.GetComponent<Animator>() ?? (Animator)b.m_GameObject.AddComponent(typeof(Animator));
+            animator.Play(clip.state);
         }
 
         Clip FindClip(string stateName)

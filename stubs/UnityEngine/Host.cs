@@ -24,8 +24,7 @@ namespace UnityEngine
         public static Action<string> SceneBuilder;
         /// <summary>The scene that is loaded now.</summary>
         public static string ActiveScene = "";
-        /// <summary>Lengths of the serialized lists a scene fills with art or parts, keyed "Type.field"; for a
-        /// reference to an object, the number of blank children its placeholder holds.</summary>
+        /// <summary>Lengths of the serialized lists a scene fills with art or parts, keyed "Type.field".</summary>
         public static readonly Dictionary<string, int> ListLengths = new Dictionary<string, int>();
         /// <summary>Serialized references, keyed "Type.field", whose placeholder the scene's art has inactive at first.</summary>
         public static readonly HashSet<string> Inactive = new HashSet<string>();
@@ -199,7 +198,7 @@ namespace UnityEngine
         {
             b.m_EnableCalled = true;
             Send(b, "OnEnable");
-            Animator.PlayDefault(b);
+            Animator.PlayOnEnable(b);
         }
 
         internal static void Disable(Behaviour b)
@@ -333,9 +332,13 @@ namespace UnityEngine
                     int length;
                     ListLengths.TryGetValue(key, out length);
                     IList list = ft.IsArray ? Array.CreateInstance(element, length) : (IList)Activator.CreateInstance(ft);
+                    // Parts of a list lie side by side under one object named after it, so each one's
+                    // sibling index is its index in the list, as in a layout.
+                    bool parts = length > 0 && (element == typeof(GameObject) || typeof(Component).IsAssignableFrom(element));
+                    Transform holder = parts ? MakeChild(owner, f.Name) : owner;
                     for (int i = 0; i < length; i++)
                     {
-                        object item = Blank(element, f.Name + "[" + i + "]", owner, false);
+                        object item = Blank(element, f.Name + "[" + i + "]", holder, false);
                         if (ft.IsArray) list[i] = item; else list.Add(item);
                     }
                     f.SetValue(target, list);
@@ -345,8 +348,11 @@ namespace UnityEngine
                     object blank = Blank(ft, f.Name, owner, SerializedFields(type).Count(g => g.FieldType == ft) == 1);
                     if (blank != null) f.SetValue(target, blank);
                     GameObject go = blank as GameObject ?? (blank as Component)?.gameObject;
+                    // A part that the scene fills with a row of children (stake buttons, slots) gets
+                    // that many blank ones, named by index.
+                    int children;
+                    if (go != null && go.transform.childCount == 0 && ListLengths.TryGetValue(key, out children) && children > 0) go.transform.GetChild(children - 1);
                     if (go != null && Inactive.Contains(key)) go.SetActive(false);
-                    for (int i = 0; go != null && ListLengths.TryGetValue(key, out int children) && i < children; i++) go.transform.GetChild(i);
                 }
             }
         }

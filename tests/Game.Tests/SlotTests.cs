@@ -166,7 +166,7 @@ namespace Game.Tests
             Click(Pk + "btnSpin");
             Wait(() => Find(Pk + "btnSpin").GetComponent<Button>().interactable);
             long stake = server::GameServer.Games.Stakes[3];
-            Assert.Equal("sprResults[5]", Find(Pk + "columns[0]/imgResult1").GetComponent<Image>().sprite.name);
+            Assert.Equal("sprResults[5]", Find(Pk + "columns/columns[0]/imgResult1").GetComponent<Image>().sprite.name);
             Assert.Equal(Money(10 * stake), Text(Pk + "textWinNow"));
             Assert.Equal(Money(Cash(account)), Text(Pk + "textSoDu"));
             Assert.Equal(Accounts0 - 20 * stake + 10 * stake, Cash(account));
@@ -271,11 +271,11 @@ namespace Game.Tests
             Wait(() => Find(Ab + "btnSpin").GetComponent<Button>().interactable);
             long win = 27 * 2 * 1000 / 10 * 2;
             Assert.Equal(Money(win), Text(Ab + "txtWin"));
-            Assert.Equal(27, Enumerable.Range(0, 27).Count(i => Exists(Ab + "highLight/WinLines[" + i + "]")));
+            Assert.Equal(27, Enumerable.Range(0, 27).Count(i => Exists(Ab + "highLight/WinLines/WinLines[" + i + "]")));
             Assert.Equal("EffectMeGaWin", Find(Ab + "highLight").GetComponent<Animator>().state);
             Wait(() => Text(Ab + "highLight/EffectWin/EffectMeGaWin/Text") == Money(win));
-            Assert.Equal("sprites[6]", Find(Ab + "columns3x3[2]/Item_3/imgResult").GetComponent<Image>().sprite.name);
-            Assert.Equal("sprites2X3[3]", Find(Ab + "columns2x3[0]/Item_3/imgResult").GetComponent<Image>().sprite.name);
+            Assert.Equal("sprites[6]", Find(Ab + "columns3x3/columns3x3[2]/Item_3/imgResult").GetComponent<Image>().sprite.name);
+            Assert.Equal("sprites2X3[3]", Find(Ab + "columns2x3/columns2x3[0]/Item_3/imgResult").GetComponent<Image>().sprite.name);
             Assert.Equal(Money(Cash(account)), Text(Ab + "txtCash"));
 
             lock (World.Server.Sync) account.Cash = 10;
@@ -298,7 +298,7 @@ namespace Game.Tests
             Assert.Equal("#" + played.GameSession, Text(row + "txtSession"));
             Click(row + "BtnDetail");
             Assert.Equal("Phiên: #" + played.GameSession, Text(Ab + "history/Popup/Background/PopupDetail/Popup/Background/Info/txtSession"));
-            Assert.Equal("sprites[" + played.Slot[1][2] + "]", Find(Ab + "history/imgColumn3x3_2[2]").GetComponent<Image>().sprite.name);
+            Assert.Equal("sprites[" + played.Slot[1][2] + "]", Find(Ab + "history/imgColumn3x3_2/imgColumn3x3_2[2]").GetComponent<Image>().sprite.name);
             Click(Ab + "history/Popup/Background/PopupDetail/Popup/btnClose");
             Click(Ab + "history/Popup/Background/btnClose");
             World.Run(0.5f);
@@ -330,30 +330,30 @@ namespace Game.Tests
         [Fact]
         public void TaiXiuTableRoundChatAndLeave()
         {
-            var account = Play("tai_xiu", Tx + "seats[0]");
+            var account = Play("tai_xiu", Tx + "seats/seats[0]");
             World.Run(10f);
-            Assert.Equal(account.Nickname, Text(Tx + "seats[0]/txtName"));
+            Assert.Equal(account.Nickname, Text(Tx + "seats/seats[0]/txtName"));
             server::GameServer.Account other;
             lock (World.Server.Sync) other = World.Server.Accounts.Create(World.NewName(), "secret1");
             using (var writer = Other(other))
             {
-                Wait(() => Text(Tx + "seats[1]/txtName") == other.Username);
-                Wait(() => Text(Tx + "txtState") == "Đặt cược" && Find(Tx + "btnDoors[1]").GetComponent<Button>().interactable);
+                Wait(() => Text(Tx + "seats/seats[1]/txtName") == other.Username);
+                Wait(() => Text(Tx + "txtState") == "Đặt cược" && Find(Tx + "btnDoors/btnDoors[1]").GetComponent<Button>().interactable);
                 writer.WriteLine("{\"5\":\"BSF2\",\"15\":0,\"16\":300}");
                 writer.WriteLine("{\"5\":\"BSF9\",\"28\":\"chao ban\"}");
-                Click(Tx + "btnDoors[1]");
-                Wait(() => Text(Tx + "txtMyBets[1]") == "100" && Text(Tx + "txtTotalBets[0]") == "300" && Text(Tx + "seats[1]/txtChat") == "chao ban");
-                Wait(() => !string.IsNullOrEmpty(Text(Tx + "seats[0]/txtWinLose")), 30f);
-                byte[] dice = Enumerable.Range(0, 3).Select(i => (byte)(Find(Tx + "imgDices[" + i + "]").GetComponent<Image>().sprite.name[9] - '0' + 1)).ToArray();
+                Click(Tx + "btnDoors/btnDoors[1]");
+                Wait(() => Text(Tx + "txtMyBets/txtMyBets[1]") == "100" && Text(Tx + "txtTotalBets/txtTotalBets[0]") == "300" && Text(Tx + "seats/seats[1]/txtChat") == "chao ban");
+                Wait(() => !string.IsNullOrEmpty(Text(Tx + "seats/seats[0]/txtWinLose")), 30f);
+                byte[] dice = Enumerable.Range(0, 3).Select(i => (byte)(Find(Tx + "imgDices/imgDices[" + i + "]").GetComponent<Image>().sprite.name[9] - '0' + 1)).ToArray();
                 bool won = TaiXiu.Door(dice) == TaiXiu.Tai;
-                Assert.Equal(won ? "+100" : "-100", Text(Tx + "seats[0]/txtWinLose"));
-                Assert.Equal(won ? "-300" : "+300", Text(Tx + "seats[1]/txtWinLose"));
-                Assert.Equal(Money(Cash(account)), Text(Tx + "seats[0]/txtCash"));
+                Assert.Equal(won ? "+100" : "-100", Text(Tx + "seats/seats[0]/txtWinLose"));
+                Assert.Equal(won ? "-300" : "+300", Text(Tx + "seats/seats[1]/txtWinLose"));
+                Assert.Equal(Money(Cash(account)), Text(Tx + "seats/seats[0]/txtCash"));
                 Assert.Equal(Accounts0 + (won ? 100 : -100), Cash(account));
 
                 Player.Commands.Type(Find(Tx + "inputChat"), "xin chao");
                 Click(Tx + "btnSendChat");
-                Wait(() => Text(Tx + "seats[0]/txtChat") == "xin chao");
+                Wait(() => Text(Tx + "seats/seats[0]/txtChat") == "xin chao");
                 Click(Tx + "btnBack");
                 Wait(() => Host.ActiveScene == TagAssetBundle.SceneName.HOME_SCENE);
             }
@@ -362,10 +362,10 @@ namespace Game.Tests
         [Fact]
         public void TaiXiuHistoryOfSessionsAndMyBets()
         {
-            Play("tai_xiu", Tx + "seats[0]");
-            Wait(() => Text(Tx + "txtState") == "Đặt cược" && Find(Tx + "btnDoors[0]").GetComponent<Button>().interactable);
-            Click(Tx + "btnDoors[0]");
-            Wait(() => !string.IsNullOrEmpty(Text(Tx + "seats[0]/txtWinLose")), 30f);
+            Play("tai_xiu", Tx + "seats/seats[0]");
+            Wait(() => Text(Tx + "txtState") == "Đặt cược" && Find(Tx + "btnDoors/btnDoors[0]").GetComponent<Button>().interactable);
+            Click(Tx + "btnDoors/btnDoors[0]");
+            Wait(() => !string.IsNullOrEmpty(Text(Tx + "seats/seats[0]/txtWinLose")), 30f);
             Click(Tx + "btnHistory");
             Wait(() => Exists(Tx + "history/content/row(Clone)"));
             Assert.Matches(@"^\d-\d-\d = \d+$", Text(Tx + "history/content/row(Clone)"));
@@ -379,12 +379,12 @@ namespace Game.Tests
         [Fact]
         public void TaiXiuRefusesBetsOutOfBettingAndWithTooLittleMoney()
         {
-            var account = Play("tai_xiu", Tx + "seats[0]");
+            var account = Play("tai_xiu", Tx + "seats/seats[0]");
             Wait(() => Text(Tx + "txtState") == "Mở bát");
             Assert.NotEqual(0, new GameProtocol.BSF.BSF2_Response(World.Send(new GameProtocol.BSF.BSF2_Request { SlotId = 0, CashBet = 100 })).ErrorCode);
             lock (World.Server.Sync) account.Cash = 50;
-            Wait(() => Text(Tx + "txtState") == "Đặt cược" && Find(Tx + "btnDoors[0]").GetComponent<Button>().interactable);
-            Click(Tx + "btnDoors[0]");
+            Wait(() => Text(Tx + "txtState") == "Đặt cược" && Find(Tx + "btnDoors/btnDoors[0]").GetComponent<Button>().interactable);
+            Click(Tx + "btnDoors/btnDoors[0]");
             Wait(() => Exists(Dialog));
             Assert.Equal(NoMoney, Text(Dialog));
             Assert.Equal(50, Cash(account));

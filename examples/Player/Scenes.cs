@@ -13,11 +13,14 @@ using BrareVo.Home.Inbox;
 using BrareVo.Home.Register;
 using BrareVo.Home.View;
 using BrareVo.Home.Wheel;
+using BrareVo.Pokemon;
 using BrareVo.TrenDuoi;
 using Co;
 using UnityEngine;
 using View.ConnectingView;
 using View.DialogEx;
+using View.GamePlay.Slot;
+using View.GamePlay.TaiXiu;
 
 namespace Player
 {
@@ -34,6 +37,9 @@ namespace Player
                 typeof(ChargingBoxInitializer), typeof(InboxInitializer), typeof(IAPManager), typeof(SpinWheelInitializer),
                 typeof(ChatInitializer), typeof(ButtonMiniGameScript), typeof(TrenDuoiScript), typeof(VipPelrinixInitializer), typeof(UnityWebGLCall),
             },
+            [TagAssetBundle.SceneName.ANGRYBIRD_SCENE] = new[] { typeof(DialogExViewScript), typeof(ConnectingViewScript), typeof(ObjectPool), typeof(SlotAngryBirdViewScript) },
+            [TagAssetBundle.SceneName.POKEMON_SCENE] = new[] { typeof(DialogExViewScript), typeof(ConnectingViewScript), typeof(PokemonScript) },
+            [TagAssetBundle.SceneName.TAI_XIU_SCENE] = new[] { typeof(DialogExViewScript), typeof(ConnectingViewScript), typeof(ObjectPool), typeof(TaiXiuViewScript) },
         };
 
         static readonly Dictionary<string, int> lengths = new Dictionary<string, int>
@@ -56,6 +62,27 @@ namespace Player
             ["TrenDuoiPopupSoiCauViewScript.tfCau"] = 138,
             ["TrenDuoiPlace.imgDices"] = 3,
             ["TrenDuoiPlace.sprDices"] = 6,
+            ["PokemonScript.columns"] = 5,
+            ["PokemonScript.sprResults"] = 7,
+            ["PopupSelectLinesViewScript.sprBtnLines"] = 20,
+            ["PopupHistoryDetailScript.sprites"] = 7,
+            ["PokemonBonusScript.btnBalls"] = 5,
+            ["SlotAngryBirdViewScript.columns3x3"] = 3,
+            ["SlotAngryBirdViewScript.columns2x3"] = 2,
+            ["AtlasSlotAngryBird.sprites"] = 7,
+            ["AtlasSlotAngryBird.sprites2X3"] = 4,
+            ["HighLightResultView.WinLines"] = 27,
+            ["HistorySlotAngrybirdView.imgColumn3x3_1"] = 3,
+            ["HistorySlotAngrybirdView.imgColumn3x3_2"] = 3,
+            ["HistorySlotAngrybirdView.imgColumn3x3_3"] = 3,
+            ["HistorySlotAngrybirdView.imgColum2x3_1"] = 3,
+            ["HistorySlotAngrybirdView.imgColum2x3_2"] = 3,
+            ["TaiXiuViewScript.seats"] = 9,
+            ["TaiXiuViewScript.btnDoors"] = 2,
+            ["TaiXiuViewScript.txtTotalBets"] = 2,
+            ["TaiXiuViewScript.txtMyBets"] = 2,
+            ["TaiXiuViewScript.imgDices"] = 3,
+            ["TaiXiuViewScript.sprDices"] = 6,
         };
 
         /// <summary>References to parts the art has inactive at first ("Type.field"): panels and popups that open when shown.</summary>
@@ -63,6 +90,8 @@ namespace Player
         {
             "MiniPokerScript.inGame", "CaoThapScript.inGame", "TrenDuoiScript.inGame", "LoginViewScript.bgHide", "HomeScript._changeNickname",
             "SpinWheelInitializer.popup", "SpinWheelInitializer.imgAlert", "ChatInitializer.popup", "TrenDuoiScript.popupChat",
+            "PokemonScript.freeSpinEffect", "PokemonScript.bigWinEffect", "PokemonScript.megaWinEffect", "PokemonScript.jackpotEffect",
+            "TaiXiuViewScript.chip", "TaiXiuHistoryView.row", "TaiXiuHistoryView.myBetView",
         };
 
         /// <summary>Makes the engine stand-in build scenes from this table.</summary>

@@ -39,6 +39,9 @@ namespace GameServer
             MiniPoker.Register(this);
             CaoThap.Register(this);
             TrenDuoi.Register(this);
+            Pokemon.Register(this);
+            AngryBird.Register(this);
+            TaiXiu.Register(this);
         }
 
         /// <summary>

@@ -5,8 +5,9 @@ using UnityEngine;
 namespace Base.UI
 {
     /// <summary>
-    /// Moves its object from FromLocation to ToLocation over Duration; at the end the next run starts:
-    /// onPlayForwardAction, which plays it forward again, or at once when there is none.
+    /// Moves its object from FromLocation to ToLocation over Duration, one run at a time: playing
+    /// forward again replaces a run under way. At the end onPlayForwardAction starts the next run, or
+    /// the move runs again at once when there is none.
     /// </summary>
     public class DOTweenLocation : MonoBehaviour
     {
@@ -16,11 +17,14 @@ namespace Base.UI
         public Vector2 ToLocation { get; set; }
         public float Duration { get; set; }
 
+        Tweener run;
+
         public void PlayForward()
         {
             if (!this) return;
+            if (run != null) run.Kill();
             var rect = (RectTransform)transform;
-            DOTween.To(t => rect.anchoredPosition = FromLocation + (ToLocation - FromLocation) * t, 0f, 1f, Duration)
+            run = DOTween.To(t => rect.anchoredPosition = FromLocation + (ToLocation - FromLocation) * t, 0f, 1f, Duration)
                 .SetEase(Ease.Linear)
                 .OnComplete(() =>
                 {

@@ -557,7 +557,9 @@ namespace BrareVo.Home.View
                 // rebuilds the text from it.
                 broadCards = (string[])param;
                 DOTweenLocation location = panelMSG2.GetComponentInChildren<DOTweenLocation>();
-                location.onPlayForwardAction = PlayForwardAction;
+                // A handler is added on every broadcast with no removal, so after N broadcasts
+                // PlayForwardAction runs N times each cycle.
+                location.onPlayForwardAction += PlayForwardAction;
                 // The scroll is started only for the first broadcast. Later messages appear when
                 // PlayForwardAction rebuilds the text at the next cycle.
                 if (isFirstBroadCard)

@@ -17,6 +17,8 @@ using Utilites;
 using Xunit;
 using Operator = server::GameServer.Operator;
 
+using static Game.Tests.World;
+
 namespace Game.Tests
 {
     /// <summary>
@@ -44,43 +46,9 @@ namespace Game.Tests
             Assert.Empty(Host.Errors);
         }
 
-        static GameObject Find(string path)
-        {
-            return Player.Commands.Find(path);
-        }
-
-        static bool Exists(string path)
-        {
-            try
-            {
-                Find(path);
-                return true;
-            }
-            catch (ArgumentException)
-            {
-                return false;
-            }
-        }
-
         /// <summary>
         /// A tap, a frame after what came before (objects made in that frame have started).
         /// </summary>
-        static void Click(string path)
-        {
-            World.Run(0.1f);
-            Assert.StartsWith("clicked", Player.Commands.Click(Find(path)));
-        }
-
-        static string Text(string path)
-        {
-            return Exists(path) ? Find(path).GetComponent<Text>().text : null;
-        }
-
-        static void Wait(Func<bool> done)
-        {
-            Assert.True(World.RunUntil(done));
-        }
-
         static void CloseDialogs()
         {
             while (Exists(Dialog))

@@ -17,6 +17,8 @@ using AngryBird = server::GameServer.AngryBird;
 using Pokemon = server::GameServer.Pokemon;
 using TaiXiu = server::GameServer.TaiXiu;
 
+using static Game.Tests.World;
+
 namespace Game.Tests
 {
     /// <summary>
@@ -49,40 +51,6 @@ namespace Game.Tests
             while (Exists(Dialog)) Click("DialogExViewScript/dialog/btnOk");
             Host.LoadScene(string.Empty);
             Assert.Empty(Host.Errors);
-        }
-
-        static GameObject Find(string path)
-        {
-            return Player.Commands.Find(path);
-        }
-
-        static bool Exists(string path)
-        {
-            try
-            {
-                Find(path);
-                return true;
-            }
-            catch (ArgumentException)
-            {
-                return false;
-            }
-        }
-
-        static void Click(string path)
-        {
-            World.Run(0.1f);
-            Assert.StartsWith("clicked", Player.Commands.Click(Find(path)));
-        }
-
-        static string Text(string path)
-        {
-            return Exists(path) ? Find(path).GetComponent<Text>().text : null;
-        }
-
-        static void Wait(Func<bool> done, float seconds = 20f)
-        {
-            Assert.True(World.RunUntil(done, seconds));
         }
 
         static string Money(long cash)

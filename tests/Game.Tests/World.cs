@@ -63,6 +63,42 @@ namespace Game.Tests
             yield return null;
         }
 
+        /// <summary>The active object at a Player path.</summary>
+        public static GameObject Find(string path)
+        {
+            return Player.Commands.Find(path);
+        }
+
+        public static bool Exists(string path)
+        {
+            try
+            {
+                Find(path);
+                return true;
+            }
+            catch (ArgumentException)
+            {
+                return false;
+            }
+        }
+
+        /// <summary>Taps the button at the path a moment after the last change, as a player would.</summary>
+        public static void Click(string path)
+        {
+            Run(0.1f);
+            Assert.StartsWith("clicked", Player.Commands.Click(Find(path)));
+        }
+
+        public static string Text(string path)
+        {
+            return Exists(path) ? Find(path).GetComponent<UnityEngine.UI.Text>().text : null;
+        }
+
+        public static void Wait(Func<bool> done, float seconds = 20f)
+        {
+            Assert.True(RunUntil(done, seconds));
+        }
+
         public static string NewName()
         {
             return "u" + Guid.NewGuid().ToString("N").Substring(0, 10);

@@ -35,23 +35,6 @@ namespace BrareVo.Home.AccountBox
             RegisterEventHandler(Request_GetTransferHistoryACC50);
         }
 
-        void Send(RequestBase request, HandleResponse handler)
-        {
-            Network.Network.SendOperation(request, new DataListener(handler));
-        }
-
-        /// <summary>
-        /// False, with the error shown, when the response is refused.
-        /// </summary>
-        bool Accepted(ResponseBase response)
-        {
-            if (response.ErrorCode != 0)
-            {
-                View.OnUpdateView("ShowErrorDialog", response.ErrorMsg);
-            }
-            return response.ErrorCode == 0;
-        }
-
         void Request_GetUserInforACC0(params object[] param)
         {
             Send(new ACC0_Request(), OnResponse_GetUserInforACC0);

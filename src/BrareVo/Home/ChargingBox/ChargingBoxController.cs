@@ -40,23 +40,6 @@ namespace BrareVo.Home.ChargingBox
             RegisterEventHandler(Request_ExchangeCashoutCOU1);
         }
 
-        void Send(RequestBase request, HandleResponse handler)
-        {
-            Network.Network.SendOperation(request, new DataListener(handler));
-        }
-
-        /// <summary>
-        /// False, with the error shown, when the response is refused.
-        /// </summary>
-        bool Accepted(ResponseBase response)
-        {
-            if (response.ErrorCode != 0)
-            {
-                View.OnUpdateView("ShowErrorDialog", response.ErrorMsg);
-            }
-            return response.ErrorCode == 0;
-        }
-
         void UpdateCash(long cash, string message)
         {
             ClientConfig.UserInfo.CASH = cash;

@@ -254,9 +254,12 @@ public class EventPopup : MonoBehaviour
                         btnThamGia.gameObject.SetActive(false);
                     }  
                     break;
-                // For CHARGING the join button keeps whatever visibility and listeners it had; the
-                // listeners were just cleared, so it does nothing when clicked.
+                // For CHARGING the join button keeps whatever visibility it had.
                 case (int)EventDefine.CHARGING:
+                    btnThamGia.onClick.AddListener(delegate ()
+                    {
+                        OnBtnThamGiaClick(eventDetail);
+                    });
                     break;
                 default:
                     break;

@@ -88,7 +88,7 @@ namespace Player
         /// <summary>References to parts the art has inactive at first ("Type.field"): panels and popups that open when shown.</summary>
         static readonly string[] inactive =
         {
-            "MiniPokerScript.inGame", "CaoThapScript.inGame", "TrenDuoiScript.inGame", "LoginViewScript.bgHide", "HomeScript._changeNickname",
+            "MiniPokerScript.inGame", "CaoThapScript.inGame", "TrenDuoiScript.inGame", "LoginViewScript.bgHide", "HomeScript._changeNickname", "HomeScript.goHeaderLoggedIn",
             "SpinWheelInitializer.popup", "SpinWheelInitializer.imgAlert", "ChatInitializer.popup", "TrenDuoiScript.popupChat",
             "PokemonScript.freeSpinEffect", "PokemonScript.bigWinEffect", "PokemonScript.megaWinEffect", "PokemonScript.jackpotEffect",
             "TaiXiuViewScript.chip", "TaiXiuHistoryView.row", "TaiXiuHistoryView.myBetView",

@@ -240,15 +240,16 @@ namespace GameServer
                 if (state == 3)
                 {
                     dice = new[] { Die(), Die(), Die() };
+                    Send(Wire.Push("BSF4").Put(BSF_ParameterCode.Dices, dice));
+                }
+                else if (state == 4)
+                {
+                    // The round joins the past results once it has settled.
                     results.Insert(0, dice);
                     if (results.Count > Kept)
                     {
                         results.RemoveAt(Kept);
                     }
-                    Send(Wire.Push("BSF4").Put(BSF_ParameterCode.Dices, dice));
-                }
-                else if (state == 4)
-                {
                     Settle();
                 }
             }

@@ -1,7 +1,8 @@
 // Stand-in for the Unity engine (UnityEngine): an Animator that plays the project's clips from its clip
 // data file (AnimationClips.json beside the program: state, optional component, length in seconds and
-// the event methods sent at the end; onEnable marks a script's default state, played each time the
-// script is enabled) on the stand-in's clock. Nothing is drawn.
+// the event methods, each sent at its time in the clip or, with no time, at the end; onEnable marks a
+// script's default state, played each time the script is enabled) on the stand-in's clock. Nothing is
+// drawn.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -16,8 +17,14 @@ namespace UnityEngine
             public string state { get; set; }
             public string component { get; set; }
             public float length { get; set; }
-            public string[] events { get; set; }
+            public Event[] events { get; set; }
             public bool onEnable { get; set; }
+        }
+
+        sealed class Event
+        {
+            public string method { get; set; }
+            public float? time { get; set; }
         }
 
         static List<Clip> clips;
@@ -89,7 +96,7 @@ namespace UnityEngine
             return null;
         }
 
-        /// <summary>Advances the clip; at its end the clip's events are sent to the object's scripts.</summary>
+        /// <summary>Advances the clip; the events it passes, and at its end the rest, are sent to the object's scripts.</summary>
         internal static void Tick(float dt)
         {
             foreach (Animator a in playing.ToArray())
@@ -101,14 +108,17 @@ namespace UnityEngine
                 }
                 if (!a.isActiveAndEnabled) continue;
                 Clip clip = a.m_Clip;
+                float before = a.m_Time;
                 a.m_Time += dt * a.speed;
-                if (a.m_Time < clip.length) continue;
-                playing.Remove(a);
-                foreach (string ev in clip.events ?? new string[0])
+                bool ended = a.m_Time >= clip.length;
+                if (ended) playing.Remove(a);
+                foreach (Event ev in clip.events ?? new Event[0])
                 {
+                    float at = ev.time ?? clip.length;
+                    if (at < before || (at >= a.m_Time && !ended)) continue;
                     foreach (Component c in a.m_GameObject.m_Components.ToArray())
                     {
-                        if (c is MonoBehaviour && c) Host.Send(c, ev);
+                        if (c is MonoBehaviour && c) Host.Send(c, ev.method);
                     }
                 }
             }

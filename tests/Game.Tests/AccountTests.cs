@@ -215,18 +215,19 @@ namespace Game.Tests
             Account a = LogIn();
             OpenAccountBox(a);
             Run("click " + Box + "BtnTabSafebox");
-            Run("type " + Box + "_safebox/inputDepositCash 2.000.000");
+            Run("type " + Box + "_safebox/inputDepositCash 20.000.001");
             Run("click " + Box + "_safebox/btnDepositSubmit");
-            Assert.Equal("Gửi 2.000.000 PELRINIX vào két thành công", Dialog());
-            Assert.Equal("2.000.000", Text(Box + "_safebox/inputSafeCash"));
+            Assert.Equal("Gửi 20.000.001 PELRINIX vào két thành công", Dialog());
+            Assert.Equal("20.000.001", Text(Box + "_safebox/inputSafeCash"));
+            Wait(() => Text("HomeScript/txtSafeMoney") == "20.000.001");
             Run("click " + Box + "_safebox/BtnTabWithdraw");
             Run("type " + Box + "_safebox/inputWithdrawCash 500.000");
             Run("type " + Box + "_safebox/inputWithdrawOTP " + AskOtp(a, Box + "_safebox/btnWithdrawGetOTP"));
             Run("click " + Box + "_safebox/btnWithdrawSubmit");
             Assert.Equal("Rút 500.000 PELRINIX khỏi két thành công", Dialog());
-            Assert.Equal("48.500.000", Text(Box + "_safebox/inputCash"));
-            Assert.Equal(1500000, a.CashSafe);
-            Assert.Equal(1500000, ClientConfig.UserInfo.CASH_SAFE);
+            Assert.Equal("30.499.999", Text(Box + "_safebox/inputCash"));
+            Assert.Equal(19500001, a.CashSafe);
+            Assert.Equal(19500001, ClientConfig.UserInfo.CASH_SAFE);
         }
 
         [Fact]

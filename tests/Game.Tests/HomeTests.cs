@@ -222,6 +222,10 @@ namespace Game.Tests
             {
                 Assert.Null(World.Server.Accounts.Find(user));
             }
+            CloseDialogs();
+            Wait(() => Captcha() != null);
+            FillRegister(user, "secret1", "secret1", Captcha());
+            Wait(() => Text(Dialog) == "Đăng ký tài khoản thành công");
         }
 
         [Fact]
@@ -289,6 +293,9 @@ namespace Game.Tests
             Assert.Contains("Log: UniWebView: load https://example.com/events/1/rules", Host.Logs);
             Click(popup + "btnThamGia");
             Assert.True(Exists("ButtonMiniGameScript/miniPoker/inGame"));
+            Click(popup + "eventItemParent/eventItemPref(Clone)#1");
+            Click(popup + "btnThamGia");
+            Wait(() => ChargingBoxViewScript.Instance);
         }
 
         [Fact]

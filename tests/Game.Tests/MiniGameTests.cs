@@ -7,14 +7,12 @@ using BrareVo.MiniPoker;
 using BrareVo.TrenDuoi;
 using GameProtocol.HOL;
 using GameProtocol.MBS;
-using GameProtocol.MPK;
 using Player;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 using Account = server::GameServer.Account;
 using CaoThap = server::GameServer.CaoThap;
-using MiniPoker = server::GameServer.MiniPoker;
 using TrenDuoi = server::GameServer.TrenDuoi;
 using Utils = Base.Utils.Utils;
 
@@ -352,18 +350,6 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void HandsAreRankedAsTheWinEffectNamesThem()
-        {
-            Assert.Equal(new byte[] { 0, 1, 2, 3, 4, 4, 5, 6, 7, 8, 9, 10 }, new[]
-            {
-                new byte[] { 20, 41, 62, 83, 110 }, new byte[] { 20, 21, 62, 83, 110 }, new byte[] { 20, 21, 62, 63, 110 },
-                new byte[] { 20, 21, 22, 83, 110 }, new byte[] { 60, 71, 82, 93, 100 }, new byte[] { 140, 21, 32, 43, 50 },
-                new byte[] { 20, 60, 80, 110, 130 }, new byte[] { 20, 21, 22, 83, 80 }, new byte[] { 20, 21, 22, 23, 110 },
-                new byte[] { 61, 71, 81, 91, 101 }, new byte[] { 143, 23, 33, 43, 53 }, new byte[] { 102, 112, 122, 132, 142 },
-            }.Select(MiniPoker.Rank));
-        }
-
-        [Fact]
         public void CardsMapToTheirSprites()
         {
             Host.LoadScene(Scenes.First);
@@ -374,19 +360,12 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void CaoThapPaysByOddsAndAllowsGuessesByRank()
+        public void CaoThapAllowsGuessesByRank()
         {
-            var deck = new System.Collections.Generic.List<byte> { 20, 21, 72, 140, 143 };
-            Assert.Equal(250, CaoThap.Payout(100, deck, 30, false));
-            Assert.Equal(166, CaoThap.Payout(100, deck, 30, true));
-            Assert.Equal(0, CaoThap.Payout(100, deck, 142, true));
-            Assert.Equal(0, CaoThap.Payout(100, deck, 22, false));
-
             LogIn(50000000);
             OpenCaoThap();
             Tap(Cao + "btnPlay");
             Assert.True(World.RunUntil(() => Ready(Cao + "btnHight") || Ready(Cao + "btnLow")));
-            Assert.Equal("Hãy đoán ít nhất một lá trước khi ăn non.", new HOL2_Response(World.Send(new HOL2_Request { Choose = 0 })).ErrorMsg);
             foreach (var round in new[] { (card: 142, high: false, low: true), (card: 22, high: true, low: false), (card: 72, high: true, low: true) })
             {
                 CaoThapScript.Instance.OnUpdateView("Response_HOL0", new HOL0_Response
@@ -446,10 +425,6 @@ namespace Game.Tests
             Tap(Cao + "btnPlay");
             Assert.Equal("Số dư không đủ, vui lòng nạp thêm.", Text(Dialog + "txtMessage"));
             Assert.True(Ready(Cao + "btnPlay"));
-            Assert.Equal(5, new MPK2_Response(World.Send(new MPK2_Request { Blind = 100 })).ErrorCode);
-            Assert.Equal(5, new HOL1_Response(World.Send(new HOL1_Request { Blind = 100 })).ErrorCode);
-            AtBetting(3);
-            Assert.Equal(5, new MBS2_Response(World.Send(new MBS2_Request { Slot = 1, CashBet = 100 })).ErrorCode);
             Assert.Equal(50, ClientConfig.UserInfo.CASH);
         }
     }

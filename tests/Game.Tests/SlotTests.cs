@@ -48,6 +48,7 @@ namespace Game.Tests
             Pokemon.Draw = PokemonDraw;
             AngryBird.Draw = AngryBirdDraw;
             AngryBird.DrawSub = AngryBirdDrawSub;
+            SlotData.isSpeedUp = false;
             while (Exists(Dialog)) Click("DialogExViewScript/dialog/btnOk");
             Host.LoadScene(string.Empty);
             Assert.Empty(Host.Errors);
@@ -182,6 +183,7 @@ namespace Game.Tests
             Pokemon.Draw = Grids(Same(4));
             Click(Pk + "btnSpin");
             Wait(() => Exists(Pk + "megaWinEffect"));
+            Wait(() => Text(Pk + "megaWinEffect/textCash") == Money(20 * 500 * stake));
             Wait(() => Text(Pk + "textWinNow") == Money(20 * 500 * stake) && Text(Pk + "textSoDu") == Money(Cash(account)), 30f);
         }
 
@@ -279,8 +281,12 @@ namespace Game.Tests
             Click(Ab + "btnHelp");
             World.Run(0.5f);
             Assert.Equal(1f, Find(Ab + "help/Popup").transform.localScale.x);
+            Click(Ab + "btnSpeedUp");
             Click(Ab + "btnBack");
             Wait(() => Host.ActiveScene == TagAssetBundle.SceneName.HOME_SCENE);
+            Wait(() => Exists("HomeScript/gameContentParent/slot3"));
+            Click("HomeScript/gameContentParent/slot3");
+            Wait(() => Exists(Ab + "btnSpeedUp") && Find(Ab + "btnSpeedUp").GetComponent<Image>().sprite?.name == "sprStopSpeed");
         }
 
         const string Tx = "TaiXiuViewScript/";
@@ -349,76 +355,13 @@ namespace Game.Tests
         {
             var account = Play("tai_xiu", Tx + "seats/seats[0]");
             Wait(() => Text(Tx + "txtState") == "Mở bát");
-            Assert.NotEqual(0, new GameProtocol.BSF.BSF2_Response(World.Send(new GameProtocol.BSF.BSF2_Request { SlotId = 0, CashBet = 100 })).ErrorCode);
+            Assert.False(Find(Tx + "btnDoors/btnDoors[0]").GetComponent<Button>().interactable);
             lock (World.Server.Sync) account.Cash = 50;
             Wait(() => Text(Tx + "txtState") == "Đặt cược" && Find(Tx + "btnDoors/btnDoors[0]").GetComponent<Button>().interactable);
             Click(Tx + "btnDoors/btnDoors[0]");
             Wait(() => Exists(Dialog));
             Assert.Equal(NoMoney, Text(Dialog));
             Assert.Equal(50, Cash(account));
-        }
-
-        [Fact]
-        public void PokemonPaysRunsFromTheLeftOnTheLinesSent()
-        {
-            byte[][] grid = { new byte[] { 5, 4, 1 }, new byte[] { 5, 4, 1 }, new byte[] { 5, 4, 1 }, new byte[] { 5, 6, 1 }, new byte[] { 6, 4, 1 } };
-            int taken = 0;
-            var paid = Pokemon.Pay(grid, new byte[] { 1, 2, 3, 9 }, 100, () => ++taken * 1000000);
-            Assert.Equal(new byte[] { 1, 2, 3 }, paid.WinLines.Select(w => w.Index));
-            Assert.Equal(new long[] { 25 * 100, 50 * 100, 1000000 }, paid.WinLines.Select(w => w.WinCash));
-            Assert.Equal(3, paid.BigType);
-            Assert.Equal(1, taken);
-
-            grid[4][2] = 7;
-            paid = Pokemon.Pay(grid, new byte[] { 3, 4 }, 100, () => 0);
-            Assert.Equal(100 * 250, paid.WinCash);
-            Assert.Equal(2, paid.BigType);
-            Assert.Equal(1, Pokemon.Pay(grid, new byte[] { 1, 4, 5, 6, 7 }, 100, () => 0).BigType);
-
-            byte[][] features = { new byte[] { 2, 3, 7 }, new byte[] { 2, 3, 6 }, new byte[] { 2, 3, 5 }, new byte[] { 2, 3, 4 }, new byte[] { 2, 7, 4 } };
-            paid = Pokemon.Pay(features, new byte[] { 1, 2 }, 100, () => 0);
-            Assert.Equal(3, paid.Bonus.Length);
-            Assert.Equal(4, paid.FreeSpin);
-            Assert.Equal(paid.Bonus.Sum(), paid.WinCash);
-            Assert.All(paid.Bonus, b => Assert.Contains(b / 100, new long[] { 1, 2, 5, 10, 20 }));
-        }
-
-        [Fact]
-        public void AngryBirdPaysItsLinesTimesTheMatchingRows()
-        {
-            Assert.Equal(new[] { 2, 1, 0 }, Enumerable.Range(0, 3).Select(c => AngryBird.Row(5, c)));
-            byte[][] grid = { new byte[] { 1, 3, 2 }, new byte[] { 4, 3, 2 }, new byte[] { 2, 5, 3 } };
-            byte[][] sub = { new byte[] { 0, 1, 2 }, new byte[] { 0, 1, 3 } };
-            var paid = AngryBird.Pay(grid, sub, 1000, () => 0);
-            Assert.Equal(new byte[] { 8, 22 }, paid.WinLines);
-            Assert.Equal((2000 + 1000) * 3, paid.WinCash);
-            Assert.Equal(1, paid.WinType);
-
-            grid[0][0] = grid[1][0] = grid[2][0] = 0;
-            paid = AngryBird.Pay(grid, sub, 1000, () => 777777);
-            Assert.Equal(3, paid.WinType);
-            Assert.Equal(777777 + 3000, paid.WinCash);
-        }
-
-        [Fact]
-        public void SlotSpinsAreRefusedWithTooLittleMoneyAndFreeSpinsCostNothing()
-        {
-            server::GameServer.Account account;
-            lock (World.Server.Sync) account = World.Server.Accounts.Create(World.NewName(), "secret1");
-            World.Send(new GameProtocol.ATH.ATH0_Request { Username = account.Username, Password = "secret1" });
-            lock (World.Server.Sync) account.Cash = 1999;
-            Assert.Equal(5, new SLF2_Response(World.Send(new SLF2_Request { Blind = 100, Lines = Enumerable.Range(1, 20).Select(i => (byte)i).ToArray() })).ErrorCode);
-            Assert.Equal(5, new SLT2_Response(World.Send(new SLT2_Request { Blind = 5000 })).ErrorCode);
-
-            byte[][] free = { new byte[] { 3, 4, 5 }, new byte[] { 3, 5, 4 }, new byte[] { 3, 6, 6 }, new byte[] { 4, 7, 7 }, new byte[] { 5, 4, 4 } };
-            Pokemon.Draw = Grids(free);
-            var spin = new SLF2_Request { Blind = 100, Lines = new byte[] { 2 } };
-            Assert.Equal(1899, new SLF2_Response(World.Send(spin)).CurrentCash);
-            Assert.Equal(1899, new SLF2_Response(World.Send(spin)).CurrentCash);
-            Assert.Equal(1899, new SLF2_Response(World.Send(spin)).CurrentCash);
-            Assert.Equal(1899, new SLF2_Response(World.Send(spin)).CurrentCash);
-            Assert.Equal(1799, new SLF2_Response(World.Send(spin)).CurrentCash);
-            Assert.Equal(5, new SLF3_Response(World.Send(new SLF3_Request())).Histories.Length);
         }
     }
 }

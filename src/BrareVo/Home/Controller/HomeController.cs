@@ -279,6 +279,8 @@ namespace BrareVo.Home.Controller
             if (response.ErrorCode != 0)
             {
                 View.OnUpdateView("ShowErrorDialog", response.ErrorMsg);
+                // The server has used the captcha up: a new one, as the view asks after its own refusals.
+                Request_GetCaptchaATH6();
                 yield break;
             }
             View.OnUpdateView("OnRegisterSuccess", response.Message, request.Username, request.Password);

@@ -520,10 +520,11 @@ namespace BrareVo.Home.View
             }
             // The safe balance always tweens toward UserInfo.CASH_SAFE, whatever cash argument is
             // passed. It goes through a float, so very large values can lose precision in the
-            // frames between start and end.
+            // frames between start and end; OnComplete writes the exact target at the end.
             DOTween.To(
             (money) => { txtSafeMoney.text = Utilites.MoneyHelper.FormatNumberAbsolute(long.Parse(string.Format("{0:0}", money))); },
-            currentValue_safe, (float)AppConfig.ClientConfig.UserInfo.CASH_SAFE, 1f);
+            currentValue_safe, (float)AppConfig.ClientConfig.UserInfo.CASH_SAFE, 1f).
+            OnComplete(() => { txtSafeMoney.text = Utilites.MoneyHelper.FormatNumberAbsolute(AppConfig.ClientConfig.UserInfo.CASH_SAFE); });
         }
 
         public void UpdateAvatar(Sprite spriteAvt)

@@ -95,6 +95,7 @@ namespace View.GamePlay.Slot
             txtBet.text = Utils.formatNumber(bets[betIdx]);
             txtCash.text = Utils.formatNumber(AppConfig.ClientConfig.UserInfo.CASH);
             txtWin.text = "0";
+            btnSpeedUp.image.sprite = SlotData.isSpeedUp ? atlas.sprStopSpeed : atlas.sprSpeedUp;
             highLight.HideAllLine();
             btnSpin.onClick.AddListener(BtnSpinClicked);
             btnAutoSpin.onClick.AddListener(BtnAutoSpinClicked);

@@ -107,6 +107,19 @@ namespace Game.Tests
             }
         }
 
+        /// <summary>Opens the panel's hall of fame, which lists the server's tops of that game, then its guide, closing each.</summary>
+        static void HallOfFameAndGuide(string panel, string gameId)
+        {
+            Tap(panel + "btnVinhDanh");
+            int tops = ServerRead(() => World.Server.Tops.Of(gameId).Length);
+            Assert.True(World.RunUntil(() => Rows(panel + "popupVinhDanh/listContent") == tops));
+            Tap(panel + "popupVinhDanh/btnClose");
+            Tap(panel + "btnGuide");
+            World.Run(1);
+            Assert.Equal(Vector3.one, Commands.Find(panel + "popupGuide/container").transform.localScale);
+            Tap(panel + "popupGuide/btnClose");
+        }
+
         /// <summary>Shortens the Tren Duoi rounds and waits for betting with time to bet.</summary>
         static void AtBetting(int seconds)
         {
@@ -165,14 +178,7 @@ namespace Game.Tests
             Assert.Equal("10,000", Text(Poker + "popupHistory/listContent/0(Clone)/textBet"));
             Assert.All(Enumerable.Range(0, 5), i => Assert.Equal(Sprite(Poker + "columns/columns[" + i + "]/imgResult"), Sprite(Poker + "popupHistory/listContent/0(Clone)/tfCards/" + i)));
             Tap(Poker + "popupHistory/btnClose");
-            Tap(Poker + "btnVinhDanh");
-            int tops = ServerRead(() => World.Server.Tops.Of("MINI_POKER").Length);
-            Assert.True(World.RunUntil(() => Rows(Poker + "popupVinhDanh/listContent") == tops));
-            Tap(Poker + "popupVinhDanh/btnClose");
-            Tap(Poker + "btnGuide");
-            World.Run(1);
-            Assert.Equal(Vector3.one, Commands.Find(Poker + "popupGuide/container").transform.localScale);
-            Tap(Poker + "popupGuide/btnClose");
+            HallOfFameAndGuide(Poker, "MINI_POKER");
             Tap(Poker + "btnClose");
             World.Run(1);
             Assert.False(Shown(Poker + "inGame"));
@@ -245,14 +251,7 @@ namespace Game.Tests
             Assert.True(World.RunUntil(() => Rows(Cao + "popupHistory/listContent") == 1));
             Assert.Equal("10,000", Text(Cao + "popupHistory/listContent/0(Clone)/textBet"));
             Tap(Cao + "popupHistory/btnClose");
-            Tap(Cao + "btnVinhDanh");
-            int tops = ServerRead(() => World.Server.Tops.Of("CAO_THAP").Length);
-            Assert.True(World.RunUntil(() => Rows(Cao + "popupVinhDanh/listContent") == tops));
-            Tap(Cao + "popupVinhDanh/btnClose");
-            Tap(Cao + "btnGuide");
-            World.Run(1);
-            Assert.Equal(Vector3.one, Commands.Find(Cao + "popupGuide/container").transform.localScale);
-            Tap(Cao + "popupGuide/btnClose");
+            HallOfFameAndGuide(Cao, "CAO_THAP");
             Tap(Cao + "btnClose");
             World.Run(1);
             Assert.False(Shown(Cao + "inGame"));
@@ -329,14 +328,7 @@ namespace Game.Tests
             Assert.True(World.RunUntil(() => Text(Tren + "popupSoiCau/scTextTai2") != "0" || Text(Tren + "popupSoiCau/scTextXiu2") != "0"));
             Assert.Equal(Math.Min(20, rounds.Count), int.Parse(Text(Tren + "popupSoiCau/scTextTai2")) + int.Parse(Text(Tren + "popupSoiCau/scTextXiu2")));
             Tap(Tren + "popupSoiCau/btnClose");
-            Tap(Tren + "btnVinhDanh");
-            int tops = ServerRead(() => World.Server.Tops.Of("MINI_TAIXIU").Length);
-            Assert.True(World.RunUntil(() => Rows(Tren + "popupVinhDanh/listContent") == tops));
-            Tap(Tren + "popupVinhDanh/btnClose");
-            Tap(Tren + "btnGuide");
-            World.Run(1);
-            Assert.Equal(Vector3.one, Commands.Find(Tren + "popupGuide/container").transform.localScale);
-            Tap(Tren + "popupGuide/btnClose");
+            HallOfFameAndGuide(Tren, "MINI_TAIXIU");
             Tap(Tren + "btnChat");
             Assert.True(Shown(Tren + "popupChat"));
             Tap(Tren + "btnChat");

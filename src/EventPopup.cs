@@ -41,6 +41,7 @@ public class EventPopup : MonoBehaviour
 
     public UnityEngine.Events.UnityAction OnShowPopupComplete = null;
     private GameObject prevEventGO;
+    private Coroutine loadingImage;
 
     private void Awake()
     {
@@ -114,7 +115,9 @@ public class EventPopup : MonoBehaviour
                 {
                     // Alpha is forced to 1 after loading because the caller clears it to 0 before
                     // showing, hiding the stale picture until the new one arrives.
-                    imgEvent.sprite = Sprite.Create(www.texture, new Rect(0, 0, www.texture.width, www.texture.height), Vector2.zero);
+                    // Each read of www.texture makes a new texture, so it is read once.
+                    Texture2D texture = www.texture;
+                    imgEvent.sprite = Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), Vector2.zero);
                     Color colorImgEvent = imgEvent.color;
                     colorImgEvent.a = 1f;
                     imgEvent.color = colorImgEvent;
@@ -126,6 +129,7 @@ public class EventPopup : MonoBehaviour
                 // A failed download is shown to the player as a notification, not only logged.
                 DialogExViewScript.Instance.ShowNotification(www.error);
             }    
+            www.Dispose();
         }     
         yield return null;
     }
@@ -148,7 +152,8 @@ public class EventPopup : MonoBehaviour
             {
                 if (eventIconImg != null)
                 {
-                    eventIconImg.sprite = Sprite.Create(www.texture, new Rect(0, 0, www.texture.width, www.texture.height), Vector2.zero);
+                    Texture2D texture = www.texture;
+                    eventIconImg.sprite = Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), Vector2.zero);
                     Color colorImgEvent = eventIconImg.color;
                     colorImgEvent.a = 1f;
                     eventIconImg.color = colorImgEvent;
@@ -159,6 +164,7 @@ public class EventPopup : MonoBehaviour
                 Debug.LogError("Load Image event ERROR:: " + www.error);
                 DialogExViewScript.Instance.ShowNotification(www.error);
             }
+            www.Dispose();
         }
         yield return null;
     }
@@ -384,7 +390,7 @@ public class EventPopup : MonoBehaviour
 
     /// <summary>
     /// Moves the highlight from the previous row to the clicked one, then loads that event's
-    /// buttons and picture.
+    /// buttons and picture; a picture still loading for the previous row is given up.
     /// </summary>
     public void OnClickEventItem(GameProtocol.EVN.EventDetail eventDetail, GameObject go)
     {
@@ -392,7 +398,11 @@ public class EventPopup : MonoBehaviour
         go.GetComponent<Image>().color = new Color(255, 255, 255, 1);
         prevEventGO = go;
         InitPanelButton(eventDetail);
-        StartCoroutine(LoadEventImage(eventDetail.UrlImage));
+        if (loadingImage != null)
+        {
+            StopCoroutine(loadingImage);
+        }
+        loadingImage = StartCoroutine(LoadEventImage(eventDetail.UrlImage));
     }
 
     /// <summary>

@@ -200,6 +200,14 @@ namespace DG.Tweening
             return DOTween.Add(new TweenerCore<float>(() => target.localPosition.y, y => target.localPosition = new Vector3(target.localPosition.x, y, target.localPosition.z), endValue, duration, DOTween.Lerp), target);
         }
 
+        /// <summary>Kills the target's tweens; with complete, each jumps to its end and calls OnComplete.</summary>
+        public static int DOKill(this Component target, bool complete = false)
+        {
+            List<Tween> running = DOTweenComponent.tweens.FindAll(t => t.active && t.target == (object)target);
+            foreach (Tween t in running) t.Kill(complete);
+            return running.Count;
+        }
+
         public static Tweener DOMoveY(this Transform target, float endValue, float duration, bool snapping = false)
         {
             return DOTween.Add(new TweenerCore<float>(() => target.position.y, y => target.position = new Vector3(target.position.x, y, target.position.z), endValue, duration, DOTween.Lerp), target);

@@ -249,6 +249,7 @@ namespace Game.Tests
             Run("click " + Box + "_history/BtnCategories/BtnCategories[2]");
             Wait(() => Get(Box + "_history/holderTransfer/prefab(Clone)") != null);
             Assert.Equal(b.Nickname, Text(Box + "_history/holderTransfer/prefab(Clone)/txtState"));
+            Assert.Equal("0", Text(Box + "_history/holderTransfer/prefab(Clone)/txtName"));
         }
 
         [Fact]
@@ -384,10 +385,17 @@ namespace Game.Tests
             Run("type " + Box + "_changePassword/inputNewPassword newpass1");
             Run("click " + Box + "_changePassword/btnSubmit");
             Assert.Equal("Nhập lại mật khẩu không khớp", Dialog());
+            Run("type " + Box + "_changePassword/inputConfirmPassword newpass1");
+            Run("type " + Box + "_changePassword/inputOTP 12a");
+            Run("click " + Box + "_changePassword/btnSubmit");
+            Assert.Equal("Mã OTP không đúng", Dialog());
             Run("click " + Box + "BtnTabSafebox");
             Run("click " + Box + "_safebox/btnDepositSubmit");
             Assert.Equal("Quý khách chưa nhập PELRINIX", Dialog());
             Run("type " + Box + "_safebox/inputDepositCash 0");
+            Run("click " + Box + "_safebox/btnDepositSubmit");
+            Assert.Equal("Số PELRINIX phải lớn hơn 0.", Dialog());
+            Run("type " + Box + "_safebox/inputDepositCash 1,000");
             Run("click " + Box + "_safebox/btnDepositSubmit");
             Assert.Equal("Số PELRINIX phải lớn hơn 0.", Dialog());
             Run("click " + Box + "BtnTabSecure");

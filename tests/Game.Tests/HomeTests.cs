@@ -6,6 +6,7 @@ using System.Net.Sockets;
 using System.Text;
 using AppConfig;
 using AssetBundles;
+using Base.UI;
 using BrareVo.Home.AccountBox;
 using BrareVo.Home.ChargingBox;
 using BrareVo.Home.Inbox;
@@ -330,6 +331,7 @@ namespace Game.Tests
             Wait(() => Text("HomeScript/panelMSG2").Contains("Chào mừng"));
             Operator.Ticker(World.Server, "Dòng tin mới");
             Wait(() => Text("HomeScript/panelMSG2").Contains("Dòng tin mới"));
+            Assert.Single(Find("HomeScript/panelMSG2").GetComponentInChildren<DOTweenLocation>().onPlayForwardAction.GetInvocationList());
             Operator.Say(World.Server, "Bảo trì lúc 2h");
             Wait(() => Text(Dialog) == "Bảo trì lúc 2h");
         }

@@ -418,6 +418,28 @@ namespace Game.Tests
             Assert.Equal("Số dư không đủ, vui lòng nạp thêm.", Text(Dialog + "txtMessage"));
             Assert.True(Ready(Cao + "btnPlay"));
             Assert.Equal(50, ClientConfig.UserInfo.CASH);
+            ClientConfig.UserInfo.CASH = 50000;
+            Tap(Cao + "btnPlay");
+            Assert.True(World.RunUntil(() => Ready(Cao + "btnPlay")));
+            Assert.True(Ready(Cao + "btnClose"));
+        }
+
+        [Fact]
+        public void TrenDuoiShowsAPoolOfAMillionOrMoreInThousands()
+        {
+            LogIn(50000000);
+            AtBetting(15);
+            World.Send(new MBS2_Request { Slot = 1, CashBet = 999000 });
+            Assert.True(World.RunUntil(() => Text(Tren + "textTotalCoinUp") == "999,000"));
+            World.Send(new MBS2_Request { Slot = 1, CashBet = 1000 });
+            long highest = 0;
+            Assert.True(World.RunUntil(() =>
+            {
+                string shown = Text(Tren + "textTotalCoinUp");
+                highest = shown.EndsWith("K") ? Math.Max(highest, Utils.StringToLong(shown)) : highest;
+                return shown == "1,000K";
+            }));
+            Assert.Equal(1000, highest);
         }
     }
 }

@@ -108,6 +108,8 @@ namespace BrareVo.CaoThap
         {
             if (show)
             {
+                // A close still under way is cut short, so its end does not hide the popup again.
+                container.DOKill();
                 background.gameObject.SetActive(true);
                 container.gameObject.SetActive(true);
 

@@ -378,7 +378,7 @@ namespace BrareVo.CaoThap
                 return;
             }
             // Stake choice, Play and Close stay locked until the reply arrives; the spin callback
-            // re-enables Close and ResetGame re-enables the rest.
+            // re-enables Close, and ResetGame re-enables them all.
             for (int i = 0; i < tfButtonPayBets.childCount; i++)
             {
                 tfButtonPayBets.GetChild(i).GetComponent<Button>().interactable = false;
@@ -685,8 +685,8 @@ namespace BrareVo.CaoThap
 
         /// <summary>
         /// Applies a deal. The new balance is applied first. A CurrentCard below 20 decodes to no
-        /// card, so only Play, history and aces are refreshed; otherwise the card spins and the
-        /// reveal callback fills in the round.
+        /// card, so the board goes back to idle and history and aces are refreshed; otherwise the
+        /// card spins and the reveal callback fills in the round.
         /// </summary>
         private void ProcessDataHOL1()
         {
@@ -701,6 +701,7 @@ namespace BrareVo.CaoThap
             // inside _StartSpin.
             if (CardToPos(curHOL1Response.CurrentCard) < 0)
             {
+                ResetGame();
                 btnPlay.gameObject.SetActive(true);
                 UpdateHistory(curHOL1Response.CardHistories);
                 UpdateCardAces(curHOL1Response.JackpotCards);
@@ -802,8 +803,8 @@ namespace BrareVo.CaoThap
         }
 
         /// <summary>
-        /// Idle state: card back, Play and stake buttons usable, guesses off, timer stopped at
-        /// 00:00, current stake shown, history and aces cleared. The bets.Length check is there
+        /// Idle state: card back, Play, Close and stake buttons usable, guesses off, timer stopped
+        /// at 00:00, current stake shown, history and aces cleared. The bets.Length check is there
         /// because this can run while bets is still empty.
         /// </summary>
         private void ResetGame()
@@ -811,6 +812,7 @@ namespace BrareVo.CaoThap
             imgCurCard.sprite = sprCardBack;
             btnPlay.gameObject.SetActive(true);
             btnPlay.interactable = true;
+            btnClose.interactable = true;
             for (int i = 0; i < tfButtonPayBets.childCount; i++)
             {
                 tfButtonPayBets.GetChild(i).GetComponent<Button>().interactable = true;

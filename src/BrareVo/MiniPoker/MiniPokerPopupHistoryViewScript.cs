@@ -111,6 +111,8 @@ namespace BrareVo.MiniPoker
             listContent.GetComponent<RectTransform>().anchoredPosition = Vector2.zero;
             if (show)
             {
+                // A close still under way is cut short, so its end does not hide the popup again.
+                container.DOKill();
                 background.gameObject.SetActive(true);
                 container.gameObject.SetActive(true);
 

@@ -48,6 +48,8 @@ namespace BrareVo.MiniPoker
         {
             if (show)
             {
+                // A close still under way is cut short, so its end does not hide the popup again.
+                container.DOKill();
                 background.gameObject.SetActive(true);
                 container.gameObject.SetActive(true);
                 cgContainer.alpha = 0f;

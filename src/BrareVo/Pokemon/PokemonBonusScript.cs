@@ -112,7 +112,9 @@ namespace BrareVo.Pokemon
         public void Show(long[] dataBonus, Action cbFinished = null)
         {
             this.dataBonus = dataBonus;
-            this.cbFinished = cbFinished;   
+            // With no finish callback an empty one stands in, so the round still counts as
+            // pending and the last ball or the countdown dismisses it.
+            this.cbFinished = cbFinished ?? (() => { });
             backgroundColor.gameObject.SetActive(true);
             imgEffect.gameObject.SetActive(true);
 

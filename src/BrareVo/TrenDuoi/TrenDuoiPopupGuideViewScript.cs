@@ -59,6 +59,8 @@ namespace BrareVo.TrenDuoi
             // object shows nothing.
             if (show)
             {
+                // A close still under way is cut short, so its end does not hide the popup again.
+                container.DOKill();
                 background.gameObject.SetActive(true);
                 container.gameObject.SetActive(true);
 

@@ -154,6 +154,8 @@ namespace BrareVo.TrenDuoi
                 DrawHistory(datas);
                 DrawCau(datas);
 
+                // A close still under way is cut short, so its end does not hide the popup again.
+                container.DOKill();
                 background.gameObject.SetActive(true);
                 container.gameObject.SetActive(true);
 
@@ -459,8 +461,8 @@ namespace BrareVo.TrenDuoi
                 {
                     tableCau[tableCau.Count - 1].Add(total);
 
-                    // Counts only results added while there are fewer than 23 columns.
-                    if (tableCau.Count < tongCau)
+                    // Counts only results in the 23 columns the grid shows.
+                    if (tableCau.Count <= tongCau)
                     {
                         if(total > 10)
                         {

@@ -436,8 +436,10 @@ namespace BrareVo.TrenDuoi
             {
                 if (bettingButton >= 0)
                 {
-                    btnBetUp.interactable = true;
-                    btnBetDown.interactable = true;
+                    // A stake awaiting its reply keeps the sides locked with btnAgree, so the reply
+                    // is added to the side it was sent for.
+                    btnBetUp.interactable = btnAgree.interactable;
+                    btnBetDown.interactable = btnAgree.interactable;
                     btnBetUp.transform.Find("Light").gameObject.SetActive(bettingButton == 0);
                     btnBetDown.transform.Find("Light").gameObject.SetActive(bettingButton == 1);
 
@@ -849,8 +851,12 @@ namespace BrareVo.TrenDuoi
             }
 
             // Counts from whatever the text shows now, so the animation continues from the
-            // displayed value.
-            long start = Utils.StringToLong(text.text);
+            // displayed value, read in the unit of the new one.
+            long start = Utils.StringToLong(text.text) * (text.text.Contains("K") ? 1000 : 1);
+            if (_unit == "K")
+            {
+                start = start / 1000;
+            }
             var _dlng = DG.Tweening.DOTween.To(() => start, x => start = x, _newCash, duration)
             .OnUpdate(() =>
             {

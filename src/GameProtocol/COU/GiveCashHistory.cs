@@ -10,6 +10,8 @@ namespace GameProtocol.COU
 
         public long CurrentCash { get; set; }
 
+        public long Fee { get; set; }
+
         public string Receiver { get; set; }
     }
 }

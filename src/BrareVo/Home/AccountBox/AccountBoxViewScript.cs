@@ -107,7 +107,10 @@ namespace BrareVo.Home.AccountBox
         protected override void DestroyGameScript()
         {
             base.DestroyGameScript();
-            Instance = null;
+            if (Instance == this)
+            {
+                Instance = null;
+            }
 
             EventManager.Instance.UnSubscribeTopic(EventManager.CLOSE_FEATURE_POPUP, BtnCloseClicked);
         }

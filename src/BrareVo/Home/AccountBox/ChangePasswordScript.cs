@@ -129,7 +129,9 @@ namespace BrareVo.Home.AccountBox
             else
             {
                 Debug.Log("OK NGON");
-                int code = int.Parse(otp);
+                // A code that is not a number goes as 0, which the server refuses.
+                int code;
+                int.TryParse(otp, out code);
                 if (AccountBoxViewScript.Instance)
                     AccountBoxViewScript.Instance.RequestChangeInfor(string.Empty, oldPassword, newPassword, string.Empty, string.Empty, code);
             }

@@ -169,7 +169,7 @@ namespace BrareVo.Home.AccountBox
                     spawnObj.transform.localPosition = Vector3.zero;
 
                     HistoryItemScript script = spawnObj.GetComponent<HistoryItemScript>();
-                    script.UpdateTransferInfor(item.CreateTime, item.Transaction, item.Amount, item.CurrentCash, item.Receiver);
+                    script.UpdateTransferInfor(item.CreateTime, item.Transaction, item.Amount, item.Fee, item.Receiver);
                 }
             }
             else

@@ -198,7 +198,8 @@ namespace BrareVo.Home.AccountBox
                 return;
             }
 
-            long cash = long.Parse(depositAmount);
+            long cash;
+            long.TryParse(depositAmount, out cash);
             
             if (cash > 0)
             {
@@ -267,8 +268,12 @@ namespace BrareVo.Home.AccountBox
             }
             else
             {
-                long cash = long.Parse(withdrawAmount);
-                int otp = int.Parse(withdrawOTP);
+                // Values that are not numbers go as 0: an amount of 0 is refused here, an OTP of
+                // 0 by the server.
+                long cash;
+                long.TryParse(withdrawAmount, out cash);
+                int otp;
+                int.TryParse(withdrawOTP, out otp);
                 
                 if (cash > 0)
                 {

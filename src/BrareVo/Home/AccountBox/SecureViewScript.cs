@@ -47,7 +47,7 @@ namespace BrareVo.Home.AccountBox
             {
                 inputPhoneNumber.contentType = InputField.ContentType.Standard;
                 inputPhoneNumber.readOnly = true;
-                inputPhoneNumber.text = string.Format("{0}{1}{2}", phonenum.Substring(0, 2), new string('*', len - 4), phonenum.Substring(len - 2, 2));
+                inputPhoneNumber.text = string.Format("{0}{1}{2}", phonenum.Substring(0, 2), new string('*', System.Math.Max(0, len - 4)), phonenum.Substring(len - 2, 2));
                 btnSubmit.gameObject.SetActive(false);
                 goOTP.SetActive(false);
             }

@@ -102,9 +102,12 @@ namespace BrareVo.Home.ChargingBox
         override protected void DestroyGameScript()
         {
             base.DestroyGameScript();
-            // Clears the static handle along with the topic subscription so the next popup
-            // instance can claim it.
-            Instance = null;
+            // Clears the static handle it holds along with the topic subscription so the next
+            // popup instance can claim it.
+            if (Instance == this)
+            {
+                Instance = null;
+            }
             Base.Utils.EventManager.Instance.UnSubscribeTopic(Base.Utils.EventManager.CLOSE_FEATURE_POPUP, BtnCloseClicked);
         }
 

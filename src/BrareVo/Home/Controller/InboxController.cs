@@ -40,8 +40,13 @@ namespace BrareVo.Home.Controller
             }
             else
             {
-                cacheCateId = cateId;
-                DataListener returnHandle = new DataListener(OnResponse_ANN1);
+                // The reply is cached under the category it was asked for, even when another
+                // category was asked for before it came.
+                DataListener returnHandle = new DataListener((code, data) =>
+                {
+                    cacheCateId = cateId;
+                    return OnResponse_ANN1(code, data);
+                });
                 GameProtocol.ANN.ANN1_Request request = new GameProtocol.ANN.ANN1_Request()
                 {
                     CateId = cateId

@@ -45,6 +45,8 @@ namespace BrareVo.Home.EVN1
 
         void OnClickClosePopupBtn()
         {
+            // One hide a popup: a second tap during the slide-out does nothing.
+            closeButton.interactable = false;
             StartCoroutine(HidePopupEVN1());
         }
 

@@ -147,7 +147,9 @@ namespace BrareVo.Home.EventBox
                 {
                     if (eventImgObj != null && eventImgObj.GetComponent<Image>() != null)
                     {
-                        eventImgObj.GetComponent<Image>().sprite = Sprite.Create(www.texture, new Rect(0, 0, www.texture.width, www.texture.height), Vector2.zero);
+                        // Each read of www.texture makes a new texture, so it is read once.
+                        Texture2D texture = www.texture;
+                        eventImgObj.GetComponent<Image>().sprite = Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), Vector2.zero);
                         Color colorImgEvent = eventImgObj.GetComponent<Image>().color;
                         colorImgEvent.a = 1f;
                         eventImgObj.GetComponent<Image>().color = colorImgEvent;
@@ -164,6 +166,7 @@ namespace BrareVo.Home.EventBox
                 {
                     global::View.DialogEx.DialogExViewScript.Instance.ShowNotification(www.error);
                 }
+                www.Dispose();
             }
 
             // The loading panel hides after whichever banner download finishes first, even when

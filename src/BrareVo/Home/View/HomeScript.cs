@@ -558,9 +558,9 @@ namespace BrareVo.Home.View
                 // rebuilds the text from it.
                 broadCards = (string[])param;
                 DOTweenLocation location = panelMSG2.GetComponentInChildren<DOTweenLocation>();
-                // A handler is added on every broadcast with no removal, so after N broadcasts
-                // PlayForwardAction runs N times each cycle.
-                location.onPlayForwardAction += PlayForwardAction;
+                // One handler, however many broadcasts come, so each cycle rebuilds the text
+                // once.
+                location.onPlayForwardAction = PlayForwardAction;
                 // The scroll is started only for the first broadcast. Later messages appear when
                 // PlayForwardAction rebuilds the text at the next cycle.
                 if (isFirstBroadCard)
@@ -731,12 +731,13 @@ namespace BrareVo.Home.View
                     if (go.GetComponent<PopupEVN1>().contentImage != null)
                     {
                         // The popup is activated only after a successful download that has a
-                        // content image. On error it is not activated, but its hide handler is
-                        // still wired.
+                        // content image. Otherwise it is not activated and the next one is shown.
                         go.SetActive(true);
-                        // Create sprite from wwww
-                        go.GetComponent<PopupEVN1>().contentImage.sprite = Sprite.Create(www.texture,
-                            new Rect(0, 0, www.texture.width, www.texture.height), Vector2.zero);
+                        // Create sprite from wwww; each read of www.texture makes a new texture,
+                        // so it is read once.
+                        Texture2D texture = www.texture;
+                        go.GetComponent<PopupEVN1>().contentImage.sprite = Sprite.Create(texture,
+                            new Rect(0, 0, texture.width, texture.height), Vector2.zero);
                         // Set image visible
                         var tmp = go.GetComponent<PopupEVN1>().contentImage.color;
                         // Alpha is forced to 1, so a prefab image that is hidden by zero alpha
@@ -752,8 +753,16 @@ namespace BrareVo.Home.View
                 {
                     Debug.LogError("Load Image event url: " + url + ", ERROR:: " + www.error);
                 }
+                www.Dispose();
             }
             yield return null;
+            // A popup left hidden (no url, a failed download) is never closed, so the next one is
+            // shown in its place.
+            if (!go.activeSelf)
+            {
+                OnShowNextPopupEVN1(go.GetComponent<PopupEVN1>().index + 1);
+                Destroy(go);
+            }
         }
 
         /// <summary>
@@ -834,8 +843,7 @@ namespace BrareVo.Home.View
                 if (AppConfig.ClientConfig.UserInfo.TOTAL_SPIN > 0)
                 {
                     // With spins left and no cash, the wheel opens at once. With cash, only the
-                    // alert is shown. This branch does not null-check
-                    // SpinWheelInitializer.Instance.
+                    // alert is shown. Both need the spin-wheel box.
                     if (AppConfig.ClientConfig.UserInfo.CASH <= 0)
                     {
                         // Show quay kho bau
@@ -844,7 +852,7 @@ namespace BrareVo.Home.View
                             SpinWheelInitializer.Instance.ShowPopup();
                         }
                     }
-                    else
+                    else if (SpinWheelInitializer.Instance != null)
                     {
                         SpinWheelInitializer.Instance.EnableAlertImg(true);
                     }

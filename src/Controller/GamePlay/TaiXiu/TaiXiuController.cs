@@ -138,9 +138,9 @@ namespace Controller.GamePlay.TaiXiu
         }
 
         /// <summary>
-        /// Reconnect rebuilds the table from scratch: bet doors and chips are cleared, seats are
-        /// freed and table info is requested again. Players is not cleared; known nicknames get
-        /// their positions rewritten by FillPlayerInfo.
+        /// Reconnect rebuilds the table from scratch: bet doors and chips are cleared, the players
+        /// leave their seats, seats are freed and table info is requested again, which seats the
+        /// players still at the table.
         /// </summary>
         protected override void HandleNetworkReconnected(object Msg)
         {
@@ -148,6 +148,11 @@ namespace Controller.GamePlay.TaiXiu
             this.ResetDoorBet();
             this.View.OnUpdateView("RecyclleChipPool", new object[0]);
             this.GameState = EGameState.INNIT;
+            foreach (PlayerObject player in this.Players.Values)
+            {
+                this.View.OnUpdateView("RemovePlayer", new object[] { player.POSITION });
+            }
+            this.Players.Clear();
             this.InitPlayerSit();
             this.RequestGetTableInfoBSF0();
         }

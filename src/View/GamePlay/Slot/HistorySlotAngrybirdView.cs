@@ -39,10 +39,10 @@ namespace View.GamePlay.Slot
         private Text txtSession;
         private Text txtCoin;
         /// <summary>
-        /// Set true only at the end of ShowListHistory. While it is false, CloseHistory returns
-        /// without closing.
+        /// True at first, false while ShowListHistory spawns rows. While it is false, CloseHistory
+        /// returns without closing.
         /// </summary>
-        private bool isCloseHistory;
+        private bool isCloseHistory = true;
         private bool isOpen;
 
         protected override void InitGameScriptInAwake()
@@ -90,6 +90,8 @@ namespace View.GamePlay.Slot
             {
                 Init();
             }
+            // A close still under way is cut short, so its end does not hide the popup again.
+            tranPopup.DOKill();
             bgHide.gameObject.SetActive(true);
             // The request is sent only after the 0.3 s OutBack scale-in completes, so the list is
             // never filled while the popup is still growing.

@@ -702,7 +702,6 @@ namespace BrareVo.CaoThap
             if (CardToPos(curHOL1Response.CurrentCard) < 0)
             {
                 ResetGame();
-                btnPlay.gameObject.SetActive(true);
                 UpdateHistory(curHOL1Response.CardHistories);
                 UpdateCardAces(curHOL1Response.JackpotCards);
                 return;
@@ -730,9 +729,9 @@ namespace BrareVo.CaoThap
         }
 
         /// <summary>
-        /// A CurrentCard of 0 means the round closed with a payout: reset, show the win effect with
-        /// CurrentBlind, apply the new balance and allow Close. Otherwise the next card spins and
-        /// IsContinue decides whether guessing goes on.
+        /// A CurrentCard of 0 means the round closed with a payout: reset, which allows Close, show
+        /// the win effect with CurrentBlind and apply the new balance. Otherwise the next card spins
+        /// and IsContinue decides whether guessing goes on.
         /// </summary>
         private void ProcessDataHOL2()
         {
@@ -753,7 +752,6 @@ namespace BrareVo.CaoThap
                     HomeScript.Instance.UpdateUserMoney();
                 }
                 BroadcastReceiver.Instance.BroadcastMessage(MessageCode.APP, MessageType.CashChanged);
-                btnClose.interactable = true;
             } else
             {
                 StartCoroutine(_StartSpin(curHOL2Response.CurrentCard, () =>

@@ -11,12 +11,9 @@ public class WWWCacheOrDownload {
     {
         string persistentPath = Application.persistentDataPath;
 		persistentPath += "/"+MD5.GetMd5String(url);
-        string f = persistentPath;
 
         bool web = false;
-        bool exists = false;
-
-        exists = File.Exists(persistentPath);
+        bool exists = File.Exists(persistentPath);
 
         if (exists) {
             System.DateTime lastUpdated =  File.GetLastWriteTimeUtc(persistentPath);
@@ -30,8 +27,7 @@ public class WWWCacheOrDownload {
         }
 
         if (exists) {
-            string f2 = "file:///" + f;
-            www = new WWW(f2);
+            www = new WWW("file:///" + persistentPath);
         } else {
             web = true;
             www = new WWW(url);

@@ -525,11 +525,11 @@ namespace BrareVo.Home.AccountBox
         {
             this.ShowLoading(false);
 
-            // The boxed value must be a byte, and the percent must be an int.
+            // The boxed value must be a byte, and the points must be an int.
             byte level = (byte)param[0];
-            int percentCompleted = (int)param[1];
+            int vipPoint = (int)param[1];
 
-            this._vip.UpdateVipInfor(level, percentCompleted);
+            this._vip.UpdateVipInfor(level, vipPoint);
         }
 
         private void Vip_UpdateVipDetails(params object[] param)

@@ -100,7 +100,6 @@ namespace BrareVo.Home.AccountBox
         private void BtnSubmitClicked()
         {
             string nickname = inputNickname.text.Trim();
-            string err = string.Empty;
 
             if (string.IsNullOrEmpty(nickname))
             {

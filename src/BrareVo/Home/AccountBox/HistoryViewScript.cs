@@ -132,7 +132,7 @@ namespace BrareVo.Home.AccountBox
                     CashoutHistory item = histories[i];
                     // Pool slot 2 must hold a prefab carrying HistoryItemScript, or the row update
                     // below throws.
-                    GameObject spawnObj = ObjectPool.Spawn(ObjectPool.instance.startupPools[2].prefab, holderExchanger);
+                    GameObject spawnObj = ObjectPool.Spawn(ObjectPool.instance.startupPools[(int)BrareVo.Home.View.HomeScript.PrefabMapping.ExchangeHistoryItem].prefab, holderExchanger);
                     // Reset so a reused pooled object does not keep an earlier scale or position.
                     spawnObj.transform.localScale = Vector3.one;
                     spawnObj.transform.localPosition = Vector3.zero;
@@ -164,7 +164,7 @@ namespace BrareVo.Home.AccountBox
                 for (int i = 0; i < histories.Length; i++)
                 {
                     GiveCashHistory item = histories[i];
-                    GameObject spawnObj = ObjectPool.Spawn(ObjectPool.instance.startupPools[11].prefab, holderTransfer);
+                    GameObject spawnObj = ObjectPool.Spawn(ObjectPool.instance.startupPools[(int)BrareVo.Home.View.HomeScript.PrefabMapping.TransferHistoryItem].prefab, holderTransfer);
                     spawnObj.transform.localScale = Vector3.one;
                     spawnObj.transform.localPosition = Vector3.zero;
 
@@ -195,7 +195,7 @@ namespace BrareVo.Home.AccountBox
                 for (int i = 0; i < histories.Length; i++)
                 {
                     GameProtocol.PAY.ChargingHistory item = histories[i];
-                    GameObject spawnObj = ObjectPool.Spawn(ObjectPool.instance.startupPools[10].prefab, holderCharging);
+                    GameObject spawnObj = ObjectPool.Spawn(ObjectPool.instance.startupPools[(int)BrareVo.Home.View.HomeScript.PrefabMapping.ChargingHistoryItem].prefab, holderCharging);
                     spawnObj.transform.localScale = Vector3.one;
                     spawnObj.transform.localPosition = Vector3.zero;
 

@@ -101,7 +101,7 @@ namespace BrareVo.Home.AccountBox
         private void BtnSubmitClicked()
         {
             string phone = inputPhoneNumber.text.Trim();
-            string withdrawOTP = inputOTP.text.Trim();
+            string otpText = inputOTP.text.Trim();
 
             string err = string.Empty;
 
@@ -109,13 +109,13 @@ namespace BrareVo.Home.AccountBox
             {
                 err = "Quý khách chưa nhập Số điện thoại";
             }
-            else if (string.IsNullOrEmpty(withdrawOTP))
+            else if (string.IsNullOrEmpty(otpText))
             {
                 err = "Quý khách chưa nhập Mã xác thực";
             }
             else
             {
-                int otp = int.Parse(withdrawOTP);
+                int otp = int.Parse(otpText);
                 if (AccountBoxViewScript.Instance)
                     AccountBoxViewScript.Instance.RequestChangeInfor(string.Empty, string.Empty, string.Empty, phone, string.Empty, otp);
 

@@ -529,8 +529,8 @@ namespace BrareVo.Home.ChargingBox
 
         private void Exchange_ShowListExchangeItems(object[] param)
         {
-            GameProtocol.COU.ItemCashout[] array = (GameProtocol.COU.ItemCashout[])param[0];
-            _exchange.ShowListExchangeIems(array);
+            GameProtocol.COU.ItemCashout[] listExchangeItem = (GameProtocol.COU.ItemCashout[])param[0];
+            _exchange.ShowListExchangeIems(listExchangeItem);
         }
 
         /// <summary>

@@ -34,7 +34,7 @@ namespace BrareVo.Home.EVN1
         public OnHidePopupComplete OnHidePopupCompleteHandler;
         private void Awake()
         {
-            EventManager.Instance.SubscribeTopic(EventManager.CLOSE_FEATURE_POPUP, OnDestroyPopup);
+            EventManager.Instance.SubscribeTopic(EventManager.CLOSE_FEATURE_POPUP, OnCloseFeaturePopup);
         }
 
         // Use this for initialization
@@ -52,14 +52,14 @@ namespace BrareVo.Home.EVN1
 
         void OnDestroy()
         {
-            EventManager.Instance.UnSubscribeTopic(EventManager.CLOSE_FEATURE_POPUP, OnDestroyPopup);
+            EventManager.Instance.UnSubscribeTopic(EventManager.CLOSE_FEATURE_POPUP, OnCloseFeaturePopup);
         }
 
         /// <summary>
         /// On CLOSE_FEATURE_POPUP the popup only slides out; it is not destroyed and the hide
         /// handler is not called.
         /// </summary>
-        void OnDestroyPopup()
+        void OnCloseFeaturePopup()
         {
             this.transform.DOLocalMoveY(576, 0.3f).WaitForCompletion();
         }

@@ -5,6 +5,7 @@ using System.Collections.Generic;
 using GameProtocol.ANN;
 using DG.Tweening;
 using BrareVo.Home.Controller;
+using BrareVo.Home.View;
 using Co;
 using CoUp.View;
 using Base.Utils;
@@ -94,7 +95,7 @@ namespace BrareVo.Home.Inbox
             for (int i = 0; i < param.Length; i++)
             {
                 AnnCate cate = (AnnCate)param[i];
-                GameObject go = ObjectPool.Spawn(ObjectPool.instance.startupPools[9].prefab, headerTabParent.transform, Vector3.zero, Quaternion.identity);
+                GameObject go = ObjectPool.Spawn(ObjectPool.instance.startupPools[(int)HomeScript.PrefabMapping.InboxHeaderTab].prefab, headerTabParent.transform, Vector3.zero, Quaternion.identity);
                 go.GetComponentInChildren<Text>().text = cate.CateName;
                 Button button = go.GetComponent<Button>();
 
@@ -113,9 +114,9 @@ namespace BrareVo.Home.Inbox
             }
         }
 
-        private void DestroyChildInObject(GameObject headerTabParent)
+        private void DestroyChildInObject(GameObject parent)
         {
-            foreach (Transform child in headerTabParent.transform)
+            foreach (Transform child in parent.transform)
             {
                 Destroy(child.gameObject);
             }
@@ -131,7 +132,7 @@ namespace BrareVo.Home.Inbox
             {
                 Announce ann = (Announce)param[i];
                 cacheAnnounce.Add(ann.AnnouneId, ann);
-                GameObject go = ObjectPool.Spawn(ObjectPool.instance.startupPools[8].prefab, pnlLeftContentParent.transform, Vector3.zero, Quaternion.identity);
+                GameObject go = ObjectPool.Spawn(ObjectPool.instance.startupPools[(int)HomeScript.PrefabMapping.LeftInboxItem].prefab, pnlLeftContentParent.transform, Vector3.zero, Quaternion.identity);
                 go.GetComponentsInChildren<Text>()[0].text = ann.StartTime.ToString();
                 go.GetComponentsInChildren<Text>()[1].text = ann.Title;
 

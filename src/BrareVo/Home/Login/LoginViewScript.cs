@@ -38,7 +38,7 @@ namespace BrareVo.Home.Login
         private FacebookHelper FB;
 
         float TIME_SHOW_UP = 0.3f;
-        static Action<bool, System.Collections.Generic.List<FacebookHelper.FacebookInvitableFriend>> ade;
+        static Action<bool, System.Collections.Generic.List<FacebookHelper.FacebookInvitableFriend>> onFriendsLoaded;
 
 
         public class Profile

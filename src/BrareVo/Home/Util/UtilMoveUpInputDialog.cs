@@ -62,10 +62,10 @@ namespace BrareVo.Home.Util
                         go.transform.parent = container.parent;
                         go.transform.localScale = Vector3.zero;
                         go.transform.localPosition = new Vector3(0, numberToMove, 0);
-                        float f = go.transform.position.y;
+                        float targetY = go.transform.position.y;
                         // Shifts container by the input's offset from it, so the input itself ends
-                        // at world y f.
-                        container.transform.DOMoveY((f - (input.transform.position.y - container.transform.position.y)), .3f);
+                        // at world y targetY.
+                        container.transform.DOMoveY((targetY - (input.transform.position.y - container.transform.position.y)), .3f);
                         Destroy(go);
 
                         break;

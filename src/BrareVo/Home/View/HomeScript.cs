@@ -617,16 +617,16 @@ namespace BrareVo.Home.View
 
                 if (i == 0)
                 {
-                    DisplayFirstPopupEVN1(popup, i);
+                    DisplayPopupEVN1At(popup, i);
                 }
             }
         }
 
         /// <summary>
-        /// Display first popupEVN1
+        /// Display the popupEVN1 at index
         /// </summary>
         /// <param name="popup"></param>
-        private void DisplayFirstPopupEVN1(Popup popup, int index)
+        private void DisplayPopupEVN1At(Popup popup, int index)
         {
             // Type 0 is image, 2 is text, 1 is web view. Any other type creates nothing, and then
             // the chain stops, because no hide handler is ever attached.
@@ -661,7 +661,7 @@ namespace BrareVo.Home.View
                     break;
                 case 1:
                     // Web view
-                    Debug.Log("--------------- DisplayFirstPopupEVN1: ----------------- : " + ClientConfig.HardWare.GetSDKLevel());
+                    Debug.Log("--------------- DisplayPopupEVN1At: ----------------- : " + ClientConfig.HardWare.GetSDKLevel());
                     // Web view popups are made only when GetSDKLevel is 21 or higher. Below that,
                     // nothing is created and the popup chain stops.
                     if (ClientConfig.HardWare.GetSDKLevel() >= 21)
@@ -685,14 +685,14 @@ namespace BrareVo.Home.View
         /// <summary>
         /// Show next popup
         /// </summary>
-        /// <param name="v"></param>
-        private void OnShowNextPopupEVN1(int v)
+        /// <param name="index"></param>
+        private void OnShowNextPopupEVN1(int index)
         {
             // The chain ends once the reported index reaches the popup count, so an index at or
             // past the end shows nothing.
-            if (v < dicPopEVN1.Count)
+            if (index < dicPopEVN1.Count)
             {
-                DisplayFirstPopupEVN1(dicPopEVN1[v], v);
+                DisplayPopupEVN1At(dicPopEVN1[index], index);
             }
         }
 
@@ -775,8 +775,7 @@ namespace BrareVo.Home.View
             panelMSG2.GetComponentInChildren<Text>().text = string.Empty;
             foreach (var msg in broadCards)
             {
-                var tempMsg = msg;
-                panelMSG2.GetComponentInChildren<Text>().text += tempMsg + "      ";
+                panelMSG2.GetComponentInChildren<Text>().text += msg + "      ";
             }
 
             StartCoroutine(DisplayBroadCastText());
@@ -811,10 +810,10 @@ namespace BrareVo.Home.View
         /// <param name="param"></param>
         private void ShowCaptchaImage(params object[] param)
         {
-            string base64Str = (string)param[0];
+            string captchaUrl = (string)param[0];
             if (RegisterInitializer.Instance)
             {
-                RegisterInitializer.Instance.ShowCaptchaImage(base64Str);
+                RegisterInitializer.Instance.ShowCaptchaImage(captchaUrl);
             }
         }
 
@@ -1186,12 +1185,12 @@ namespace BrareVo.Home.View
         /// <summary>
         /// Destroy all child gameobject include
         /// </summary>
-        /// <param name="headerTabParent"></param>
-        void DestroyChildInObject(GameObject headerTabParent)
+        /// <param name="parent"></param>
+        void DestroyChildInObject(GameObject parent)
         {
             // Destroy is deferred until the end of the frame, so iterating the children while
             // destroying them is allowed.
-            foreach (Transform child in headerTabParent.transform)
+            foreach (Transform child in parent.transform)
             {
                 Destroy(child.gameObject);
             }

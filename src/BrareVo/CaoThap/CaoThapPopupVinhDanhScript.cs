@@ -42,7 +42,7 @@ namespace BrareVo.CaoThap
 
             for (int i = 0; i < 20; i++)
             {
-                GameObject item = Instantiate(itemTemp as GameObject, listContent);
+                GameObject item = Instantiate(itemTemp, listContent);
                 itemPools.Add(item);
             }
 
@@ -63,7 +63,7 @@ namespace BrareVo.CaoThap
             }
 
             // The pool grows past the initial 20 when a list is longer.
-            GameObject newItem = Instantiate(itemTemp as GameObject, listContent);
+            GameObject newItem = Instantiate(itemTemp, listContent);
             itemPools.Add(newItem);
 
             newItem.SetActive(true);

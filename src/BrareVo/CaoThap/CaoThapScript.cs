@@ -455,20 +455,20 @@ namespace BrareVo.CaoThap
         /// </summary>
         private void Response_HOL0(params object[] param)
         {
-            var obj = (HOL0_Response)param[0];
-            if (obj.ErrorCode != 0)
+            var response = (HOL0_Response)param[0];
+            if (response.ErrorCode != 0)
             {
-                toast.Show(obj.ErrorMsg);
+                toast.Show(response.ErrorMsg);
                 ResetGame();
                 return;
             }
 
-            var index = Array.IndexOf(bets, obj.Blind);
+            var index = Array.IndexOf(bets, response.Blind);
             if (index > -1)
             {
                 BtnPayBetClicked(index);
             }
-            if (obj.CurrentCard == 0)
+            if (response.CurrentCard == 0)
             {
                 ResetGame();
             }
@@ -476,7 +476,7 @@ namespace BrareVo.CaoThap
             {
                 // A round is in progress: show its card, keep Play hidden and keep the stake
                 // buttons locked.
-                imgCurCard.sprite = sprCards[CardToPos(obj.CurrentCard)];
+                imgCurCard.sprite = sprCards[CardToPos(response.CurrentCard)];
                 btnPlay.gameObject.SetActive(false);
                 for (int i = 0; i < tfButtonPayBets.childCount; i++)
                 {
@@ -486,30 +486,30 @@ namespace BrareVo.CaoThap
                 // The rank is every digit but the last. Higher is allowed below 14 and lower above
                 // 2: card 72 has rank 7 and enables both, card 142 has rank 14 and enables only
                 // lower.
-                var process = obj.CurrentCard.ToString();
-                var card = int.Parse(process.Substring(0, process.Length - 1));
-                btnHight.interactable = card < 14;
-                btnLow.interactable = card > 2;
+                var cardStr = response.CurrentCard.ToString();
+                var rank = int.Parse(cardStr.Substring(0, cardStr.Length - 1));
+                btnHight.interactable = rank < 14;
+                btnLow.interactable = rank > 2;
                 textHighCash.gameObject.SetActive(btnHight.interactable);
                 textLowCash.gameObject.SetActive(btnLow.interactable);
                 // Cash-out is allowed only once the history holds at least two cards.
-                btnAnNon.interactable = obj.CardHistories.Length > 1;
-                textCurCash.text = Utils.formatNumber(obj.CurrentBlind);
+                btnAnNon.interactable = response.CardHistories.Length > 1;
+                textCurCash.text = Utils.formatNumber(response.CurrentBlind);
             }
             // These texts are filled in both branches, so the idle board also shows the server's
             // figures.
-            textHighCash.text = Utils.formatNumber(obj.HighCash);
-            textLowCash.text = Utils.formatNumber(obj.LowCash);
-            textTimeLeft.text = Utils.GetFormattedTime(obj.RemainTime);
-            UpdateHistory(obj.CardHistories);
-            UpdateCardAces(obj.JackpotCards);
+            textHighCash.text = Utils.formatNumber(response.HighCash);
+            textLowCash.text = Utils.formatNumber(response.LowCash);
+            textTimeLeft.text = Utils.GetFormattedTime(response.RemainTime);
+            UpdateHistory(response.CardHistories);
+            UpdateCardAces(response.JackpotCards);
 
             // Restart the countdown from the server's remaining time; none runs when that time is
             // 0 or less.
             if (coroutineTimeLeft != null)
                 StopCoroutine(coroutineTimeLeft);
-            if (obj.RemainTime > 0)
-                coroutineTimeLeft = StartCoroutine(_CountDown(new Text[] { textTimeLeft }, obj.RemainTime));
+            if (response.RemainTime > 0)
+                coroutineTimeLeft = StartCoroutine(_CountDown(new Text[] { textTimeLeft }, response.RemainTime));
         }
 
         /// <summary>
@@ -518,14 +518,14 @@ namespace BrareVo.CaoThap
         /// </summary>
         private void Response_HOL1(params object[] param)
         {
-            var obj = (HOL1_Response)param[0];
-            if (obj.ErrorCode != 0)
+            var response = (HOL1_Response)param[0];
+            if (response.ErrorCode != 0)
             {
-                toast.Show(obj.ErrorMsg);
+                toast.Show(response.ErrorMsg);
                 ResetGame();
                 return;
             }
-            curResponse = obj;
+            curResponse = response;
             ProcessData();
         }
         
@@ -534,14 +534,14 @@ namespace BrareVo.CaoThap
         /// </summary>
         private void Response_HOL2(params object[] param)
         {
-            var obj = (HOL2_Response)param[0];
-            if (obj.ErrorCode != 0)
+            var response = (HOL2_Response)param[0];
+            if (response.ErrorCode != 0)
             {
-                toast.Show(obj.ErrorMsg);
+                toast.Show(response.ErrorMsg);
                 ResetGame();
                 return;
             }
-            curResponse = obj;
+            curResponse = response;
             ProcessData();
         }
 
@@ -552,9 +552,9 @@ namespace BrareVo.CaoThap
         /// </summary>
         private void Push_HOL5(params object[] param)
         {
-            var obj = (HOL5_Push)param[0];
+            var push = (HOL5_Push)param[0];
             ResetGame();
-            AppConfig.ClientConfig.UserInfo.CASH = obj.CurrentCash;
+            AppConfig.ClientConfig.UserInfo.CASH = push.CurrentCash;
             if (HomeScript.Instance != null)
             {
                 HomeScript.Instance.UpdateUserMoney();
@@ -567,7 +567,7 @@ namespace BrareVo.CaoThap
                     imgWinEffect.gameObject.SetActive(false);
                 };
                 imgWinEffect.gameObject.SetActive(true);
-                textWinEffect.text = "+" + Utils.formatNumber(obj.CurrentBlind);
+                textWinEffect.text = "+" + Utils.formatNumber(push.CurrentBlind);
             }
         }
 
@@ -711,10 +711,10 @@ namespace BrareVo.CaoThap
                 textCurCash.text = Utils.formatNumber(curHOL1Response.CurrentBlind);
                 textHighCash.text = Utils.formatNumber(curHOL1Response.HighCash);
                 textLowCash.text = Utils.formatNumber(curHOL1Response.LowCash);
-                var process = curHOL1Response.CurrentCard.ToString();
-                var card = int.Parse(process.Substring(0, process.Length - 1));
-                btnHight.interactable = card < 14;
-                btnLow.interactable = card > 2;
+                var cardStr = curHOL1Response.CurrentCard.ToString();
+                var rank = int.Parse(cardStr.Substring(0, cardStr.Length - 1));
+                btnHight.interactable = rank < 14;
+                btnLow.interactable = rank > 2;
                 textHighCash.gameObject.SetActive(btnHight.interactable);
                 textLowCash.gameObject.SetActive(btnLow.interactable);
                 if (coroutineTimeLeft != null)
@@ -759,16 +759,16 @@ namespace BrareVo.CaoThap
                     textCurCash.text = Utils.formatNumber(curHOL2Response.CurrentBlind);
                     textHighCash.text = Utils.formatNumber(curHOL2Response.HighCash);
                     textLowCash.text = Utils.formatNumber(curHOL2Response.LowCash);
-                    var process = curHOL2Response.CurrentCard.ToString();
-                    var card = int.Parse(process.Substring(0, process.Length - 1));
+                    var cardStr = curHOL2Response.CurrentCard.ToString();
+                    var rank = int.Parse(cardStr.Substring(0, cardStr.Length - 1));
                     textHighCash.gameObject.SetActive(btnHight.interactable);
                     textLowCash.gameObject.SetActive(btnLow.interactable);
                     // Continuing: the guesses are enabled by the new rank, cash-out is always
                     // allowed, and the countdown restarts 2 seconds short.
                     if (curHOL2Response.IsContinue)
                     {
-                        btnHight.interactable = card < 14;
-                        btnLow.interactable = card > 2;
+                        btnHight.interactable = rank < 14;
+                        btnLow.interactable = rank > 2;
                         textHighCash.gameObject.SetActive(btnHight.interactable);
                         textLowCash.gameObject.SetActive(btnLow.interactable);
                         btnAnNon.interactable = true;
@@ -898,8 +898,7 @@ namespace BrareVo.CaoThap
             }
             var cardType = Convert.ToUInt16(cardStr.Substring(0, cardStr.Length - 1));
             if (cardType == 14) cardType = 1;
-            var idx = (cardSuit - 1) * 13 + (cardType - 1);
-            return idx;
+            return (cardSuit - 1) * 13 + (cardType - 1);
         }
 
         /// <summary>
@@ -933,7 +932,6 @@ namespace BrareVo.CaoThap
             }
             var cardType = Convert.ToUInt16(cardStr.Substring(0, cardStr.Length - 1));
             if (cardType == 14) cardType = 1;
-            var idx = (cardSuit - 1) * 13 + (cardType - 1);
             return CardLetter[cardType] + CardSuit[cardSuit];
         }
 

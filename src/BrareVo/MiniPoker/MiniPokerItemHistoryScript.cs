@@ -63,8 +63,7 @@ namespace BrareVo.MiniPoker
             // Rank 14 is shown as the ace, the same as rank 1.
             if (number == 14)
                 number = 1;
-            string result = numbers[number] + symbols[symbl];
-            return result;
+            return numbers[number] + symbols[symbl];
         }
     }
 }

@@ -416,10 +416,8 @@ namespace BrareVo.MiniPoker
                 .OnUpdate(() => { textJackpot.text = Utils.formatNumber(jackpotCurrent); })
                 .OnComplete(() => { textJackpot.text = Utils.formatNumber(target); });
 
-            string icon4x = response.IconEvent;
-
             // The event icon is visible only while the server sends a non-empty IconEvent.
-            imgEventX4.gameObject.SetActive(!string.IsNullOrEmpty(icon4x));
+            imgEventX4.gameObject.SetActive(!string.IsNullOrEmpty(response.IconEvent));
         }
 
         private void Response_ControllerStarted(params object[] param)
@@ -549,8 +547,7 @@ namespace BrareVo.MiniPoker
         {
             AppConfig.ClientConfig.UserInfo.CASH = response.CurrentCash;
             isSpinning = false;
-            MiniPokerWinEffect.RankDefine rank =
-                (MiniPokerWinEffect.RankDefine)Enum.ToObject(typeof(MiniPokerWinEffect.RankDefine), response.Rank);
+            MiniPokerWinEffect.RankDefine rank = (MiniPokerWinEffect.RankDefine)response.Rank;
 
             // A jackpot never schedules the next auto-spin. Its callback only re-enables the
             // buttons.

@@ -54,7 +54,7 @@ namespace BrareVo.MiniPoker
                 container.gameObject.SetActive(true);
                 cgContainer.alpha = 0f;
                 // The background fades only to half opacity, leaving the game behind it dimmed.
-                imgBackground.DOFade(1 / 2f, TIME_SHOW_UP);
+                imgBackground.DOFade(0.5f, TIME_SHOW_UP);
                 cgContainer.DOFade(1, TIME_SHOW_UP);
                 container.DOScale(Vector3.one, TIME_SHOW_UP).SetEase(Ease.OutBack).OnComplete(() => { });
             }

@@ -76,10 +76,10 @@ namespace BrareVo.Pokemon
                     return item;
                 }
             }
-            GameObject gameObject = Instantiate(itemTemp, listContent);
-            itemPools.Add(gameObject);
-            gameObject.SetActive(true);
-            return gameObject;
+            GameObject instance = Instantiate(itemTemp, listContent);
+            itemPools.Add(instance);
+            instance.SetActive(true);
+            return instance;
         }
 
         private void AddButtonListener()
@@ -144,8 +144,8 @@ namespace BrareVo.Pokemon
             }
             foreach (Slot5History history in histories)
             {
-                GameObject gameObject = GetGameObjectItem();
-                gameObject.GetComponent<PokemonItemHistoryScript>().SetData(history);
+                GameObject instance = GetGameObjectItem();
+                instance.GetComponent<PokemonItemHistoryScript>().SetData(history);
             }
         }
     }

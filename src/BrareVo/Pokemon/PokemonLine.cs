@@ -11,7 +11,7 @@ namespace BrareVo.Pokemon
     {
         void Start () 
         {
-            var pointPrefabSource = transform.Find("Dot").gameObject;
+            var dotPrefabSource = transform.Find("Dot").gameObject;
             var imagePrefabSource = transform.Find("Image").gameObject;
             var pointParent = transform.Find("Points");
             var imageParent = transform.Find("Images");
@@ -22,10 +22,10 @@ namespace BrareVo.Pokemon
             {               
                 var point1 = pointParent.GetChild(index).GetComponent<RectTransform>().anchoredPosition;
                 var point2 = pointParent.GetChild(index + 1).GetComponent<RectTransform>().anchoredPosition;
-                var point = point2 - point1;
+                var delta = point2 - point1;
                 // Angle and length come from the pair. For example, (0,0) to (100,100) gives 45
                 // degrees and about 141.4 units, with the segment anchored at the first point.
-                var angle = Mathf.Atan2(point.y, point.x) * Mathf.Rad2Deg;
+                var angle = Mathf.Atan2(delta.y, delta.x) * Mathf.Rad2Deg;
                 var distance = Vector2.Distance(point1, point2);
                 var image = Instantiate(imagePrefabSource, imageParent);
                 image.SetActive(true);
@@ -40,13 +40,13 @@ namespace BrareVo.Pokemon
                 // adds the dot for the end point.
                 if (index > 0)
                 {
-                    var dot = Instantiate(pointPrefabSource, dotParent);               
+                    var dot = Instantiate(dotPrefabSource, dotParent);               
                     dot.SetActive(true);
                     dot.GetComponent<RectTransform>().anchoredPosition = point1;
                 }
                 if (index == pointParent.childCount - 2)
                 {
-                    var dot = Instantiate(pointPrefabSource, dotParent);               
+                    var dot = Instantiate(dotPrefabSource, dotParent);               
                     dot.SetActive(true);
                     dot.GetComponent<RectTransform>().anchoredPosition = point2;
                 }

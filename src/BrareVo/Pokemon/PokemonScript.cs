@@ -827,14 +827,11 @@ namespace BrareVo.Pokemon
         {
             SLT0_Response result = (SLT0_Response)param[0];
 
-            long cash = result.Jackpot;
-            UpdateTextJackpot(cash);
-
-            string iconEvent = result.IconEvent;
+            UpdateTextJackpot(result.Jackpot);
 
             // The event image shows whenever IconEvent holds any text, and hides when it is null
             // or empty.
-            imgEventX4.gameObject.SetActive(!string.IsNullOrEmpty(iconEvent));
+            imgEventX4.gameObject.SetActive(!string.IsNullOrEmpty(result.IconEvent));
         }
 
         /// <summary>

@@ -117,34 +117,33 @@ namespace BrareVo.Pokemon
                     machine[4][pattern[4]]
                 };
 
-                // Factor here is the matched-symbol count (3 to 5), not a multiplier; WinCash is
-                // filled below.
+                // MatchCount is 3 to 5; WinCash is filled below.
                 var winline = GetStatus(slotLine, blind);
-                if (winline.Factor > 0)
+                if (winline.MatchCount > 0)
                 {
                     if (winline.Icon == 1)
                     {
                         // icon 1 x5, win jackpot
-                        if (winline.Factor == 5)
+                        if (winline.MatchCount == 5)
                         {
                             result.BigwinType = (byte)EBigwin.JACKPOT;
                             winline.WinCash = cashJackpot;
                         }
                         else
                         {
-                            winline.WinCash = WinFactorItems[winline.Icon][winline.Factor] * blind;
+                            winline.WinCash = WinFactorItems[winline.Icon][winline.MatchCount] * blind;
                         }
                     }
                     // bonus
                     else if (winline.Icon == 2)
                     {
-                        if (winline.Factor == 3)
+                        if (winline.MatchCount == 3)
                         {
                             // Three bonus icons add two distinct factors times blind, e.g. blind
                             // 100 could add 500 and 2,000. The line's own WinCash stays 0.
                             bonus = bonus.Concat(BonusFactors.OrderBy(n => Guid.NewGuid()).Take(2).Select(c => c * blind).ToArray()).ToList();
                         }
-                        else if (winline.Factor == 4)
+                        else if (winline.MatchCount == 4)
                         {
                             // Four bonus icons take all five factors, so the bonus is always 38
                             // times blind.
@@ -152,7 +151,7 @@ namespace BrareVo.Pokemon
                         }
                         else
                         {
-                            winline.WinCash = WinFactorItems[winline.Icon][winline.Factor] * blind;
+                            winline.WinCash = WinFactorItems[winline.Icon][winline.MatchCount] * blind;
                         }
                     }
                     // freespin
@@ -160,11 +159,11 @@ namespace BrareVo.Pokemon
                     {
                         // Free spins equal the matched count per line, summed over lines; at most
                         // 20 lines x 5 = 100, which fits in a byte.
-                        result.FreeSpin += (byte)winline.Factor;
+                        result.FreeSpin += (byte)winline.MatchCount;
                     }
                     else
                     {
-                        winline.WinCash = WinFactorItems[winline.Icon][winline.Factor] * blind;
+                        winline.WinCash = WinFactorItems[winline.Icon][winline.MatchCount] * blind;
                     }
 
                     // Bonus and free-spin lines are recorded even with zero WinCash, so they are
@@ -193,7 +192,7 @@ namespace BrareVo.Pokemon
                 winLines.Add(winline);
             }
 
-            SLF2_Response res = new SLF2_Response()
+            return new SLF2_Response()
             {
                 ErrorCode = 0,
                 ErrorMsg = string.Empty,
@@ -205,7 +204,6 @@ namespace BrareVo.Pokemon
                 BigType = result.BigwinType,
                 FreeSpin = result.FreeSpin
             };
-            return res;
         }
 
         /// <summary>
@@ -225,46 +223,46 @@ namespace BrareVo.Pokemon
             {
                 var group = query.First();
                 var icon = group.First();
-                var factor = group.Count();
+                var matchCount = group.Count();
                 // icon 7 x3 --> no win
-                if((icon == 7 && factor == 3))
+                if((icon == 7 && matchCount == 3))
                     return new Winline(0, 0, 0);
-                return new Winline(icon, 0, factor);
+                return new Winline(icon, 0, matchCount);
             }
             return new Winline(0, 0, 0);
         }
 
         /// <summary>
-        /// Receives the total bet, despite the parameter name. Integer division truncates, e.g. bet
+        /// Receives the total bet. Integer division truncates, e.g. bet
         /// 2,000 and win 5,999 give 2, which is NORMAL. The bet must be non-zero, since dividing by
         /// zero throws.
         /// </summary>
-        private byte GetBigWinType(long blind, long winCash)
+        private byte GetBigWinType(long totalBet, long winCash)
         {
-            var winCashBlind = winCash / blind;
-            if (winCashBlind > 5)
+            var winRatio = winCash / totalBet;
+            if (winRatio > 5)
                 return (byte)EBigwin.MEGA_WIN;
 
-            if (winCashBlind > 2)
+            if (winRatio > 2)
                 return (byte)EBigwin.BIGWIN;
 
             return (byte)EBigwin.NORMAL;
         }
 
         /// <summary>
-        /// Factor holds the count of matching symbols on the line.
+        /// MatchCount holds the count of matching symbols on the line.
         /// </summary>
         public struct Winline
         {
             public byte Icon;
             public long WinCash;
-            public int Factor;
+            public int MatchCount;
 
-            public Winline(byte _icon, long _winCash, int _factor)
+            public Winline(byte _icon, long _winCash, int _matchCount)
             {
                 Icon = _icon;
                 WinCash = _winCash;
-                Factor = _factor;
+                MatchCount = _matchCount;
             }
         }
 

@@ -66,10 +66,10 @@ namespace BrareVo.Pokemon
 				}
 			}
 
-			GameObject _go = Instantiate(itemTemp, listContent);
-            itemPools.Add(_go);
-			_go.SetActive(true);
-			return _go;
+			GameObject instance = Instantiate(itemTemp, listContent);
+            itemPools.Add(instance);
+			instance.SetActive(true);
+			return instance;
 		}
 
 		private void AddButtonListener()
@@ -119,7 +119,7 @@ namespace BrareVo.Pokemon
 		{
 			// The whole params array is cast, so the sender must pass the TopGame[] itself as the
 			// argument list.
-			TopGame[] tops = (TopGame[])(object)param;
+			TopGame[] tops = (TopGame[])param;
 			// Every row is hidden first, so entries from the previous list do not remain.
 			for (int i = 0; i < listContent.childCount; i++)
 			{
@@ -129,8 +129,7 @@ namespace BrareVo.Pokemon
 			foreach (var item in tops)
 			{
 				GameObject itemVD = GetGameObjectItem();
-				var _score = itemVD.GetComponent<ItemVinhDanhScript>();
-				_score.SetData(item);
+				itemVD.GetComponent<ItemVinhDanhScript>().SetData(item);
 
 			}
 		}

@@ -96,7 +96,7 @@ namespace BrareVo.TrenDuoi
 
         private void Response_MBS3(params object[] param)
         {
-            var histories = (BigSmallHistory[])(object)param;
+            var histories = (BigSmallHistory[])param;
 
             // Hides every child, including the template. Pooled rows then count as free for the
             // fill below.
@@ -107,8 +107,8 @@ namespace BrareVo.TrenDuoi
 
             foreach (var history in histories)
             {
-                var gameObject = GetGameObjectItem();
-                gameObject.GetComponent<TrenDuoiItemHistoryScript>().SetData(history);
+                var row = GetGameObjectItem();
+                row.GetComponent<TrenDuoiItemHistoryScript>().SetData(history);
             }
         }
 

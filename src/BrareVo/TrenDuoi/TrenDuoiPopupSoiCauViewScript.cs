@@ -425,7 +425,7 @@ namespace BrareVo.TrenDuoi
             }
 
             int tongCau = 23;
-            int tongInt = 6;
+            int rowsPerCau = 6;
 
             List<byte[]> data = new List<byte[]>();
             for (int i = 0; i < _data.Count; i++)
@@ -446,11 +446,11 @@ namespace BrareVo.TrenDuoi
             {
                 var d = data[i];
                 int total = d[0] + d[1] + d[2];
-                bool isBig2 = total > 10;
+                bool roundIsBig = total > 10;
 
-                if (isBig != isBig2)
+                if (isBig != roundIsBig)
                 {
-                    isBig = isBig2;
+                    isBig = roundIsBig;
 
                     tableCau.Add(new List<int>());
                 }
@@ -478,22 +478,16 @@ namespace BrareVo.TrenDuoi
             scTextTai.text = "" + tongTai;
             scTextXiu.text = "" + tongXiu;
 
-            int cauMax = tableCau.Count;
-            if (cauMax > tongCau)
-            {
-                cauMax = tongCau;
-            }
-
             for (int i = 0; i < tableCau.Count; i++)
             {
                 // The order inside each column is flipped, so the last result added to a streak
                 // takes row 0.
                 tableCau[i].Reverse();
-                for (int j = 0; j < tongInt; j++)
+                for (int j = 0; j < rowsPerCau; j++)
                 {
                     // Cells are laid out column by column. Column 2, row 3 maps to child 2*6+3 =
                     // 15. Cells past the child count are skipped.
-                    int index = i * tongInt + j;
+                    int index = i * rowsPerCau + j;
                     if (index < tfCau.childCount)
                     {
                         var cauTransform = tfCau.GetChild(index);
@@ -515,7 +509,7 @@ namespace BrareVo.TrenDuoi
             }
 
             //Ban het cac item con lai thui
-            for (int i = tableCau.Count * tongInt; i < tfCau.childCount; i++)
+            for (int i = tableCau.Count * rowsPerCau; i < tfCau.childCount; i++)
             {
                 var go = tfCau.GetChild(i);
 
@@ -541,14 +535,14 @@ namespace BrareVo.TrenDuoi
                 max = datas.Count;
             }
 
-            List<byte[]> datas2 = new List<byte[]>();
+            List<byte[]> lastRounds = new List<byte[]>();
             for (int i = Mathf.Max(0, datas.Count - max); i < datas.Count; i++)
             {
-                datas2.Add(datas[i]);
+                lastRounds.Add(datas[i]);
             }
 
-            DrawThongKeTable1(datas2);
-            DrawThongKeTable2(datas2);
+            DrawThongKeTable1(lastRounds);
+            DrawThongKeTable2(lastRounds);
             DrawHistory(datas);
             DrawCau(datas);
         }

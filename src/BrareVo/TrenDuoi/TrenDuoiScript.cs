@@ -857,7 +857,7 @@ namespace BrareVo.TrenDuoi
             {
                 start = start / 1000;
             }
-            var _dlng = DG.Tweening.DOTween.To(() => start, x => start = x, _newCash, duration)
+            var tween = DG.Tweening.DOTween.To(() => start, x => start = x, _newCash, duration)
             .OnUpdate(() =>
             {
                 text.text = string.Format("{0}{1}", Utils.formatNumber(start), _unit);
@@ -870,11 +870,11 @@ namespace BrareVo.TrenDuoi
 
             if (dicManagerLongTo.ContainsKey(text))
             {
-                dicManagerLongTo[text] = _dlng;
+                dicManagerLongTo[text] = tween;
             }
             else
             {
-                dicManagerLongTo.Add(text, _dlng);
+                dicManagerLongTo.Add(text, tween);
             }
         }
     }

@@ -219,7 +219,7 @@ namespace Controller.GamePlay.TaiXiu
         {
             // param[0] must be a string; any other boxed type throws InvalidCastException.
             string message = (string)param[0];
-            DataListener listener = new DataListener(this.HandlerResponseDOG9Chat);
+            DataListener listener = new DataListener(this.HandlerResponseBSF9Chat);
             BSF9_Request oper = new BSF9_Request {
                 Message = message
             };
@@ -256,19 +256,19 @@ namespace Controller.GamePlay.TaiXiu
             // stored as the state.
             switch (response.GameState)
             {
-                case 1:
+                case (byte)EGameState.WAITTING:
                     yield return MonoInstance.Instance.StartCoroutine(this.IEShowDealerShakeDisk());
                     break;
 
-                case 2:
+                case (byte)EGameState.BETTING:
                     this.View.OnUpdateView("CountDownTime", new object[] { response.RemainTime, true });
                     break;
 
-                case 3:
+                case (byte)EGameState.DICES:
                     yield return MonoInstance.Instance.StartCoroutine(this.IEShowStateDices(response.Dices));
                     break;
 
-                case 5:
+                case (byte)EGameState.REVIEW:
                     this.View.OnUpdateView("CountDownTime", new object[] { response.RemainTime, false });
                     // The 3 passed here matches the notice that the REVIEW push shows.
                     this.View.OnUpdateView("ShowNoty", new object[] { 3 });
@@ -301,7 +301,7 @@ namespace Controller.GamePlay.TaiXiu
             yield return null;
         }
 
-        private IEnumerator HandlerResponseDOG9Chat(string coderun, Dictionary<byte, object> data)
+        private IEnumerator HandlerResponseBSF9Chat(string coderun, Dictionary<byte, object> data)
         {
             BSF9_Response response = new BSF9_Response(data);
             if (response.ErrorCode != 0)
@@ -322,8 +322,7 @@ namespace Controller.GamePlay.TaiXiu
                 IEnumerator enumerator = this.DataQueue.GetEnumerator();
                 while (enumerator.MoveNext())
                 {
-                    object current = enumerator.Current;
-                    yield return current;
+                    yield return enumerator.Current;
                 }
                 this.DataQueue.Clear();
             }
@@ -369,7 +368,7 @@ namespace Controller.GamePlay.TaiXiu
                         break;
 
                     case "CHD9":
-                        MonoInstance.Instance.StartCoroutine(this.HandlerPushBSSF9Chat(data));
+                        MonoInstance.Instance.StartCoroutine(this.HandlerPushBSF9Chat(data));
                         break;
                 }
             }
@@ -405,9 +404,9 @@ namespace Controller.GamePlay.TaiXiu
                     var source = from p in this.PlayerSits
                                  where !p.Value
                                  select p;
-                    if ((source != null) && (source.Count<KeyValuePair<int, bool>>() > 0))
+                    if ((source != null) && (source.Count() > 0))
                     {
-                        pos = source.FirstOrDefault<KeyValuePair<int, bool>>().Key;
+                        pos = source.FirstOrDefault().Key;
                     }
                 }
                 catch
@@ -468,7 +467,7 @@ namespace Controller.GamePlay.TaiXiu
             if (this.GameState != EGameState.NONE)
             {
                 BSF4_Push push = new BSF4_Push(data);
-                this.View.OnUpdateView("ShowState", new object[] { (byte) 4 });
+                this.View.OnUpdateView("ShowState", new object[] { (byte)EGameState.ENGAME });
                 this.View.OnUpdateView("ShowNoty", new object[] { 2 });
                 yield return MonoInstance.Instance.StartCoroutine(CoroutineUtil.WaitForRealSeconds(3f));
                 yield return MonoInstance.Instance.StartCoroutine(this.IEShowStateDices(push.Dices));
@@ -485,7 +484,7 @@ namespace Controller.GamePlay.TaiXiu
             BSF5_Push push = new BSF5_Push(data);
             // A WAITTING push that arrives during BETTING is ignored, so the betting phase is not
             // replaced.
-            if ((this.GameState == EGameState.BETTING) && (push.GameState == 1))
+            if ((this.GameState == EGameState.BETTING) && (push.GameState == (byte)EGameState.WAITTING))
             {
                 yield break;
             }
@@ -496,19 +495,19 @@ namespace Controller.GamePlay.TaiXiu
             // Phases 3 and 4 get only the ShowState call above.
             switch (push.GameState)
             {
-                case 1:
+                case (byte)EGameState.WAITTING:
                     this.View.OnUpdateView("ShowNoty", new object[] { 0 });
                     yield return MonoInstance.Instance.StartCoroutine(CoroutineUtil.WaitForRealSeconds(3f));
                     yield return MonoInstance.Instance.StartCoroutine(this.IEShowDealerShakeDisk());
                     break;
 
-                case 2:
+                case (byte)EGameState.BETTING:
                     this.View.OnUpdateView("CountDownTime", new object[] { push.RemainTime, true });
                     this.View.OnUpdateView("ShowNoty", new object[] { 1 });
                     yield return MonoInstance.Instance.StartCoroutine(CoroutineUtil.WaitForRealSeconds(3f));
                     break;
 
-                case 5:
+                case (byte)EGameState.REVIEW:
                     this.View.OnUpdateView("CountDownTime", new object[] { push.RemainTime, false });
                     this.View.OnUpdateView("ShowNoty", new object[] { 3 });
                     break;
@@ -537,7 +536,7 @@ namespace Controller.GamePlay.TaiXiu
             yield return null;
         }
 
-        private IEnumerator HandlerPushBSSF9Chat(Dictionary<byte, object> data)
+        private IEnumerator HandlerPushBSF9Chat(Dictionary<byte, object> data)
         {
             BSF9_Push push = new BSF9_Push(data);
             // Chat from nicknames that are not at the table is dropped.

@@ -33,7 +33,7 @@ namespace View.GamePlay.TaiXiu
             this.btnClose.onClick.AddListener(new UnityAction(this.BtnCloseClick));
         }
 
-        public void ShowDetail(BSFHistoryByUser[] bSFHistoryByUser, Dictionary<byte, string> dictionary)
+        public void ShowDetail(BSFHistoryByUser[] histories, Dictionary<byte, string> doorNames)
         {
             // ShowDetail can run before Awake, for example on an inactive object, so the lookup is
             // done lazily here.
@@ -43,11 +43,11 @@ namespace View.GamePlay.TaiXiu
             }
             // Rows are added to whatever is already in the grid; clearing happens only when the
             // popup is closed.
-            for (int i = 0; i < bSFHistoryByUser.Length; i++)
+            for (int i = 0; i < histories.Length; i++)
             {
                 // Pool entry 8 must be a prefab that has an ItemTaiXiuHistoryMyBet component.
-                GameObject obj2 = ObjectPool.Spawn(ObjectPool.instance.startupPools[8].prefab, this.grid, Vector3.zero, Quaternion.identity);
-                obj2.GetComponent<ItemTaiXiuHistoryMyBet>().ShowDetail(bSFHistoryByUser[i].GameSession, bSFHistoryByUser[i].WinCash, bSFHistoryByUser[i].CashBets, bSFHistoryByUser[i].Dices, dictionary);
+                GameObject row = ObjectPool.Spawn(ObjectPool.instance.startupPools[8].prefab, this.grid, Vector3.zero, Quaternion.identity);
+                row.GetComponent<ItemTaiXiuHistoryMyBet>().ShowDetail(histories[i].GameSession, histories[i].WinCash, histories[i].CashBets, histories[i].Dices, doorNames);
             }
             // Vector2.up is (0, 1), which scrolls the list back to the top.
             this.scrollRect.normalizedPosition = Vector2.up;

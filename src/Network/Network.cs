@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.IO;
@@ -41,6 +42,12 @@ namespace Network
 
         public static ClientState State { get; private set; } = ClientState.INIT;
 
+        /// <summary>
+        /// The login of the logged-in player, sent again first on a new connection (the server's
+        /// session is new then); the screens hear of the reconnect with its response.
+        /// </summary>
+        public static RequestBase Login;
+
         static bool Connected
         {
             get { return State == ClientState.CONNECTED || State == ClientState.RECONNECTED || State == ClientState.READY; }
@@ -66,7 +73,7 @@ namespace Network
                 }
                 queue.Enqueue(listener);
             }
-            outbox.Add(JsonConvert.SerializeObject(line));
+            outbox.Insert(request == Login ? 0 : outbox.Count, JsonConvert.SerializeObject(line));
             if (Connected) Flush();
             else StartNetwork();
         }
@@ -157,8 +164,19 @@ namespace Network
             State = everConnected ? ClientState.RECONNECTED : ClientState.CONNECTED;
             MessageType type = everConnected ? MessageType.Reconnected : MessageType.Connected;
             everConnected = true;
+            if (type == MessageType.Reconnected && Login != null && ClientConfig.UserInfo.IS_LOGGED_IN)
+            {
+                SendOperation(Login, new DataListener(OnLoginAgain));
+                return;
+            }
             Flush();
             BroadcastReceiver.Instance.BroadcastMessage(MessageCode.NETWORK, type, State);
+        }
+
+        static IEnumerator OnLoginAgain(string coderun, Dictionary<byte, object> data)
+        {
+            BroadcastReceiver.Instance.BroadcastMessage(MessageCode.NETWORK, MessageType.Reconnected, data);
+            yield break;
         }
 
         static void OnConnectFailed()

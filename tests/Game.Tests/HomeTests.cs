@@ -266,6 +266,13 @@ namespace Game.Tests
             Wait(() => account.Session != null && !Exists("ConnectingViewScript/reconnecting"));
             Assert.True(ClientConfig.UserInfo.IS_LOGGED_IN);
             Wait(() => Exists("EventViewScript/eventImgLobbyParrent/eventImgLobbyPref(Clone)"));
+
+            // Refused on the new connection (the password changed meanwhile): logged out with the server's message.
+            lock (World.Server.Sync) account.Password = "other1";
+            World.Server.Sessions.Single(s => s.Account == account).Close();
+            Wait(() => Text(Dialog) == "Sai tên đăng nhập hoặc mật khẩu");
+            Assert.False(ClientConfig.UserInfo.IS_LOGGED_IN);
+            Wait(() => Exists("HomeScript/goHeaderNotLoggedIn"));
         }
 
         [Fact]

@@ -140,6 +140,11 @@ namespace Game.Tests
             Assert.Equal(Money(Cash(account)), Text(Pk + "textSoDu"));
             Assert.Equal(Accounts0 - 20 * stake + 10 * stake, Cash(account));
 
+            // The connection drops while the server runs on: the game logs in again by itself.
+            var session = World.Server.Sessions.Single(s => s.Account == account);
+            session.Close();
+            Wait(() => Exists("ConnectingViewScript/reconnecting"));
+            Wait(() => account.Session != null && account.Session != session && !Exists("ConnectingViewScript/reconnecting"));
             Click(Pk + "btnAutoSpin");
             Wait(() => Cash(account) <= Accounts0 - 30 * stake);
             Click(Pk + "btnAutoSpin");

@@ -12,6 +12,7 @@ using GameProtocol.UDT;
 using Listener;
 using Network;
 using UnityEngine;
+using Utilities.Custom;
 
 namespace BrareVo.Home.Controller
 {
@@ -22,13 +23,6 @@ namespace BrareVo.Home.Controller
     /// </summary>
     public class HomeController : ScreenController
     {
-        /// <summary>
-        /// The logged-in account, kept to log in again on a new connection (the server's session is
-        /// new then); null when logged out.
-        /// </summary>
-        static string username, password;
-        static ClientConfig.UserInfo.LoginType loginType;
-
         public HomeController(Interface.IView view) : base(view)
         {
         }
@@ -97,9 +91,9 @@ namespace BrareVo.Home.Controller
         protected override void HandleNetworkReconnected(object Msg)
         {
             base.HandleNetworkReconnected(Msg);
-            if (ClientConfig.UserInfo.IS_LOGGED_IN && username != null)
+            if (Msg is Dictionary<byte, object>)
             {
-                SendLogin(username, password, loginType, true);
+                MonoInstance.Instance.StartCoroutine(OnResponse_LoginATH0((Dictionary<byte, object>)Msg, (ATH0_Request)Network.Network.Login, ClientConfig.UserInfo.LOGIN_TYPE, true));
             }
             RequestSettingsUDT0();
         }
@@ -137,7 +131,7 @@ namespace BrareVo.Home.Controller
             switch (coderun)
             {
                 case "ATH0":
-                    username = password = null;
+                    Network.Network.Login = null;
                     View.OnUpdateView("OnLoginOnOtherDeviceATH0", new ATH0_Push(data).Message);
                     break;
                 case "ACC5":
@@ -180,41 +174,36 @@ namespace BrareVo.Home.Controller
 
         void Request_LoginATH0(params object[] param)
         {
-            SendLogin((string)param[0], (string)param[1], (ClientConfig.UserInfo.LoginType)param[2], false);
-        }
-
-        void SendLogin(string user, string pass, ClientConfig.UserInfo.LoginType type, bool again)
-        {
             ATH0_Request request = new ATH0_Request()
             {
-                Username = user,
-                Password = pass,
+                Username = (string)param[0],
+                Password = (string)param[1],
             };
-            Network.Network.SendOperation(request, new DataListener((codeRun, data) => OnResponse_LoginATH0(data, user, pass, type, again)));
+            ClientConfig.UserInfo.LoginType type = (ClientConfig.UserInfo.LoginType)param[2];
+            Network.Network.SendOperation(request, new DataListener((codeRun, data) => OnResponse_LoginATH0(data, request, type, false)));
         }
 
         /// <summary>
-        /// Keeps the account in UserInfo. A login again after a reconnect only refreshes the money
-        /// and VIP shown; when it is refused the player is logged out.
+        /// Keeps the account in UserInfo, and the login in Network for a new connection. A login
+        /// again after a reconnect only refreshes the money and VIP shown; when it is refused the
+        /// player is logged out.
         /// </summary>
-        IEnumerator OnResponse_LoginATH0(Dictionary<byte, object> data, string user, string pass, ClientConfig.UserInfo.LoginType type, bool again)
+        IEnumerator OnResponse_LoginATH0(Dictionary<byte, object> data, ATH0_Request request, ClientConfig.UserInfo.LoginType type, bool again)
         {
             ATH0_Response response = new ATH0_Response(data);
             if (response.ErrorCode != 0)
             {
                 if (again)
                 {
-                    username = password = null;
+                    Network.Network.Login = null;
                     ClientConfig.UserInfo.ClearUserInfo();
                     View.OnUpdateView("ReModifyHeaderLayout", false);
                 }
                 View.OnUpdateView("ShowErrorDialog", response.ErrorMsg);
                 yield break;
             }
-            username = user;
-            password = pass;
-            loginType = type;
-            PlayerPrefs.SetString("uname", user);
+            Network.Network.Login = request;
+            PlayerPrefs.SetString("uname", request.Username);
             ClientConfig.UserInfo.IS_LOGGED_IN = true;
             ClientConfig.UserInfo.LOGIN_TYPE = type;
             ClientConfig.UserInfo.USER_ID = response.UserId;
@@ -307,7 +296,7 @@ namespace BrareVo.Home.Controller
         /// </summary>
         void Request_LogoutATH2(params object[] param)
         {
-            username = password = null;
+            Network.Network.Login = null;
             Network.Network.SendOperation(new ATH2_Request(), null);
         }
 
